@@ -20,18 +20,18 @@ public class CNGlobal
         // occurrence, e.g. C:\NGBATCH\BIN\ gives C:\NGBATCH\.
         int i;
         //  This assumes the exe is in an environment bin folder
-        i = gBin_Path.IndexOf("\\BIN");
+        i = gBin_Path.IndexOf(Path.DirectorySeparatorChar + "BIN");
 
         //  This would be the system folder.  i.e. c:\ngbatch  
-        gRoot_Path = gBin_Path.Substring(0, i) + "\\";
+        gRoot_Path = gBin_Path.Substring(0, i) + Path.DirectorySeparatorChar;
 
     }
 
     private static String AddSlash(String str)
     {
-        if (!str.EndsWith("\\"))
+        if (!str.EndsWith(Path.DirectorySeparatorChar.ToString()))
         {
-            str = str + "\\";
+            str = str + Path.DirectorySeparatorChar;
         }
 
         return str;
@@ -89,9 +89,9 @@ public class CNGlobal
             }
             // One file per day, so all entries of a day append to one file.
             string LogDate = System.DateTime.Now.ToString("yyMMdd") + ".LOG";
-            string LogLocation = gRoot_Path + "system\\logs\\MTCONVERTDSS\\";
+            string LogLocation = Path.Combine(gRoot_Path + "system", "logs", "MTCONVERTDSS");
 
-            string LogFile = String.Format("{0}\\{1}", LogLocation, LogDate);
+            string LogFile = Path.Combine(LogLocation, LogDate);
             CNGlobal.VerifyFileExists(LogDate, LogLocation);
 
             using (StreamWriter sWrite = new StreamWriter(LogFile, true)) { sWrite.WriteLine(wDateTimeStamp + message); }
@@ -106,7 +106,7 @@ public class CNGlobal
     public static bool VerifyFileExists(string LogFileName, string FileLocation)
     {
         bool bResult = true;
-        string fileName = String.Format("{0}\\{1}", FileLocation, LogFileName);
+        string fileName = Path.Combine(FileLocation, LogFileName);
 
         try
         {

@@ -1229,7 +1229,7 @@ namespace DeviceManagerSDK_Sample
             }
             if (dmDeviceInterface != null)
             {
-                Marshal.ReleaseComObject(dmDeviceInterface);
+                if (Marshal.IsComObject(dmDeviceInterface)) Marshal.ReleaseComObject(dmDeviceInterface);
                 dmDeviceInterface = null;
             }
         }

@@ -213,7 +213,7 @@ namespace DeviceManagerSDK_Sample
         {
             if (enumDev != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(enumDev);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(enumDev)) System.Runtime.InteropServices.Marshal.ReleaseComObject(enumDev);
                 enumDev = null;
             }
 
@@ -233,7 +233,7 @@ namespace DeviceManagerSDK_Sample
                     }
                 }
                 
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(deviceManager);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(deviceManager)) System.Runtime.InteropServices.Marshal.ReleaseComObject(deviceManager);
                 deviceManager = null;
             }
         }

@@ -356,7 +356,12 @@ namespace DeviceManagerSDK_Sample
 		/// USB_Audio_Class is 1 and USB_Audio_Class_MSC is 2.
 		/// </summary>
 		USB_Audio_Class,
-		USB_Audio_Class_MSC
+		USB_Audio_Class_MSC,
+		NoSetting = 0x00,
+		Storage = 0x01,
+		HIDAudio = 0x02,
+		Audio = 0x04,
+		Composite = 0x08
 	}
 
 	/// <summary>
@@ -682,7 +687,8 @@ namespace DeviceManagerSDK_Sample
 		/// <summary>
 		/// Card is 1.
 		/// </summary>
-		Card
+		Card,
+		Removal = Card
 	}
 
 	/// <summary>
@@ -716,7 +722,14 @@ namespace DeviceManagerSDK_Sample
 		FolderE,
 		FolderF,
 		FolderG,
-		FolderEndNo = FolderG
+		FolderEndNo = FolderG,
+		FOLDER_1 = FolderA,
+		FOLDER_2 = FolderB,
+		FOLDER_3 = FolderC,
+		FOLDER_4 = FolderD,
+		FOLDER_5 = FolderE,
+		FOLDER_6 = FolderF,
+		FOLDER_7 = FolderG
 	}
 
 	/// <summary>
@@ -850,7 +863,8 @@ namespace DeviceManagerSDK_Sample
 		NotOlympus = 0x0100,
 		OtherRecorder = NotOlympus,
 		OtherAudio = 0x0101,
-		OtherFootPedal = 0x0102
+		OtherFootPedal = 0x0102,
+		UnknownDevice = 0xFFFF
 	}
 
 	/// <summary>
@@ -927,7 +941,8 @@ namespace DeviceManagerSDK_Sample
 		SwitchForm = 12,
 		BeepSound = 14,
 		ButtonCustomize = 15,
-		ButtonClickSuppression = 16
+		ButtonClickSuppression = 16,
+		AllChange = 0xFFFF
 	}
 
 	/// <summary>

@@ -267,7 +267,7 @@ namespace DeviceManagerSDK_Sample
             }
             if (olympusDeviceInterface != null)
             {
-                Marshal.ReleaseComObject(olympusDeviceInterface);
+                if (Marshal.IsComObject(olympusDeviceInterface)) Marshal.ReleaseComObject(olympusDeviceInterface);
                 olympusDeviceInterface = null;
             }
         }

@@ -1960,6 +1960,10 @@ namespace DeviceManagerSDK_Sample
             }
             #endregion
 
+            ProgressNotification progressNotify = new ProgressNotification();
+            progressNotify.ToFileName = newFileName1;
+            progressNotify.Title = "SaveAsWavFile";
+            progressNotify.UpdateProgressEvent += new ProgressNotification.UpdateProgressDelg(progressNotify_UpdateProgressEvent);
 
             try
             {
@@ -1967,11 +1971,11 @@ namespace DeviceManagerSDK_Sample
                 // to the variant that writes verbal comments separately.
                 if (newFileName2 == "")
                 {
-                    storageOperationInterface.FdSaveAsWavFile(handle, newFileName1, newAudioFormat, failIfExists, null);
+                    storageOperationInterface.FdSaveAsWavFile(handle, newFileName1, newAudioFormat, failIfExists, progressNotify);
                 }
                 else
                 {
-                    storageOperationInterface.FdSaveAsWavFileAndSeparateVerbalComment(handle, newFileName1, newFileName2, newAudioFormat, failIfExists, null);
+                    storageOperationInterface.FdSaveAsWavFileAndSeparateVerbalComment(handle, newFileName1, newFileName2, newAudioFormat, failIfExists, progressNotify);
                 }
             }
             catch (COMException exc)
@@ -2008,13 +2012,13 @@ namespace DeviceManagerSDK_Sample
                 // ReleaseComObject decrements the runtime wrapper shared across the process. The
                 // interfaces passed to the constructor should not be used by the caller after
                 // this.
-                Marshal.ReleaseComObject(storageOperationInterface);
+                if (Marshal.IsComObject(storageOperationInterface)) Marshal.ReleaseComObject(storageOperationInterface);
                 storageOperationInterface = null;
             }
 
             if (dvrInterface != null)
             {
-                Marshal.ReleaseComObject(dvrInterface);
+                if (Marshal.IsComObject(dvrInterface)) Marshal.ReleaseComObject(dvrInterface);
                 dvrInterface = null;
             }
         }

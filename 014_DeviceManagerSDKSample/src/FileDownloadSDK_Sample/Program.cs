@@ -16,7 +16,7 @@ namespace FileDownloadSDK_Sample
             Application.Run(new TelbeTix(args));
             // Read only after Run returns, so the form must set gExitCode before its window
             // closes.
-            return FileDownloadSDK_Sample.CNGlobal.gExitCode;
+            return CNGlobal.gExitCode;
         }
     }
 }

@@ -164,7 +164,7 @@ namespace FileOperation {
 		}
 
 		/// <summary>
-		/// Joins the parts with backslashes. For example "E:", "A", "x.dss" gives "E:\A\x.dss", and
+		/// Joins the parts with the directory separator (a backslash on Windows). For example "E:", "A", "x.dss" gives "E:\A\x.dss", and
 		/// a null fileName gives the folder path "E:\A". Returns "" when no device path is
 		/// available.
 		/// </summary>
@@ -181,10 +181,10 @@ namespace FileOperation {
 			}
 
 			if ( fileName == null ) {
-				return devicePathList[ 0 ] + "\\"  + FolderName;
+				return devicePathList[ 0 ] + Path.DirectorySeparatorChar  + FolderName;
 			}
 
-			return devicePathList[ 0 ] + "\\" + FolderName + "\\" + fileName;
+			return devicePathList[ 0 ] + Path.DirectorySeparatorChar + FolderName + Path.DirectorySeparatorChar + fileName;
 		}
 
 		#endregion
