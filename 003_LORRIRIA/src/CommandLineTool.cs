@@ -143,11 +143,14 @@ namespace LORRIRIA
                 if (cdaList != null)
                 {
                     List<string> cdaArray = Cda2WordConverter.readCdaList(cdaList);
-                    Cda2WordConverter.batchConvert(cdaArray, template, null, format);
+                    if (singleOutput)
+                        Cda2WordConverter.batchConvertAndContatenate(cdaArray, template, out_file, format, restartPageNumber);
+                    else
+                        Cda2WordConverter.batchConvert(cdaArray, template, null, format);
                 }
                 else
                 {
-                    Cda2WordConverter.singleConvert(cdaFile, template, out_file, null);
+                    Cda2WordConverter.singleConvert(cdaFile, template, out_file, format);
                 }
             }
             catch (Exception exp)

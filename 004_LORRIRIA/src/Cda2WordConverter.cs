@@ -193,6 +193,17 @@ namespace LORRIRIA
       template.ActiveWindow.Selection.Copy();
       docRange.Paste();
 
+      // The pasted copy is configured by the template's mm_ variables, which the previous
+      // conversion removed from doc.
+      foreach (Variable variable in template.Variables)
+      {
+        object value = variable.Value;
+        if (variable.Name.StartsWith("mm_", StringComparison.InvariantCultureIgnoreCase))
+        {
+          doc.Variables.Add(variable.Name, ref value);
+        }
+      }
+
       // Numbering restarts in the document's last section after the paste. Without a section
       // break, this can be a section that began before this file. A negative restartPageNum keeps
       // numbering continuous.
@@ -2653,7 +2664,7 @@ namespace LORRIRIA
       {
         fileName = Path.GetFileName(Path.ChangeExtension(sourcePath, fileFormat));
       }
-      destinationPath = outputDirectory + "\\" + fileName;
+      destinationPath = Path.Combine(outputDirectory, fileName);
 
       return destinationPath;
     }

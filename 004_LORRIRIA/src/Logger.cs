@@ -18,14 +18,14 @@ namespace LORRIRIA
 
         Logger()
         {
-            string logFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Log";
+            string logFolder = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Log");
             if (!Directory.Exists(logFolder))
             {
                 Directory.CreateDirectory(logFolder);
             }
             // The file is named from the start time to the second, in yyyy-MM-dd#HH_mm_ss form. It
             // is created once, in the static default_ instance.
-            logFile_ = logFolder + "\\Log_" + DateTime.Now.ToString("yyyy-MM-dd#HH_mm_ss") + ".log";
+            logFile_ = Path.Combine(logFolder, "Log_" + DateTime.Now.ToString("yyyy-MM-dd#HH_mm_ss") + ".log");
             if (!File.Exists(logFile_))
             {
                 logFileStream_ = File.Create(logFile_);

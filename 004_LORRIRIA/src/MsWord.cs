@@ -259,6 +259,7 @@ namespace LORRIRIA
                             catch (Exception ex)
                             {
                                 log_.info("Create Instance failed [Word.Application].", ex);
+                                word_ = new Word.ApplicationClass();
                             }
                         }
                     }

@@ -188,7 +188,7 @@ namespace Publish
             wordML = output.GetOutput();
             wordML = wordML.Replace("<xsl:text disable-output-escaping=\"yes\"><![CDATA[]]></xsl:text>", "");
             wordML = wordML.Replace("\n", "\r\n");
-            byte[] b = SyteLio.CryptoTools.encrypt3des(System.Text.Encoding.UTF8.GetBytes(wordML), SyteLio.CryptoTools.generateKey("ENCRYPTION_KEY_PLACEHOLDER"));
+            byte[] b = SyteLio.CryptoTools.encrypt3des(System.Text.Encoding.UTF8.GetBytes(wordML), SyteLio.CryptoTools.generateKey("TEMPLATE_KEY_PLACEHOLDER"));
             return b;
         }
 

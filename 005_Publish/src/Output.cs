@@ -436,7 +436,8 @@ namespace Publish
 
         internal enum CustomLists
         {
-            Word,
+            None,
+            Word = None,
             Numbering,
             Bulleting
         }

@@ -32,11 +32,11 @@ namespace SyteLio.ServerAccess
 			authorService_.PreAuthenticate = true;
 			// Timeout is in milliseconds from the "Timeout" setting, defaulting to 30000 (30 s). A
 			// value that isn't an integer makes Convert.ToInt32 throw here.
-			authorService_.Timeout = Convert.ToInt32(ConfigurationManager.ConfigReader.GetValue("Timeout","30000"));
+			authorService_.Timeout = Convert.ToInt32(EvnoRex.ConfigurationManager.ConfigReader.GetValue("Timeout","30000"));
 			authorControl_ = new WSAuthorControlImplService(AuthorControlUrl);
 			authorControl_.Credentials = new System.Net.NetworkCredential(userId,userPwd);
 			authorControl_.PreAuthenticate = true;
-			authorControl_.Timeout = Convert.ToInt32(ConfigurationManager.ConfigReader.GetValue("Timeout","30000"));
+			authorControl_.Timeout = Convert.ToInt32(EvnoRex.ConfigurationManager.ConfigReader.GetValue("Timeout","30000"));
 
 		}
 

@@ -24,7 +24,7 @@ namespace SyteLio.ServerAccess
 			serviceCat_ = new WSCatalogImplService(url);
 			serviceCat_.Credentials = new System.Net.NetworkCredential(userId,userPwd);
 			serviceCat_.PreAuthenticate = true;
-			serviceCat_.Timeout = Convert.ToInt32(ConfigurationManager.ConfigReader.GetValue("Timeout","30000"));
+			serviceCat_.Timeout = Convert.ToInt32(EvnoRex.ConfigurationManager.ConfigReader.GetValue("Timeout","30000"));
 		}
 
 		public ContentDescriptor[] getDataPartitionContentBelow(ObjectId root)

@@ -25,7 +25,7 @@ namespace SyteLio.ServerAccess
             facilityService_.PreAuthenticate = true;
             // Timeout is in milliseconds from the "Timeout" setting, defaulting to 30000 (30 s). A
             // value that isn't an integer makes Convert.ToInt32 throw.
-            facilityService_.Timeout = Convert.ToInt32(ConfigurationManager.ConfigReader.GetValue("Timeout", "30000"));
+            facilityService_.Timeout = Convert.ToInt32(EvnoRex.ConfigurationManager.ConfigReader.GetValue("Timeout", "30000"));
         }
 
         public Facility getFacility(ObjectId oid)
