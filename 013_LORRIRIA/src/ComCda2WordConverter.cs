@@ -191,9 +191,8 @@ namespace LORRIRIA
             try {
                 System.IO.File.SetAttributes(templateFileName_, System.IO.FileAttributes.Normal);
                 List<string> cdaFiles = Cda2WordConverter.readCdaList(cdaFileList);
-                // fileNameOut goes in the same argument slot that the other batchConvert overload
-                // fills with an output directory.
-                Cda2WordConverter.batchConvert(cdaFiles, templateFileName_, fileNameOut, fileFormat);
+                // All files go into fileNameOut; page numbers run on (-1).
+                Cda2WordConverter.batchConvertAndContatenate(cdaFiles, templateFileName_, fileNameOut, fileFormat, -1);
                 System.IO.File.SetAttributes(fileNameOut, System.IO.FileAttributes.Normal);
             } catch(System.Exception ex) {
                 log_.error("", ex);

@@ -10,6 +10,13 @@ namespace LORRIRIA.Tests
     /// <summary>Conversions through the command line on the template and CDA documents in data/.</summary>
     public class ConversionTests
     {
+        static readonly string[] Titles = { "Allergies", "History", "Vitals", "Vital Signs", "Plan", "Care Plan", "Notes" };
+
+        static List<string> TitlesIn(List<string> paragraphs)
+        {
+            return paragraphs.Where(p => Titles.Contains(p)).ToList();
+        }
+
         [Fact]
         public void SingleConversionFillsTheTemplate()
         {
@@ -17,23 +24,123 @@ namespace LORRIRIA.Tests
             {
                 string output = d.Cli("-template", d.Template(), "-cdaFile", "report1.xml", "-out", "out/report1.docx");
                 Assert.Contains("Completed in", output);
-                List<string> p = TestData.Paragraphs(d["out/report1.docx"]);
+                string doc = d["out/report1.docx"];
+                List<string> p = TestData.Paragraphs(doc);
                 Assert.Equal(new[] { "Consultation report", "Patient: Jane Roe", "Author: Dr. Smith", "Date: 07/04/2023" }, p.Take(4));
                 // the filtered Allergies scope comes first, the other sections follow in CDA order
-                Assert.Equal(new[] { "Allergies", "History", "Vitals", "Plan", "Notes" }, p.Where(x => new[] { "Allergies", "History", "Vitals", "Plan", "Notes" }.Contains(x)));
+                Assert.Equal(new[] { "Allergies", "History", "Vitals", "Plan", "Notes" }, TitlesIn(p));
                 Assert.Contains("Seen for a cough. No fever.", p);
                 Assert.Contains("Pulse | 72 | Temp | 37.1", p);
+                Assert.Contains("Rest and fluids. DIET: Soft food only.", p);
                 Assert.Equal("End of report", p.Last());
                 Assert.DoesNotContain(p, x => x.Contains("«") || x.Contains("mm_"));
-                using (WordprocessingDocument wd = WordprocessingDocument.Open(d["out/report1.docx"], false))
+                Assert.Equal(new[] { "Penicillin", "Peanuts" }, TestData.Styled(doc, "ListBullet"));
+                Assert.Equal(new[] { "Cough", "Fatigue" }, TestData.Styled(doc, "ListNumber"));
+                Assert.Equal(new[] { "dry" }, TestData.Styled(doc, "ListNumber2"));
+                using (WordprocessingDocument wd = WordprocessingDocument.Open(doc, false))
                 {
-                    W.Body body = wd.MainDocumentPart.Document.Body;
-                    Assert.True(body.Descendants<W.Run>().Single(r => r.InnerText == "No fever.").RunProperties.Bold != null);
-                    Assert.Equal(new[] { "Penicillin", "Peanuts" }, body.Elements<W.Paragraph>()
-                        .Where(x => x.ParagraphProperties != null && x.ParagraphProperties.ParagraphStyleId != null && x.ParagraphProperties.ParagraphStyleId.Val == "ListBullet")
-                        .Select(x => x.InnerText));
+                    Assert.NotNull(wd.MainDocumentPart.Document.Body.Descendants<W.Run>().Single(r => r.InnerText == "No fever.").RunProperties.Bold);
                     Assert.Empty(wd.MainDocumentPart.DocumentSettingsPart.Settings.Descendants<W.DocumentVariable>());
                 }
+            }
+        }
+
+        [Fact]
+        public void SingleConversionSavesTheAskedFormat()
+        {
+            using (TestData d = new TestData())
+            {
+                d.Cli("-template", d.Template(), "-cdaFile", "report1.xml", "-out", d["report1.rtf"], "-format", "rtf");
+                string rtf = File.ReadAllText(d["report1.rtf"]);
+                Assert.StartsWith("{\\rtf1", rtf);
+                Assert.Contains("{\\b No fever.}", rtf);
+                Assert.Contains("\\cell", rtf);
+            }
+        }
+
+        [Fact]
+        public void ListWithOutMultipleWritesOneFilePerCda()
+        {
+            using (TestData d = new TestData())
+            {
+                File.WriteAllLines(d["list.txt"], new[] { d["report1.xml"], "  " + d["report2.xml"] + "  " });
+                string output = d.Cli("-template", d.Template(), "-cdaFileList", "list.txt", "-outMultiple", "1");
+                Assert.Contains("Processing CDA file : " + d["report2.xml"], output);
+                Assert.Contains("Patient: Jane Roe", TestData.Paragraphs(d["report1.doc"]));
+                Assert.Contains("Patient: Max Doe", TestData.Paragraphs(d["report2.doc"]));
+            }
+        }
+
+        [Fact]
+        public void ListConcatenatesIntoOneDocument()
+        {
+            using (TestData d = new TestData())
+            {
+                File.WriteAllLines(d["list.txt"], new[] { d["report1.xml"], d["report2.xml"] });
+                d.Cli("-template", d.Template("mm_multiDocPageBreak", "True"), "-cdaFileList", "list.txt", "-out", d["all.docx"], "-restartPageNum", "3");
+                List<string> p = TestData.Paragraphs(d["all.docx"]);
+                Assert.Equal(new[] { "Patient: Jane Roe", "Patient: Max Doe" }, p.Where(x => x.StartsWith("Patient:")));
+                Assert.Contains("Cough resolved.", p);
+                Assert.DoesNotContain(p, x => x.Contains("«"));
+                using (WordprocessingDocument wd = WordprocessingDocument.Open(d["all.docx"], false))
+                {
+                    W.SectionProperties[] sections = wd.MainDocumentPart.Document.Body.Descendants<W.SectionProperties>().ToArray();
+                    Assert.Equal(2, sections.Length);
+                    Assert.Equal(3, sections[1].GetFirstChild<W.PageNumberType>().Start.Value);
+                }
+            }
+        }
+
+        [Fact]
+        public void PluginsOfEachKindPreprocessTheCda()
+        {
+            using (TestData d = new TestData())
+            {
+                string plugins = "#xsl#:" + d["retitle.xslt"] + "|#net#:" + Path.Combine(TestData.Bin, "LORRIRIA.Tests.dll")
+                    + ",LORRIRIA.Tests,FamilyNamePlugin|#blt#:createSectionsForPseudoSubSection";
+                d.Cli("-template", d.Template(), "-cdaFile", "report1.xml", "-out", d["o.docx"], "-plugin", plugins);
+                List<string> p = TestData.Paragraphs(d["o.docx"]);
+                Assert.Contains("Vital Signs", p);
+                Assert.Contains("Patient: Jane ROE", p);
+                Assert.Contains("Rest and fluids. \nDIET: Soft food only.", p);
+            }
+        }
+
+        [Fact]
+        public void TemplatePluginsRunBeforeFilling()
+        {
+            using (TestData d = new TestData())
+            {
+                d.Cli("-template", d.Template("mm_plugins", "#blt#:condenseCda|#blt#:createSectionsForPseudoSubSection"),
+                    "-cdaFile", "report1.xml", "-out", d["o.docx"]);
+                Assert.Contains("Rest and fluids. \nDIET: Soft food only.", TestData.Paragraphs(d["o.docx"]));
+            }
+        }
+
+        [Fact]
+        public void TemplateSettingsChangeTheResult()
+        {
+            using (TestData d = new TestData())
+            {
+                string template = d.Template("mm_delEmptyBodySec", "True", "mm_ignoreSections", "Vitals", "mm_mapSections", "plan:Care Plan",
+                    "mm_fieldSectionBody", "Name\nSectionBody\nEnumerations\nCustom List");
+                d.Cli("-template", template, "-cdaFile", "report1.xml", "-out", d["o.docx"]);
+                List<string> p = TestData.Paragraphs(d["o.docx"]);
+                Assert.Equal(new[] { "Allergies", "History", "Care Plan" }, TitlesIn(p));
+                Assert.DoesNotContain("Pulse | 72 | Temp | 37.1", p);
+                Assert.Equal(new[] { "Cough", "dry", "Fatigue" }, TestData.Styled(d["o.docx"], "CustomList"));
+            }
+        }
+
+        [Fact]
+        public void KeepSectionOrderMovesFilteredSectionsIntoCdaOrder()
+        {
+            using (TestData d = new TestData())
+            {
+                d.Cli("-template", d.Template("mm_keepSectionOrder", "True"), "-cdaFile", "report1.xml", "-out", d["o.docx"]);
+                List<string> p = TestData.Paragraphs(d["o.docx"]);
+                Assert.Equal(new[] { "History", "Allergies", "Vitals", "Plan", "Notes" }, TitlesIn(p));
+                Assert.Equal(new[] { "Penicillin", "Peanuts" }, TestData.Styled(d["o.docx"], "ListBullet"));
             }
         }
     }

@@ -49,7 +49,7 @@ namespace LORRIRIA.Tests
                         for (int i = 0; i < nameValue.Length; i += 2)
                         {
                             text = System.Text.RegularExpressions.Regex.Replace(text, "<w:docVar w:name=\"" + nameValue[i] + "\"[^>]*/>", "");
-                            vars.AppendFormat("<w:docVar w:name=\"{0}\" w:val=\"{1}\"/>", nameValue[i], System.Security.SecurityElement.Escape(nameValue[i + 1]));
+                            vars.AppendFormat("<w:docVar w:name=\"{0}\" w:val=\"{1}\"/>", nameValue[i], System.Security.SecurityElement.Escape(nameValue[i + 1]).Replace("\n", "&#10;"));
                         }
                         text = text.Replace("</w:docVars>", vars + "</w:docVars>");
                     }
@@ -99,9 +99,20 @@ namespace LORRIRIA.Tests
                 foreach (var e in wd.MainDocumentPart.Document.Body.ChildElements)
                 {
                     if (e is W.Table) list.Add(string.Join(" | ", e.Descendants<W.TableCell>().Select(c => c.InnerText)));
-                    else if (e is W.Paragraph) list.Add(e.InnerText);
+                    else if (e is W.Paragraph) list.Add(string.Concat(e.Descendants().Select(x => x is W.Text ? x.InnerText : x is W.Break ? "\n" : "")));
                 }
                 return list;
+            }
+        }
+
+        /// <summary>The paragraphs of a .docx that have the given paragraph style.</summary>
+        public static List<string> Styled(string docx, string style)
+        {
+            using (WordprocessingDocument wd = WordprocessingDocument.Open(docx, false))
+            {
+                return wd.MainDocumentPart.Document.Body.Elements<W.Paragraph>()
+                    .Where(p => p.ParagraphProperties != null && p.ParagraphProperties.ParagraphStyleId != null && p.ParagraphProperties.ParagraphStyleId.Val == style)
+                    .Select(p => p.InnerText).ToList();
             }
         }
 

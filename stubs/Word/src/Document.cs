@@ -105,6 +105,7 @@ namespace Microsoft.Office.Interop.Word
                 DocxFile.Save(this, fileName_, format_);
             }
             app_.documents_.Remove(this);
+            if (app_.active_ == this) app_.active_ = app_.documents_.Count > 0 ? app_.documents_[app_.documents_.Count - 1] : null;
         }
 
         internal int Length { get { return text_.Length; } }

@@ -323,9 +323,7 @@ namespace Microsoft.Office.Interop.Word
                 }
                 if (sectionBreak)
                 {
-                    W.SectionProperties sp = SectionProps(last_);
-                    sp.PrependChild(new W.SectionType() { Val = W.SectionMarkValues.NextPage });
-                    pp.Append(sp);
+                    pp.Append(SectionProps(last_));
                 }
                 return pp;
             }
@@ -335,6 +333,11 @@ namespace Microsoft.Office.Interop.Word
                 W.SectionProperties sp = (W.SectionProperties)template.CloneNode(true);
                 sp.RemoveAllChildren<W.PageNumberType>();
                 sp.RemoveAllChildren<W.SectionType>();
+                if (section_ > 1)
+                {
+                    // a section after a break starts on the next page
+                    sp.PrependChild(new W.SectionType() { Val = W.SectionMarkValues.NextPage });
+                }
                 if (doc_.pageStart_.ContainsKey(section_))
                 {
                     sp.Append(new W.PageNumberType() { Start = doc_.pageStart_[section_] });
@@ -346,9 +349,12 @@ namespace Microsoft.Office.Interop.Word
             W.Table WriteTable(Table table)
             {
                 W.Table t = new W.Table(new W.TableProperties(new W.TableBorders(
-                    new W.TopBorder() { Val = W.BorderValues.Single }, new W.BottomBorder() { Val = W.BorderValues.Single },
-                    new W.LeftBorder() { Val = W.BorderValues.Single }, new W.RightBorder() { Val = W.BorderValues.Single },
+                    new W.TopBorder() { Val = W.BorderValues.Single }, new W.LeftBorder() { Val = W.BorderValues.Single },
+                    new W.BottomBorder() { Val = W.BorderValues.Single }, new W.RightBorder() { Val = W.BorderValues.Single },
                     new W.InsideHorizontalBorder() { Val = W.BorderValues.Single }, new W.InsideVerticalBorder() { Val = W.BorderValues.Single })));
+                W.TableGrid grid = new W.TableGrid();
+                for (int c = 0; c < table.cols_; c++) grid.Append(new W.GridColumn() { Width = "2000" });
+                t.Append(grid);
                 List<int[]> cells = table.Cells();
                 W.TableRow row = null;
                 for (int i = 0; i < cells.Count; i++)
