@@ -119,7 +119,7 @@ namespace MM_SubmitReviewed
                 string filename = CDA_File_Name;
                 // Only the bare name is kept, so the CDA file is always opened from the request
                 // file's folder: "D:\x\note.xml" becomes "note.xml".
-                string filename1 = global::System.IO.Path.GetFileName(filename);
+                string filename1 = global::System.IO.Path.GetFileName(filename.Replace('\\', global::System.IO.Path.DirectorySeparatorChar));
                 CDA_File_Name = filename1;
                 
                 IniFile.Free();

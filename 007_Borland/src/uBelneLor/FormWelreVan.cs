@@ -162,7 +162,7 @@ namespace uBelneLor
                     CN_Job_No = inf.ReadString("Jobs", "CN_Job_No", "");
                 Audio_File_Name = inf.ReadString("Jobs", "Audio_File_Name", "");
                 // Only the bare name is kept, because SubmitAudio reads the audio from JobsPath.
-                Audio_File_Name = System.IO.Path.GetFileName(Audio_File_Name);
+                Audio_File_Name = System.IO.Path.GetFileName(Audio_File_Name.Replace('\\', System.IO.Path.DirectorySeparatorChar));
                 Audio_Type = inf.ReadString("Jobs", "Audio_Type", "");
                 Patient_FName = inf.ReadString("Jobs", "Patient_FName", "Unknown");
                 Patient_MInit = inf.ReadString("Jobs", "Patient_MInit", "");

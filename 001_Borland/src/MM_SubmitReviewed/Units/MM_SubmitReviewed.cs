@@ -1,0 +1,10 @@
+namespace MM_SubmitReviewed.Units
+{
+    /// <summary>
+    /// The MM_SubmitReviewed unit. Its class constructor is the unit's initialization, which has nothing to do;
+    /// the unit's classes run it before they are first used.
+    /// </summary>
+    public sealed class MM_SubmitReviewed
+    {
+    }
+}

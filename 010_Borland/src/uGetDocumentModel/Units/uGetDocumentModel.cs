@@ -1,0 +1,10 @@
+namespace uGetDocumentModel.Units
+{
+	/// <summary>
+	/// The uGetDocumentModel unit. Its class constructor is the unit's initialization, which has nothing to do;
+	/// the unit's classes run it before they are first used.
+	/// </summary>
+	public sealed class uGetDocumentModel
+	{
+	}
+}
