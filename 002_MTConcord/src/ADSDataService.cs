@@ -468,9 +468,10 @@ public class ADSDataService
     /// This method is used to make an update to the data source
     /// </summary>
     /// <param name="UpdateString"></param>
-    public void UpdateSQLData(string UpdateString, bool MustClose)
+    public bool UpdateSQLData(string UpdateString, bool MustClose)
     {
         AdsDataAdapter AdapterUpdate = new AdsDataAdapter();
+        bool result = false;
 
         try
         {
@@ -479,6 +480,7 @@ public class ADSDataService
                 // The number of updated rows is discarded, so zero matched rows looks the same as
                 // success.
                 AdapterUpdate.UpdateCommand.ExecuteNonQuery();
+                result = true;
         }
         catch (AdsException e)
         {
@@ -494,13 +496,14 @@ public class ADSDataService
         {
            if (MustClose) { CloseDataSource();}
         }
+        return result;
     }
     /// <summary>
     /// This method is used to make an update to the data source
     /// </summary>
     /// <param name="UpdateString"></param>
-    public void UpdateSQLData(string UpdateString)
+    public bool UpdateSQLData(string UpdateString)
     {
-        UpdateSQLData(UpdateString, false);
+        return UpdateSQLData(UpdateString, false);
     }
 }

@@ -127,7 +127,7 @@ public class CNData
             // table starts at local midnight.
             string LogTable = DateTime.Now.ToString("yyMMdd");
             // gRoot_Path must end with a backslash, because the subfolder is appended without one.
-            string LogLocation = CNGlobal.gRoot_Path + @"System\Logs\MTCONCORD";
+            string LogLocation = System.IO.Path.Combine(CNGlobal.gRoot_Path, "System", "Logs", "MTCONCORD");
 
             if (VerifyLogTable(LogTable, LogLocation))
             {
@@ -146,7 +146,7 @@ public class CNData
     private static bool VerifyLogTable(string TableName, string TableLocation)
     {
         //Check file existance
-        string TableNameADT = String.Format("{0}\\{1}.ADT", TableLocation, TableName);
+        string TableNameADT = System.IO.Path.Combine(TableLocation, TableName + ".ADT");
         bool result = true;
 
         try

@@ -329,12 +329,12 @@ public class CNGlobal
         else
             msg = "";
 
-        gLogs_Path = gRoot_Path + "system\\logs\\MTCONCORD\\";
+        gLogs_Path = System.IO.Path.Combine(gRoot_Path, "system", "logs", "MTCONCORD") + System.IO.Path.DirectorySeparatorChar;
 
 
         string LogFileName = DateTime.Now.ToString("yyMMdd") + ".LOG";
         string Path = gLogs_Path;
-        string logFilePath = string.Format("{0}\\{1}", Path, LogFileName);
+        string logFilePath = System.IO.Path.Combine(Path, LogFileName);
         
         // The directory has to exist before the StreamWriter opens, or the append throws. The
         // writer itself creates the file when it is missing.
@@ -352,7 +352,7 @@ public class CNGlobal
     /// </summary>
     public static bool VerifyFileExists(string LogFileName, string FileLocation)
     {
-        string logFilePath = string.Format("{0}\\{1}", FileLocation, LogFileName);
+        string logFilePath = Path.Combine(FileLocation, LogFileName);
         bool success = true;
         try
         {
@@ -378,12 +378,12 @@ public class CNGlobal
         gExitCode = ConcordResult.ERROR_UNKNOWN; //999
         // Upper-casing makes the "\BIN" search case-insensitive. Paths come from the working
         // directory, not the executable's location.
-        gBin_Path = AddSlash(Environment.CurrentDirectory.ToUpper());
+        gBin_Path = AddSlash(Environment.CurrentDirectory);
 
-        int position = gBin_Path.IndexOf("\\BIN");
+        int position = gBin_Path.ToUpper().IndexOf(Path.DirectorySeparatorChar + "BIN");
         // For C:\APP\BIN\ the root is C:\APP\. With no "\BIN" in the path, IndexOf returns -1 and
         // Substring throws.
-        gRoot_Path = gBin_Path.Substring(0, position) + "\\";
+        gRoot_Path = gBin_Path.Substring(0, position) + Path.DirectorySeparatorChar;
 
         iniFile = gBin_Path + "ADS.ini";
         IniFile cbFile = new IniFile(iniFile);
@@ -399,7 +399,7 @@ public class CNGlobal
         gUsers_Path = gHostRoot_Path + "system\\users\\";
         gSites_Path = gHostRoot_Path + "system\\sites\\";
         gVoicefile_Path = gHostRoot_Path + "system\\voice\\";
-        gVoiceRec_Path = gHostRoot_Path + "system\\voicerec\\" + vcConcord + "\\";
+        gVoiceRec_Path = Path.Combine(gHostRoot_Path, "system", "voicerec", vcConcord) + Path.DirectorySeparatorChar;
         gVR_Jobs_Path = gVoiceRec_Path + "Jobs\\";
         gVR_Status_Path = gVoiceRec_Path + "Status\\";
         gVR_Reviewed_Path = gVoiceRec_Path + "Reviewed\\";
@@ -530,8 +530,8 @@ public class CNGlobal
     }
     private static string AddSlash(string str)
     {
-        if (!(str.EndsWith("\\")))
-            str = str + "\\";
+        if (!(str.EndsWith(Path.DirectorySeparatorChar.ToString())))
+            str = str + Path.DirectorySeparatorChar;
         return str;
     }
 

@@ -67,9 +67,16 @@ namespace FileDownloadSDK_Sample.Tests
                 Directory.Delete(upper, true);
                 // Remove the upper-cased temp folder too when nothing else is in it.
                 string parent = Path.GetDirectoryName(upper);
-                if (Directory.Exists(parent) && Directory.GetFileSystemEntries(parent).Length == 0)
+                try
                 {
-                    Directory.Delete(parent);
+                    if (Directory.Exists(parent) && Directory.GetFileSystemEntries(parent).Length == 0)
+                    {
+                        Directory.Delete(parent);
+                    }
+                }
+                catch (IOException)
+                {
+                    // Another test's tree arrived in it meanwhile.
                 }
             }
         }

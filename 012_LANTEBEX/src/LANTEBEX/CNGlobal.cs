@@ -72,13 +72,13 @@ namespace LANTEBEX
         }
 
         /// <summary>
-        /// Ends with a backslash so file names can be appended directly.
+        /// Ends with a separator so file names can be appended directly.
         /// </summary>
         public static string gRoamingLocalTempFolder
         {
             get
             {
-                return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData).ToString() + "\\IxdeLio\\";
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData).ToString(), "IxdeLio") + Path.DirectorySeparatorChar;
             }
         }
 
@@ -557,12 +557,12 @@ namespace LANTEBEX
                 dtMsg = "";
             }
 			
-			gLogs_Path = gRoot_Path + @"system\logs\Concord\";
+			gLogs_Path = Path.Combine(gRoot_Path, "system", "logs", "Concord") + Path.DirectorySeparatorChar;
 		
             string file = DateTime.Now.ToString("yyMMdd") + ".LOG";
             string path = gLogs_Path;
 
-            string fullPath = string.Format("{0}\\{1}", path, file);
+            string fullPath = Path.Combine(path, file);
 
             CNData.VerifyFileExists(file, path);
 
@@ -584,7 +584,7 @@ namespace LANTEBEX
             string file = DateTime.Now.ToString("yyMMdd") + ".LOG";
             string path = Application.StartupPath; 
 
-            string fullPath = string.Format("{0}\\{1}", path, file);
+            string fullPath = Path.Combine(path, file);
 
             CNData.VerifyFileExists(file, path);
 
@@ -619,13 +619,13 @@ namespace LANTEBEX
 
             rReportScribe = string.Empty;
 
-            gBin_Path = Application.StartupPath + @"\";
+            gBin_Path = Application.StartupPath + Path.DirectorySeparatorChar;
             gBin_Path = gBin_Path.ToUpper();
 
             // The root is the upper-cased startup path up to "\BIN": "C:\APP\BIN\" gives
             // "C:\APP\". A path without "\BIN" gives -1, and Substring throws.
-            int i = gBin_Path.IndexOf("\\BIN");
-            gRoot_Path = gBin_Path.Substring(0, i) + @"\";
+            int i = gBin_Path.IndexOf(Path.DirectorySeparatorChar + "BIN");
+            gRoot_Path = gBin_Path.Substring(0, i) + Path.DirectorySeparatorChar;
             LogLocalFYI("Root Path: " + gRoot_Path);
 
 			string configFilePath = gBin_Path + "ADS.ini";
@@ -643,19 +643,19 @@ namespace LANTEBEX
             LogLocalFYI("Host Root Path:" + gHostRoot_Path);
             LogLocalFYI("Host Root ADS Path:" + gHostRoot_ADS_Path);
 
-            gPublic_Path = gRoot_Path + @"public\";
-            gSystem_Path = gRoot_Path + @"system\";
-            gShared_Path = gRoot_Path + @"system\shared\";
-            gUsers_Path = gRoot_Path + @"system\users\";
-            gSites_Path = gRoot_Path + @"system\sites\";
-            gVoicefile_Path = gRoot_Path + @"system\voice\";
+            gPublic_Path = Path.Combine(gRoot_Path, "public") + Path.DirectorySeparatorChar;
+            gSystem_Path = Path.Combine(gRoot_Path, "system") + Path.DirectorySeparatorChar;
+            gShared_Path = Path.Combine(gRoot_Path, "system", "shared") + Path.DirectorySeparatorChar;
+            gUsers_Path = Path.Combine(gRoot_Path, "system", "users") + Path.DirectorySeparatorChar;
+            gSites_Path = Path.Combine(gRoot_Path, "system", "sites") + Path.DirectorySeparatorChar;
+            gVoicefile_Path = Path.Combine(gRoot_Path, "system", "voice") + Path.DirectorySeparatorChar;
 
-            gWorkFile_Path = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\IxdeLio\";
+            gWorkFile_Path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "IxdeLio") + Path.DirectorySeparatorChar;
             LogLocalFYI("Work File Path (AppData): " + gWorkFile_Path);
 
             gLocaServer = true;
             // Only the file's presence is checked; its content is not read.
-            if (File.Exists(gRoot_Path + @"\system\RemoteADS"))
+            if (File.Exists(Path.Combine(gRoot_Path, "system", "RemoteADS")))
             {
                 gLocaServer = false;
             }
@@ -755,8 +755,8 @@ namespace LANTEBEX
 
             }
 
-            gUsers_Path = gUsers_Path + gScribe + @"\";
-            gXMLLocation = string.Format(@"{0}{1}\",gUsers_Path, gPrivateFolder);
+            gUsers_Path = gUsers_Path + gScribe + Path.DirectorySeparatorChar;
+            gXMLLocation = string.Format(@"{0}{1}{2}",gUsers_Path, gPrivateFolder, Path.DirectorySeparatorChar);
 
            
 

@@ -3017,7 +3017,7 @@ namespace ObmeMex
                         {
                             if (DEFlds[i]._UNKOWNVAL != value)
                             {
-                                string sql = string.Format("SELECT COUNT([mrun]) from [{0}{1}\\MPI] WHERE [{2}] = '{3}'", CNGlobal.gHostRoot_Path + @"system\sites\", CNGlobal.gSiteDocCode, this.DEFlds[i]._MPIFIELD, value.Replace("'", "''"));
+                                string sql = string.Format("SELECT COUNT([mrun]) from [{0}{1}\\MPI] WHERE [{2}] = '{3}'", CNGlobal.gHostRoot_Path + @"system\sites\", CNGlobal.gSiteMPICode, this.DEFlds[i]._MPIFIELD, value.Replace("'", "''"));
 
                                 if (!CNData.VerifyFieldSQL(sql, false))
                                 {

@@ -87,6 +87,8 @@ namespace ObmeMex
 
         private void MenuItemClickHandler(object sender, System.EventArgs e)
         {
+            WebSearchLinks link = CNGlobal.mywebSearchLinks[(int)((ToolStripMenuItem)sender).Tag];
+            Process.Start(link._URL + Uri.EscapeDataString(this.HstCtrl1.CopySelectedTextAsText()));
         }
 
         private void ExtractDictionaries()
@@ -151,11 +153,11 @@ namespace ObmeMex
         {
             try
             {
-                string p = System.Windows.Forms.Application.StartupPath + @"\" + folder;
+                string p = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, folder);
                 if (!System.IO.Directory.Exists(p))
                 { System.IO.Directory.CreateDirectory(p); }
                 // An existing file is never overwritten, so a local copy survives restarts.
-                if (!System.IO.File.Exists(p + @"\" + filename))
+                if (!System.IO.File.Exists(System.IO.Path.Combine(p, filename)))
                 {
 
                     System.IO.Stream stream;
@@ -163,7 +165,7 @@ namespace ObmeMex
                     // example ObmeMex.Dictionaries.en_US.aff. Renaming a folder or file breaks
                     // the lookup, and the failure is only logged.
                     stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("ObmeMex." + folder + "." + filename);
-                    System.IO.FileStream fs = new System.IO.FileStream(p + @"\" + filename, System.IO.FileMode.Create);
+                    System.IO.FileStream fs = new System.IO.FileStream(System.IO.Path.Combine(p, filename), System.IO.FileMode.Create);
                     for (int i = 0; i < stream.Length; i++) fs.WriteByte((byte)stream.ReadByte());
                     fs.Close();
                 }
