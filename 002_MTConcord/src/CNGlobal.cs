@@ -378,9 +378,9 @@ public class CNGlobal
         gExitCode = ConcordResult.ERROR_UNKNOWN; //999
         // Upper-casing makes the "\BIN" search case-insensitive. Paths come from the working
         // directory, not the executable's location.
-        gBin_Path = AddSlash(Environment.CurrentDirectory);
+        gBin_Path = AddSlash(Environment.CurrentDirectory.ToUpper());
 
-        int position = gBin_Path.ToUpper().IndexOf(Path.DirectorySeparatorChar + "BIN");
+        int position = gBin_Path.IndexOf(Path.DirectorySeparatorChar + "BIN");
         // For C:\APP\BIN\ the root is C:\APP\. With no "\BIN" in the path, IndexOf returns -1 and
         // Substring throws.
         gRoot_Path = gBin_Path.Substring(0, position) + Path.DirectorySeparatorChar;

@@ -10,9 +10,12 @@ namespace MTConcord.Tests
     /// <summary>
     /// A host tree made for one test: ROOT/BIN/ADS.ini, ROOT/system/voicerec/CONCORD/GlobalSettings.ini
     /// whose BaseURL names the service stand-in's folder ROOT/service, and a request folder.
+    /// MTConcord upper-cases the working folder before it takes its root from it, so the tree lies
+    /// under an all-upper-case path: /TMP/MTCONCORD-&lt;ID&gt;/ROOT.
     /// </summary>
     public sealed class HostTree : IDisposable
     {
+        private readonly string top;
         public readonly string Root;
         public readonly string Bin;
         public readonly string Service;
@@ -20,7 +23,8 @@ namespace MTConcord.Tests
 
         public HostTree()
         {
-            Root = Path.Combine(Path.GetTempPath(), "mtc-" + Guid.NewGuid().ToString("N"));
+            top = Path.Combine(Path.GetTempPath().ToUpper(), "MTCONCORD-" + Guid.NewGuid().ToString("N").ToUpper());
+            Root = Path.Combine(top, "ROOT");
             Bin = Path.Combine(Root, "BIN");
             Service = Path.Combine(Root, "service");
             Queue = Path.Combine(Root, "queue");
@@ -87,7 +91,7 @@ namespace MTConcord.Tests
         {
             try
             {
-                Directory.Delete(Root, true);
+                Directory.Delete(top, true);
             }
             catch (IOException)
             {
