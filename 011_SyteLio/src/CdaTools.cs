@@ -10,10 +10,7 @@ namespace SyteLio {
   public class CdaTools {
     public enum Version { VER_1_1 }
 
-    private Version version_;
-
     public CdaTools(Version version) {
-      version_ = version;
     }
 
     /// <summary>The CDA held as text in the content of the serialized CdsDocument.</summary>

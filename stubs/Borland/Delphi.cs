@@ -50,7 +50,6 @@ namespace Borland.Delphi
 
 	public enum TTextLineBreakStyle
 	{
-		tlbsLF,
 		tlbsCRLF
 	}
 

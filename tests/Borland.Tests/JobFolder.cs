@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
+using SyteLio.Tests;
 using Xunit;
 
 namespace Borland.Tests
@@ -24,33 +22,15 @@ namespace Borland.Tests
 			+ "</cds>";
 
 		public readonly string Dir;
-		private readonly Process server_;
-		private readonly List<string> requests_ = new List<string>();
+		private readonly CdsServerProcess server_;
 
 		public JobFolder()
 		{
+			server_ = new CdsServerProcess(Seed);
 			Dir = Path.Combine(Path.GetTempPath(), "borland-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
 			Directory.CreateDirectory(Dir);
-			File.WriteAllText(Dir + "seed.xml", Seed);
 
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			server_ = Start("CdsServer.exe", port + " \"" + Dir + "seed.xml\"", true);
-			string first = server_.StandardOutput.ReadLine();
-			if (first == null || first.IndexOf("listening") < 0)
-				throw new InvalidOperationException("CdsServer did not start: " + first);
-			Thread reader = new Thread(delegate()
-			{
-				string line;
-				while ((line = server_.StandardOutput.ReadLine()) != null)
-					lock (requests_) requests_.Add(line);
-			});
-			reader.IsBackground = true;
-			reader.Start();
-
-			string url = "http://127.0.0.1:" + port + "/cds/services/";
+			string url = server_.Url("");
 			Write("GlobalSettings.ini", "[WelreVan]\r\n"
 				+ "JobControl_WebService_URL=" + url + "JobControl\r\n"
 				+ "AuthorSet_WebService_URL=" + url + "AuthorSet\r\n"
@@ -82,7 +62,12 @@ namespace Borland.Tests
 		{
 			for (int attempt = 1; ; attempt++)
 			{
-				Process program = Start(exe, "\"" + Dir + request + "\" True", false);
+				ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exe) + "\" \"" + Dir + request + "\" True");
+				psi.UseShellExecute = false;
+				psi.RedirectStandardError = true;
+				// A line logged before the program knows its folder goes to the working folder.
+				psi.WorkingDirectory = Dir;
+				Process program = Process.Start(psi);
 				string errors = program.StandardError.ReadToEnd();
 				Assert.True(program.WaitForExit(120000), exe + " did not finish");
 				if (program.ExitCode != 0 && errors.IndexOf("Could not open display") >= 0 && attempt < 3)
@@ -108,25 +93,13 @@ namespace Borland.Tests
 		/// <summary> The "service op" lines of the requests the server has answered so far. </summary>
 		public List<string> Requests()
 		{
-			Thread.Sleep(200);
-			lock (requests_) return new List<string>(requests_);
+			return server_.Lines();
 		}
 
 		public void Dispose()
 		{
-			try { server_.Kill(); } catch (InvalidOperationException) { }
-			server_.WaitForExit(5000);
+			server_.Dispose();
 			Directory.Delete(Dir, true);
-		}
-
-		private static Process Start(string exe, string arguments, bool readOutput)
-		{
-			string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exe);
-			ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + path + "\" " + arguments);
-			psi.UseShellExecute = false;
-			psi.RedirectStandardOutput = readOutput;
-			psi.RedirectStandardError = !readOutput;
-			return Process.Start(psi);
 		}
 	}
 }

@@ -29,13 +29,14 @@ namespace LORRIRIA.Tests
                 Assert.Equal(new[] { "Consultation report", "Patient: Jane Roe", "Author: Dr. Smith", "Date: 07/04/2023" }, p.Take(4));
                 // the filtered Allergies scope comes first, the other sections follow in CDA order
                 Assert.Equal(new[] { "Allergies", "History", "Vitals", "Plan", "Notes" }, TitlesIn(p));
-                Assert.Contains("Seen for a cough. No fever.", p);
+                Assert.Equal(new[] { "Seen for a cough. No fever.", "Smoker for ten years." }, p.SkipWhile(x => x != "History").Skip(1).Take(2));
                 Assert.Contains("Pulse | 72 | Temp | 37.1", p);
                 Assert.Contains("Rest and fluids. DIET: Soft food only.", p);
                 Assert.Equal("End of report", p.Last());
                 Assert.DoesNotContain(p, x => x.Contains("«") || x.Contains("mm_"));
                 Assert.Equal(new[] { "Penicillin", "Peanuts" }, TestData.Styled(doc, "ListBullet"));
-                Assert.Equal(new[] { "Cough", "Fatigue" }, TestData.Styled(doc, "ListNumber"));
+                // the subsection has no scope of its own in the template: it follows the body after a line break
+                Assert.Equal(new[] { "Cough", "Fatigue\nSocial: Lives alone." }, TestData.Styled(doc, "ListNumber"));
                 Assert.Equal(new[] { "dry" }, TestData.Styled(doc, "ListNumber2"));
                 using (WordprocessingDocument wd = WordprocessingDocument.Open(doc, false))
                 {
@@ -55,6 +56,29 @@ namespace LORRIRIA.Tests
                 Assert.StartsWith("{\\rtf1", rtf);
                 Assert.Contains("{\\b No fever.}", rtf);
                 Assert.Contains("\\cell", rtf);
+            }
+        }
+
+        [Fact]
+        public void NestedScopeTakesTheSubsections()
+        {
+            using (TestData d = new TestData())
+            {
+                // mm_scopeSub (level 2) in the section scope, which now ends past its last paragraph mark
+                string template = d.Template(new[] {
+                    "<w:bookmarkEnd w:id=\"10\"/><w:bookmarkEnd w:id=\"8\"/></w:p>",
+                    "<w:bookmarkEnd w:id=\"10\"/></w:p><w:p><w:bookmarkStart w:id=\"12\" w:name=\"mm_scopeSub\"/><w:bookmarkStart w:id=\"13\" w:name=\"mm_fieldSubTitle\"/>"
+                    + "<w:fldSimple w:instr=\" MERGEFIELD SectionTitle \"><w:r><w:t>T</w:t></w:r></w:fldSimple><w:bookmarkEnd w:id=\"13\"/></w:p>"
+                    + "<w:p><w:bookmarkStart w:id=\"14\" w:name=\"mm_fieldSubBody\"/><w:fldSimple w:instr=\" MERGEFIELD SectionBody \"><w:r><w:rPr><w:vanish/></w:rPr><w:t>B</w:t></w:r></w:fldSimple>"
+                    + "<w:bookmarkEnd w:id=\"14\"/><w:bookmarkEnd w:id=\"12\"/></w:p>",
+                    "<w:p><w:r><w:t>End of report", "<w:p><w:bookmarkEnd w:id=\"8\"/><w:r><w:t>End of report" },
+                    "mm_fieldSubTitle", "Name\nSectionTitle", "mm_fieldSubBody", "Name\nSectionBody");
+                d.Cli("-template", template, "-cdaFile", "report1.xml", "-out", d["o.docx"]);
+                List<string> p = TestData.Paragraphs(d["o.docx"]);
+                Assert.Equal(new[] { "Fatigue", "Social", "Lives alone." }, p.SkipWhile(x => x != "Fatigue").Take(3));
+                // the sections without subsections lose the copy of the subsection scope
+                Assert.Equal(new[] { "Allergies", "History", "Vitals", "Plan", "Notes" }, TitlesIn(p));
+                Assert.DoesNotContain("T", p);
             }
         }
 
@@ -128,7 +152,7 @@ namespace LORRIRIA.Tests
                 List<string> p = TestData.Paragraphs(d["o.docx"]);
                 Assert.Equal(new[] { "Allergies", "History", "Care Plan" }, TitlesIn(p));
                 Assert.DoesNotContain("Pulse | 72 | Temp | 37.1", p);
-                Assert.Equal(new[] { "Cough", "dry", "Fatigue" }, TestData.Styled(d["o.docx"], "CustomList"));
+                Assert.Equal(new[] { "Cough", "dry", "Fatigue\nSocial: Lives alone." }, TestData.Styled(d["o.docx"], "CustomList"));
             }
         }
 

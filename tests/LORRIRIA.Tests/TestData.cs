@@ -35,6 +35,12 @@ namespace LORRIRIA.Tests
         /// <summary>Zips the template; extra document variables are added to (or replace) its own.</summary>
         public string Template(params string[] nameValue)
         {
+            return Template(new string[0], nameValue);
+        }
+
+        /// <summary>As Template, with each (old, new) pair of edits replaced in word/document.xml first.</summary>
+        public string Template(string[] edits, params string[] nameValue)
+        {
             string path = this["t" + Guid.NewGuid().ToString("N").Substring(0, 6) + ".docx"];
             string root = Path.Combine(Data, "template");
             using (ZipArchive zip = ZipFile.Open(path, ZipArchiveMode.Create))
@@ -43,6 +49,10 @@ namespace LORRIRIA.Tests
                 {
                     string entry = f.Substring(root.Length + 1).Replace('\\', '/');
                     string text = File.ReadAllText(f);
+                    for (int i = 0; entry == "word/document.xml" && i < edits.Length; i += 2)
+                    {
+                        text = text.Replace(edits[i], edits[i + 1]);
+                    }
                     if (entry == "word/settings.xml")
                     {
                         StringBuilder vars = new StringBuilder();
@@ -99,10 +109,15 @@ namespace LORRIRIA.Tests
                 foreach (var e in wd.MainDocumentPart.Document.Body.ChildElements)
                 {
                     if (e is W.Table) list.Add(string.Join(" | ", e.Descendants<W.TableCell>().Select(c => c.InnerText)));
-                    else if (e is W.Paragraph) list.Add(string.Concat(e.Descendants().Select(x => x is W.Text ? x.InnerText : x is W.Break ? "\n" : "")));
+                    else if (e is W.Paragraph) list.Add(Text(e));
                 }
                 return list;
             }
+        }
+
+        static string Text(DocumentFormat.OpenXml.OpenXmlElement paragraph)
+        {
+            return string.Concat(paragraph.Descendants().Select(x => x is W.Text ? x.InnerText : x is W.Break ? "\n" : ""));
         }
 
         /// <summary>The paragraphs of a .docx that have the given paragraph style.</summary>
@@ -112,7 +127,7 @@ namespace LORRIRIA.Tests
             {
                 return wd.MainDocumentPart.Document.Body.Elements<W.Paragraph>()
                     .Where(p => p.ParagraphProperties != null && p.ParagraphProperties.ParagraphStyleId != null && p.ParagraphProperties.ParagraphStyleId.Val == style)
-                    .Select(p => p.InnerText).ToList();
+                    .Select(p => Text(p)).ToList();
             }
         }
 
