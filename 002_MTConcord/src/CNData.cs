@@ -126,7 +126,6 @@ public class CNData
             // One table per day, named with six digits: two each for year, month and day. A new
             // table starts at local midnight.
             string LogTable = DateTime.Now.ToString("yyMMdd");
-            // gRoot_Path must end with a backslash, because the subfolder is appended without one.
             string LogLocation = System.IO.Path.Combine(CNGlobal.gRoot_Path, "System", "Logs", "MTCONCORD");
 
             if (VerifyLogTable(LogTable, LogLocation))

@@ -116,9 +116,6 @@ namespace HstCtrl
             rtb.HideSelection = false;
             rtb.AcceptsTab = true;
             rtb.KeyDown += new KeyEventHandler(rtb_KeyDown);
-            menu.Items.Add("Cut", null, delegate { Cut(); });
-            menu.Items.Add("Copy", null, delegate { Copy(); });
-            menu.Items.Add("Paste", null, delegate { Paste(); });
             menu.Items.Add(headerMenu);
             rtb.ContextMenuStrip = menu;
             Controls.Add(rtb);

@@ -61,7 +61,6 @@ namespace Saxon.Api
             // a document that is not well-formed fails here, as it would when parsed
             XmlDocument doc = new XmlDocument();
             doc.Load(new MemoryStream(node.content));
-            node.text = doc.OuterXml;
             return node;
         }
     }

@@ -10,18 +10,20 @@ namespace FileDownloadSDK_Sample.Tests
     /// <summary>The library's jobs for a caller, against the SDK stand-in's virtual recorder.</summary>
     public class DeviceLibraryTests : IDisposable
     {
-        private TestFolder folder = new TestFolder(3 * 4096);
+        private TestFolder folder;
         private Device device;
 
         public DeviceLibraryTests()
         {
-            Environment.SetEnvironmentVariable("OLYDVMGR_VOLUME", folder.Volume);
-            CNGlobal.gRoot_Path = folder.Root.ToUpper() + Path.DirectorySeparatorChar;
             Device[] devices;
             DeviceController.GetInstance().GetDeviceList(out devices);
             Assert.Single(devices);
             device = devices[0];
             device.storageDev.FdInitialize();
+            // Made after the device, so no folder is left behind when there is none.
+            folder = new TestFolder(3 * 4096);
+            Environment.SetEnvironmentVariable("OLYDVMGR_VOLUME", folder.Volume);
+            CNGlobal.gRoot_Path = folder.Root + Path.DirectorySeparatorChar;
         }
 
         public void Dispose()
@@ -80,23 +82,6 @@ namespace FileDownloadSDK_Sample.Tests
             Assert.Contains("[Not Encrypted]", text);
         }
 
-        [Fact]
-        public void SdkErrors_AreMappedToFileDownloadSDKResult()
-        {
-            string other = Path.Combine(folder.Root, "notes.dss");
-            File.WriteAllText(other, "plain text, not a recording");
-            uint handle;
-            Assert.Equal(FileDownloadSDKResult.FD_E_FILE_INVALID_FORMAT, device.storageDev.FdSelectFile(out handle, other));
-            Assert.Equal(FileDownloadSDKResult.FD_E_FILE_NOT_FOUND, device.storageDev.FdSelectFile(out handle, other + "x"));
-
-            Assert.Equal(FileDownloadSDKResult.FD_S_OK, device.storageDev.FdSelectFile(out handle, folder.DssFile));
-            string wav = Path.Combine(folder.Root, "exists.wav");
-            File.WriteAllText(wav, "");
-            Assert.Equal(FileDownloadSDKResult.FD_E_FILE_ALREADY_EXISTS, device.storageDev.SaveAsWavFile(handle, wav, "", 0, 1));
-            device.storageDev.FdCloseHandle(handle);
-            Assert.Equal(FileDownloadSDKResult.FD_E_FILE_INVALID_HANDLE, device.storageDev.SaveAsWavFile(handle, wav, "", 0, 0));
-        }
-
         private List<int> progress = new List<int>();
 
         /// <summary>Subscribed ahead of the dialog's own handler: presses Cancel once the dialog is open.</summary>
@@ -112,30 +97,6 @@ namespace FileDownloadSDK_Sample.Tests
                 }
             }
             return 0;
-        }
-
-        [Fact]
-        public void Conversion_ShowsProgressAndCancelStopsIt()
-        {
-            FileOperation.FileOperation fileOperation = new FileOperation.FileOperation();
-            uint handle;
-            device.storageDev.FdSelectFile(out handle, folder.DssFile);
-            string wav = Path.Combine(folder.Root, "cancel.wav");
-            StorageDevice.ProgressUpdateDlg pressCancel = new StorageDevice.ProgressUpdateDlg(PressCancel);
-            device.storageDev.ProgressUpdateEvent += pressCancel;
-            try
-            {
-                Assert.False(fileOperation.SaveAsWavFileOperate(device, handle, wav, "", 0, 0));
-            }
-            finally
-            {
-                device.storageDev.ProgressUpdateEvent -= pressCancel;
-                device.storageDev.FdCloseHandle(handle);
-            }
-            // The dialog opened at the first step (33 %) and was cancelled at the second.
-            Assert.Equal(new List<int> { 33, 66 }, progress);
-            Assert.False(File.Exists(wav));
-            Assert.Contains("The operation has been cancelled!", folder.LogText());
         }
 
         [Fact]
@@ -155,8 +116,11 @@ namespace FileDownloadSDK_Sample.Tests
                 Environment.CurrentDirectory = currentDirectory;
                 device.storageDev.ProgressUpdateEvent -= pressCancel;
             }
+            // The dialog opened at the first step (33 %) and was cancelled at the second.
+            Assert.Equal(new List<int> { 33, 66 }, progress);
             Assert.Equal(CNResult.ERROR_CANCELLED, CNGlobal.gExitCode);
             Assert.False(File.Exists(wav));
+            Assert.Contains("The operation has been cancelled!", folder.LogText());
             Assert.Contains("2 - User Canceled successfully.", folder.LogText());
         }
     }

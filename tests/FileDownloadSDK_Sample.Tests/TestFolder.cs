@@ -8,8 +8,9 @@ namespace FileDownloadSDK_Sample.Tests
 {
     /// <summary>
     /// A temporary batch root (ROOT/BIN, as the program expects to run from) and a recorder
-    /// volume with folder A holding one small .dss file. The program logs under the upper-cased
-    /// root (CNGlobal), which is removed as well.
+    /// volume with folder A holding one small .dss file. CNGlobal upper-cases the working folder
+    /// before it takes its root from it, so the tree lies under an all-upper-case path:
+    /// /TMP/FDSDK-&lt;ID&gt;, and the log lands in it.
     /// </summary>
     public sealed class TestFolder : IDisposable
     {
@@ -20,7 +21,7 @@ namespace FileDownloadSDK_Sample.Tests
 
         public TestFolder(int payloadSize = 3000)
         {
-            Root = Path.Combine(Path.GetTempPath(), "fdsdk" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            Root = Path.Combine(Path.GetTempPath().ToUpper(), "FDSDK-" + Guid.NewGuid().ToString("N").ToUpper());
             Bin = Path.Combine(Root, "BIN");
             Volume = Path.Combine(Root, "volume");
             Directory.CreateDirectory(Bin);
@@ -29,14 +30,9 @@ namespace FileDownloadSDK_Sample.Tests
             File.WriteAllBytes(DssFile, Dss("JSMITH", "00000042", "250314093000", "250314093130", "000130", payloadSize));
         }
 
-        public string LogFolder
-        {
-            get { return Path.Combine(Root.ToUpper(), "system", "logs", "MTCONVERTDSS"); }
-        }
-
         public string LogText()
         {
-            string file = Path.Combine(LogFolder, DateTime.Now.ToString("yyMMdd") + ".LOG");
+            string file = Path.Combine(Root, "system", "logs", "MTCONVERTDSS", DateTime.Now.ToString("yyMMdd") + ".LOG");
             return File.Exists(file) ? File.ReadAllText(file) : "";
         }
 
@@ -60,24 +56,12 @@ namespace FileDownloadSDK_Sample.Tests
 
         public void Dispose()
         {
-            Directory.Delete(Root, true);
-            string upper = Root.ToUpper();
-            if (upper != Root && Directory.Exists(upper))
+            try
             {
-                Directory.Delete(upper, true);
-                // Remove the upper-cased temp folder too when nothing else is in it.
-                string parent = Path.GetDirectoryName(upper);
-                try
-                {
-                    if (Directory.Exists(parent) && Directory.GetFileSystemEntries(parent).Length == 0)
-                    {
-                        Directory.Delete(parent);
-                    }
-                }
-                catch (IOException)
-                {
-                    // Another test's tree arrived in it meanwhile.
-                }
+                Directory.Delete(Root, true);
+            }
+            catch (IOException)
+            {
             }
         }
     }

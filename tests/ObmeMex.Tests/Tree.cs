@@ -12,8 +12,8 @@ using ObmeMexSample;
 namespace ObmeMex.Tests
 {
     /// <summary>
-    /// A sample tree in a folder /TMP/OBMEMEX-&lt;ID&gt; (removed on Dispose, with /TMP when left empty)
-    /// with the test driver in BIN. ObmeMex upper-cases the folder it starts from, so the whole
+    /// A sample tree in a folder /TMP/OBMEMEX-&lt;ID&gt; (removed on Dispose; /TMP, which other test
+    /// projects use at the same time, stays) with the test driver in BIN. ObmeMex upper-cases the folder it starts from, so the whole
     /// absolute path is upper case. The driver is started from BIN, so ObmeMex finds its root as it
     /// does when the host starts it.
     /// </summary>
@@ -126,10 +126,6 @@ namespace ObmeMex.Tests
             try
             {
                 Directory.Delete(Dir, true);
-                if (Directory.GetFileSystemEntries(Top).Length == 0)
-                {
-                    Directory.Delete(Top);
-                }
             }
             catch (IOException)
             {

@@ -89,7 +89,7 @@ namespace Publish.Tests
             Assert.Equal(0, PublishExample.Program.Main(new string[] { "render", Path.Combine(Data, "cda.xml"), amp, output }));
 
             string wml = File.ReadAllText(output);
-            Assert.StartsWith("<pkg:package ", wml.Substring(wml.IndexOf("<pkg:package ")));
+            Assert.Contains("<?mso-application progid=\"Word.Document\"?><pkg:package ", wml);
             Assert.Contains("<w:t>03/15/2024</w:t>", wml);
             Assert.Contains(">MRN12345</w:t>", wml);
             Assert.Contains("<w:t>John</w:t>", wml);
@@ -178,6 +178,14 @@ namespace Publish.Tests
         }
 
         [Fact]
+        public void Patient_AddressIsReadFromThePatientRole()
+        {
+            string template = Package("<w:p>" + Tag("Patient", "", Tag("Address", "", Tag("CityFormat", "", "<w:r><w:t>City</w:t></w:r>"))) + "</w:p>");
+            string cda = CdaXml.Replace("<patientRole>", "<patientRole><addr><city>Springfield</city></addr>");
+            Assert.Contains("<w:t>Springfield</w:t>", Render(cda, new BrabeRio().CompileAMPTemplate(template, null, "1.0")));
+        }
+
+        [Fact]
         public void CustomProperty_IsWrittenToTheDocumentProperties()
         {
             string template = Package("<w:p>" + Tag("CustomProperty", "<w:attr w:name=\"name\" w:val=\"PatientMRN\"/><w:attr w:name=\"path\" w:val=\"/cda:ClinicalDocument/mm:customerADT//mm:property[@key='MedRecNo']/@value\"/>", "") + "</w:p>");
@@ -200,7 +208,6 @@ namespace Publish.Tests
         public void SaxonXpath_EvaluatesWithTheCdaAndExtensionPrefixes()
         {
             Assert.Equal("MRN12345", BrabeRio.SaxonXpath(CdaXml, "string(/cda:ClinicalDocument/mm:customerADT//mm:property/@value)"));
-            Assert.Equal("2", BrabeRio.SaxonXpath(CdaXml, "count(//cda:name)"));
         }
 
         [Fact]

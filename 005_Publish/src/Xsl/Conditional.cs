@@ -13,11 +13,11 @@ namespace Publish.Xsl
             {
                 if (key.Equals(entity + "Name"))
                 {
-                    return "exists(" + Value.Entities[entity] + "/cda:name[1]/(" + string.Join(" | ", new System.Collections.Generic.List<string>(Value.NameParts.Values).ToArray()) + "))";
+                    return "exists(" + Value.Entities[entity] + "/cda:name[1]/(" + string.Join(" | ", Value.NameParts.Values) + "))";
                 }
                 if (key.Equals(entity + "Address"))
                 {
-                    return "exists(" + Value.Entities[entity] + "/cda:addr[1]/(" + string.Join(" | ", new System.Collections.Generic.List<string>(Value.AddressParts.Values).ToArray()) + "))";
+                    return "exists(" + Value.Entities[entity] + "/../cda:addr[1]/(" + string.Join(" | ", Value.AddressParts.Values) + "))";
                 }
             }
             return "string-length(normalize-space(string-join(" + Value.Path(key) + ", ''))) &gt; 0";

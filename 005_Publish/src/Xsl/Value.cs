@@ -7,7 +7,8 @@ namespace Publish.Xsl
     /// The CDA value printed for a tag or a tag's part. Keys are the element name followed by the
     /// format name, as in "AuthorLastFormat"; a name or address key without a part ("AuthorName")
     /// gives the text held directly in the element. Author and Patient read from the document
-    /// root, RelatedEntity from the participant passed in as $Context.
+    /// root, RelatedEntity from the participant passed in as $Context. An address is read from
+    /// the role that holds the person (patientRole, assignedAuthor, associatedEntity).
     /// </summary>
     internal static class Value
     {
@@ -46,7 +47,7 @@ namespace Publish.Xsl
                 }
                 if (part.Equals("Address"))
                 {
-                    return "normalize-space(string-join(" + entity.Value + "/cda:addr[1]/text(), ' '))";
+                    return "normalize-space(string-join(" + entity.Value + "/../cda:addr[1]/text(), ' '))";
                 }
                 if (NameParts.ContainsKey(part))
                 {
@@ -54,7 +55,7 @@ namespace Publish.Xsl
                 }
                 if (AddressParts.ContainsKey(part))
                 {
-                    return entity.Value + "/cda:addr[1]/" + AddressParts[part];
+                    return entity.Value + "/../cda:addr[1]/" + AddressParts[part];
                 }
             }
             throw new ArgumentException("No CDA value for " + key);

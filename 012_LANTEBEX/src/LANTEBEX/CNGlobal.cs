@@ -643,12 +643,12 @@ namespace LANTEBEX
             LogLocalFYI("Host Root Path:" + gHostRoot_Path);
             LogLocalFYI("Host Root ADS Path:" + gHostRoot_ADS_Path);
 
-            gPublic_Path = Path.Combine(gRoot_Path, "public") + Path.DirectorySeparatorChar;
-            gSystem_Path = Path.Combine(gRoot_Path, "system") + Path.DirectorySeparatorChar;
+            gPublic_Path = gRoot_Path + @"public\";
+            gSystem_Path = gRoot_Path + @"system\";
             gShared_Path = Path.Combine(gRoot_Path, "system", "shared") + Path.DirectorySeparatorChar;
             gUsers_Path = Path.Combine(gRoot_Path, "system", "users") + Path.DirectorySeparatorChar;
-            gSites_Path = Path.Combine(gRoot_Path, "system", "sites") + Path.DirectorySeparatorChar;
-            gVoicefile_Path = Path.Combine(gRoot_Path, "system", "voice") + Path.DirectorySeparatorChar;
+            gSites_Path = gRoot_Path + @"system\sites\";
+            gVoicefile_Path = gRoot_Path + @"system\voice\";
 
             gWorkFile_Path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "IxdeLio") + Path.DirectorySeparatorChar;
             LogLocalFYI("Work File Path (AppData): " + gWorkFile_Path);

@@ -40,17 +40,7 @@ namespace ObmeMex
         /// </summary>
         public bool CheckDateFields()
         {
-            DateTime d;
-            foreach (CNDefFields f in this.fields)
-            {
-                string value = (f._VALUE ?? string.Empty).Trim();
-                if (f._DATEFIELD && value.Length > 0 && value != f._UNKOWNVAL && !DateTime.TryParse(value, out d))
-                {
-                    MessageBox.Show(f._PROMPT + " is not a valid date.", "Verify Report Data", MessageBoxButtons.OK, MessageBoxIcon.Stop);
-                    return false;
-                }
-            }
-            return true;
+            return CheckFields(true);
         }
 
         /// <summary>
@@ -58,13 +48,19 @@ namespace ObmeMex
         /// </summary>
         public bool VerifyData()
         {
+            return CheckFields(false);
+        }
+
+        private bool CheckFields(bool dates)
+        {
             DateTime d;
             foreach (CNDefFields f in this.fields)
             {
                 string value = (f._VALUE ?? string.Empty).Trim();
-                if (f._TIMEFIELD && !f._DATEFIELD && value.Length > 0 && value != f._UNKOWNVAL && !DateTime.TryParse("2000-01-01 " + value, out d))
+                bool field = dates ? f._DATEFIELD : f._TIMEFIELD && !f._DATEFIELD;
+                if (field && value.Length > 0 && value != f._UNKOWNVAL && !DateTime.TryParse(dates ? value : "2000-01-01 " + value, out d))
                 {
-                    MessageBox.Show(f._PROMPT + " is not a valid time.", "Verify Report Data", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                    MessageBox.Show(f._PROMPT + (dates ? " is not a valid date." : " is not a valid time."), "Verify Report Data", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     return false;
                 }
             }

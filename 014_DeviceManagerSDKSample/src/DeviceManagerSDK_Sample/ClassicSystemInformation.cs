@@ -13,15 +13,11 @@ namespace DeviceManagerSDK_Sample
 
 		public event DelegateAuthorIDChangeNotify AuthorIDChangeNotify;
 
-		private IOLDMOlympusDeviceInfo olympusInterface;
 		private IOLDMGeneralMenuInfo generalMenuInterface;
-		private RecorderInformation recorderInformationClass;
 
 		public ClassicSystemInformation(IOLDMOlympusDeviceInfo olympusInfo, IOLDMGeneralMenuInfo generalMenu, RecorderInformation recorderInformation)
 		{
-			olympusInterface = olympusInfo;
 			generalMenuInterface = generalMenu;
-			recorderInformationClass = recorderInformation;
 		}
 
 		public void Dispose()

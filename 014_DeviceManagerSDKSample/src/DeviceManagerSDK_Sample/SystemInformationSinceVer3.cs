@@ -15,15 +15,11 @@ namespace DeviceManagerSDK_Sample
 		public event DelegateAuthorIDChangeNotify AuthorIDChangeNotify;
 		public event DelegateChangeActiveMedia ActiveMediaChangeNotify;
 
-		private IOLDMOlympusDeviceInfo olympusInterface;
 		private IOLDMBasicGeneralSetting basicGeneralInterface;
-		private RecorderInformation recorderInformationClass;
 
 		public SystemInformationSinceVer3(IOLDMOlympusDeviceInfo olympusInfo, IOLDMBasicGeneralSetting basicGeneral, RecorderInformation recorderInformation)
 		{
-			olympusInterface = olympusInfo;
 			basicGeneralInterface = basicGeneral;
-			recorderInformationClass = recorderInformation;
 		}
 
 		/// <summary>

@@ -310,7 +310,6 @@ namespace ObmeMexDriver
                         Click(Find(d, "btnOK"));
                         return true;
                     });
-                    Do(() => Out("alltext: " + Editor.GetAllText().Replace("\n", "/")));
                     Do(() => Menu("mnuFileSave"));
                     Answer("Are you sure you want to Save?", "Yes");
                     break;
