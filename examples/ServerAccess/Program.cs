@@ -69,9 +69,9 @@ namespace ServerAccessExample
 			AuthorProfile profile = new AuthorProfile();
 			profile.externalId = "P1";
 			profile.name = EntityNameTools.construct("Ann", "B", "Smith", "Dr");
-			authors.saveAuthorProfile(facilityId, profile);
-			ObjectId authorId = authors.getAuthorProfileForExternalId(facilityId, "P1").objectId;
-			Console.WriteLine("author P1: " + ObjectIdTools.toString(authorId));
+			ObjectId authorId = authors.saveAuthorProfile(facilityId, profile);
+			Console.WriteLine("saved author: " + ObjectIdTools.toString(authorId));
+			Console.WriteLine("author P1: " + authors.getAuthorProfileForExternalId(facilityId, "P1").name.given);
 			Console.WriteLine("author: " + authors.getAuthorProfile(authorId).name.family);
 			Console.WriteLine("author (cached): " + authors.getAuthorProfile(authorId).name.family);
 			Console.WriteLine("renamed P1 to P2: " + ObjectIdTools.toString(authors.updateExternalId(facilityId, "P1", "P2")));
@@ -91,7 +91,6 @@ namespace ServerAccessExample
 			NormalTextRepositoryServiceCache normalTexts = new NormalTextRepositoryServiceCache(url + "NormalTextRepository", user, pwd);
 			Console.WriteLine("has normal text repository: " + normalTexts.hasNormalTextRepository(normalTextRepository));
 			NormalText text = new NormalText();
-			text.externalId = "chest";
 			text.content = "Chest clear.";
 			ObjectId textId = normalTexts.saveNormalText(normalTextRepository, text);
 			Console.WriteLine("normal text: " + normalTexts.getNormalText(textId).content);
@@ -147,11 +146,11 @@ namespace ServerAccessExample
 					else if (o is BLWebService.ObjectId)
 						Console.Write(" " + ObjectIdTools.toString((BLWebService.ObjectId)o));
 					else if (o is ContentDescriptor)
-						Console.Write(" " + ((ContentDescriptor)o).externalId);
+						Console.Write(" " + ObjectIdTools.toString(((ContentDescriptor)o).objectId));
 					else if (o is BLWebService.ContentDescriptor)
 						Console.Write(" " + ((BLWebService.ContentDescriptor)o).externalId);
 					else if (o is NormalTextDescriptor)
-						Console.Write(" " + ((NormalTextDescriptor)o).externalId);
+						Console.Write(" " + ObjectIdTools.toString(((NormalTextDescriptor)o).objectId));
 				}
 			Console.WriteLine();
 		}

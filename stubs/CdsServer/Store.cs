@@ -39,7 +39,6 @@ namespace CdsServer
 		public string DocumentId;
 		public string Editing;
 		public string Typing;
-		public string Fields;
 	}
 
 	class Model
@@ -96,7 +95,6 @@ namespace CdsServer
 						job.DocumentId = e.HasAttribute("documentId") ? SeedId(e.GetAttribute("documentId")) : null;
 						job.Editing = Text(e, "editing");
 						job.Typing = Text(e, "typing");
-						job.Fields = "";
 						jobs[id] = job;
 						break;
 					case "documentModel":
@@ -223,7 +221,6 @@ namespace CdsServer
 			job.Id = NewId("Job");
 			job.ExternalId = Text(fields, "externalId");
 			job.State = DEFINED;
-			job.Fields = fields.InnerXml;
 			jobs[job.Id] = job;
 			return job;
 		}

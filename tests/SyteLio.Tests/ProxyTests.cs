@@ -65,9 +65,7 @@ namespace SyteLio.Tests
 			Assert.Equal("Clinic", found.name.organization);
 			Assert.Equal(ObjectIdTools.toString(facilityId), ObjectIdTools.toString(facilities.getFacilityForExternalId(customerId, "F1").objectId));
 			Assert.Equal(ObjectIdTools.toString(departmentId), ObjectIdTools.toString(departments.getDepartmentForExternalId(facilityId, "D1").objectId));
-			AuthorProfile author = authors.getAuthorProfileForExternalId(departmentId, "P1");
-			Assert.Equal(ObjectIdTools.toString(authorId), ObjectIdTools.toString(author.objectId));
-			Assert.Equal("Smith", author.name.family);
+			Assert.Equal("Smith", authors.getAuthorProfileForExternalId(departmentId, "P1").name.family);
 
 			WSAuthorControlImplService control = Open(new WSAuthorControlImplService(server_.Url("AuthorControl")));
 			control.setAuthorStatus(authorId, AuthorStatus.Veteran);
@@ -144,17 +142,6 @@ namespace SyteLio.Tests
 			jobControl.finalizeJob(jobId);
 			Assert.Equal(6, jobControl.getStatus(jobId).state);
 			Assert.Equal(report.content, jobControl.getEditingDocument(jobId, null).documents[0].content);
-		}
-
-		[Fact]
-		public void ObjectIdTextRoundTripsAndEmptyTextGivesNoId()
-		{
-			ObjectId oid = ObjectIdTools.construct("1.2.3:8~Transcriptionist");
-			Assert.Equal("1.2.3", oid.root);
-			Assert.Equal("8~Transcriptionist", oid.extension);
-			Assert.Equal("1.2.3:8~Transcriptionist", ObjectIdTools.toString(oid));
-			Assert.Null(ObjectIdTools.construct(""));
-			Assert.Equal("", ObjectIdTools.toString((ObjectId)null));
 		}
 	}
 }

@@ -44,8 +44,7 @@ namespace SyteLio.Tests
 			AuthorServiceCache authors = new AuthorServiceCache(server_.Url("AuthorSet"), server_.Url("AuthorControl"), "u", "p");
 			AuthorProfile profile = new AuthorProfile();
 			profile.externalId = "P1";
-			authors.saveAuthorProfile(facility_, profile);
-			ObjectId author = authors.getAuthorProfileForExternalId(facility_, "P1").objectId;
+			ObjectId author = authors.saveAuthorProfile(facility_, profile);
 
 			Assert.Equal("P1", authors.getAuthorProfile(author).externalId);
 			Assert.Equal("P1", authors.getAuthorProfile(author).externalId);
@@ -99,11 +98,10 @@ namespace SyteLio.Tests
 			NormalTextRepositoryServiceCache normalTexts = new NormalTextRepositoryServiceCache(server_.Url("NormalTextRepository"), "u", "p");
 			ObjectId repository = ObjectIdTools.construct("1.2.3.7:7~NormalText");
 			NormalText text = new NormalText();
-			text.externalId = "chest";
 			text.content = "Chest clear.";
 			ObjectId saved = normalTexts.saveNormalText(repository, text);
 			Assert.Equal("Chest clear.", normalTexts.getNormalText(saved).content);
-			Assert.Equal("chest", normalTexts.listContent(repository)[0].externalId);
+			Assert.Equal(ObjectIdTools.toString(saved), ObjectIdTools.toString(normalTexts.listContent(repository)[0].objectId));
 			Assert.NotNull(normalTexts.buildBundle(repository).objectId);
 			normalTexts.deleteNormalText(saved);
 			Assert.Empty(normalTexts.listContent(repository));
@@ -128,7 +126,7 @@ namespace SyteLio.Tests
 
 			Assert.Equal("8~Vocabulary", catalog.listServicesBelow("Vocab", company)[0].extension);
 			Assert.Equal(2, catalog.listMultipleServicesBelow(new string[] { "NormalText", "Vocabulary" }, company).Length);
-			Assert.Equal("1.2.3:3", ObjectIdTools.toString(catalog.getDataPartitionContentBelow(company)[1].objectId));
+			Assert.Equal("F1", catalog.getDataPartitionContentBelow(company)[1].externalId);
 		}
 
 		[Fact]
