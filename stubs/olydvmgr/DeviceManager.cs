@@ -2,14 +2,12 @@
 // one virtual storage recorder (see VirtualRecorder.cs) and never raises connect or disconnect
 // notifications, since nothing is plugged in or out.
 using System;
-using System.Runtime.InteropServices;
 
 namespace olydvmgr
 {
     public class COLDeviceManagerClass : IOLDeviceManager
     {
         private static COLDMDevice virtualDevice = new COLDMDevice(1, new VirtualRecorder());
-        private IOLDMDeviceNotification notification;
         private uint lastCookie = 0;
 
         public void EnumDevices(ref COLDMEnumDevice enumDevice)
@@ -21,23 +19,18 @@ namespace olydvmgr
         {
             if (deviceHandle != virtualDevice.DeviceHandle)
             {
-                throw new COMException("No device with this handle.", unchecked((int)FdError.NO_DEVICE));
+                throw FdError.Error(FdError.NO_DEVICE, "No device with this handle.");
             }
             device = virtualDevice;
         }
 
         public void Advise(IOLDMDeviceNotification notification, ref uint cookie)
         {
-            this.notification = notification;
             cookie = ++lastCookie;
         }
 
         public void Unadvise(uint cookie)
         {
-            if (cookie == lastCookie)
-            {
-                notification = null;
-            }
         }
     }
 
