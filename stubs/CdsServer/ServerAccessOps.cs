@@ -37,21 +37,16 @@ namespace CdsServer
 				case "AuthorSet.updateExternalId":
 				case "FacilitySet.updateExternalId":
 				{
-					string kind = service == "AuthorSet" ? "author" : "facility";
-					foreach (Entity e in entities.Values)
-						if (e.Kind == kind && e.Parent == parent && e.ExternalId == Text(call, "currentId"))
-						{
-							e.ExternalId = Text(call, "newId");
-							XmlDocument doc = new XmlDocument();
-							XmlElement fields = doc.CreateElement("f");
-							fields.InnerXml = e.Fields;
-							XmlElement eid = Param(fields, "externalId");
-							if (eid != null)
-								eid.InnerText = e.ExternalId;
-							e.Fields = fields.InnerXml;
-							return OidXml(op + "Return", e.Id);
-						}
-					throw new CdsFault("java.util.NoSuchElementException: no " + kind + " " + Text(call, "currentId") + " below " + parent);
+					Entity e = FindForExternalId(call, "currentId", service == "AuthorSet" ? "author" : "facility");
+					e.ExternalId = Text(call, "newId");
+					XmlDocument doc = new XmlDocument();
+					XmlElement fields = doc.CreateElement("f");
+					fields.InnerXml = e.Fields;
+					XmlElement eid = Param(fields, "externalId");
+					if (eid != null)
+						eid.InnerText = e.ExternalId;
+					e.Fields = fields.InnerXml;
+					return OidXml(op + "Return", e.Id);
 				}
 				case "AuthorSet.getAuthorProfile":
 					return EntityXml("getAuthorProfileReturn", FindEntity(Key(Param(call, "authorId")), "author"));

@@ -52,7 +52,6 @@ namespace CdsServer
 	class Media
 	{
 		public string Id;
-		public string Owner;
 		public string ExternalId;
 		public int Format;
 		public byte[] Audio;
@@ -168,9 +167,8 @@ namespace CdsServer
 					string code = Text(Param(call, "worktype"), "code");
 					foreach (Model m in models)
 						if (m.Code == code)
-							return "<getMatchingCompleteModelReturn><content>" + Esc(m.Content) + "</content><worktype><code>" + Esc(m.Code)
-								+ "</code><codeSystem>" + Esc(m.CodeSystem) + "</codeSystem><displayName>" + Esc(m.DisplayName)
-								+ "</displayName></worktype></getMatchingCompleteModelReturn>";
+							return "<getMatchingCompleteModelReturn><content>" + Esc(m.Content) + "</content><worktype>"
+								+ CodeXml(m.Code, m.CodeSystem, m.DisplayName) + "</worktype></getMatchingCompleteModelReturn>";
 					throw new CdsFault("java.util.NoSuchElementException: no document model for worktype " + code);
 				}
 				case "CustomerSet.saveCustomer":
@@ -199,7 +197,6 @@ namespace CdsServer
 				{
 					Media m = new Media();
 					m.Id = NewId("Media");
-					m.Owner = Key(Param(call, "owner"));
 					m.ExternalId = Text(call, "externalId");
 					m.Format = int.Parse(Text(call, "format"));
 					m.Audio = Convert.FromBase64String(Text(call, "audio") ?? "");
@@ -273,8 +270,13 @@ namespace CdsServer
 
 		Entity FindForExternalId(XmlElement call, string kind)
 		{
+			return FindForExternalId(call, "externalId", kind);
+		}
+
+		Entity FindForExternalId(XmlElement call, string idParam, string kind)
+		{
 			string parent = Key(Param(call, "parentId"));
-			string externalId = Text(call, "externalId");
+			string externalId = Text(call, idParam);
 			foreach (Entity e in entities.Values)
 				if (e.Kind == kind && e.Parent == parent && e.ExternalId == externalId)
 					return e;
