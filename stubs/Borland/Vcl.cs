@@ -38,7 +38,7 @@ namespace Borland.Vcl
 		public string ReadString(string Section, string Ident, string Default)
 		{
 			List<string> lines = ReadLines();
-			int line = FindKey(lines, Section, Ident, FindSection(lines, Section));
+			int line = FindKey(lines, Ident, FindSection(lines, Section));
 			if (line < 0)
 			{
 				return Default;
@@ -51,7 +51,7 @@ namespace Borland.Vcl
 			List<string> lines = ReadLines();
 			string entry = Ident.Trim() + "=" + (Value ?? "");
 			int section = FindSection(lines, Section);
-			int line = FindKey(lines, Section, Ident, section);
+			int line = FindKey(lines, Ident, section);
 			if (line >= 0)
 			{
 				lines[line] = entry;
@@ -108,7 +108,7 @@ namespace Borland.Vcl
 		}
 
 		/// <summary> Index of the key's line in the section that starts at line section, or -1. </summary>
-		private static int FindKey(List<string> lines, string Section, string Ident, int section)
+		private static int FindKey(List<string> lines, string Ident, int section)
 		{
 			if (section < 0)
 			{

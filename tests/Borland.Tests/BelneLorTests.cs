@@ -47,7 +47,8 @@ namespace Borland.Tests
 				Assert.Equal("0", second["Status"]);
 				Assert.NotEqual(done["MM_Job_No"], second["MM_Job_No"]);
 				Assert.Equal(done["MM_Customer_No"], second["MM_Customer_No"]);
-				List<string> more = folder.Requests().GetRange(requests.Count, folder.Requests().Count - requests.Count);
+				List<string> all = folder.Requests();
+				List<string> more = all.GetRange(requests.Count, all.Count - requests.Count);
 				Assert.DoesNotContain(more, line => line.IndexOf("Set ") >= 0);
 				Assert.Contains("JobControl saveJob", more);
 				Assert.Contains("JobControl startJob", more);
