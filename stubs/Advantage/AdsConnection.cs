@@ -19,10 +19,6 @@ namespace Advantage.Data.Provider
         private SqliteConnection m_Sqlite;
         private Dictionary<string, string> m_Attached = new Dictionary<string, string>();
 
-        public AdsConnection()
-        {
-        }
-
         public AdsConnection(string connectionString)
         {
             ConnectionString = connectionString;

@@ -81,10 +81,9 @@ namespace Advantage.Data.Provider
         {
             DataTable schema = new DataTable("SchemaTable");
             schema.Columns.Add("ColumnName", typeof(string));
-            schema.Columns.Add("ColumnOrdinal", typeof(int));
             schema.Columns.Add("DataType", typeof(Type));
             for (int i = 0; i < m_Names.Count; i++)
-                schema.Rows.Add(m_Names[i], i, AdsValue.FieldType(m_Types[i]));
+                schema.Rows.Add(m_Names[i], AdsValue.FieldType(m_Types[i]));
             return schema;
         }
 
@@ -117,8 +116,7 @@ namespace Advantage.Data.Provider
     {
         public enum FilterOption
         {
-            IgnoreFilters,
-            RespectFilters
+            IgnoreFilters
         }
 
         private AdsConnection m_Connection;
@@ -164,8 +162,6 @@ namespace Advantage.Data.Provider
 
         public int GetRecordCount(FilterOption option)
         {
-            if (option == FilterOption.RespectFilters)
-                return m_Rows.Count;
             using (SqliteCommand cmd = new SqliteCommand("SELECT COUNT(*) FROM " + m_Table, m_Connection.Sqlite))
             {
                 return Convert.ToInt32(cmd.ExecuteScalar());
