@@ -586,7 +586,6 @@ namespace Microsoft.Office.Interop.Word
     {
         Document doc_;
         int section_;
-        bool restart_;
 
         internal PageNumbers(Document doc, int section)
         {
@@ -598,7 +597,6 @@ namespace Microsoft.Office.Interop.Word
         {
             set
             {
-                restart_ = value;
                 if (!value) doc_.pageStart_.Remove(section_);
                 else if (!doc_.pageStart_.ContainsKey(section_)) doc_.pageStart_[section_] = 1;
             }
@@ -606,7 +604,7 @@ namespace Microsoft.Office.Interop.Word
 
         public int StartingNumber
         {
-            set { if (restart_ || doc_.pageStart_.ContainsKey(section_)) doc_.pageStart_[section_] = value; }
+            set { if (doc_.pageStart_.ContainsKey(section_)) doc_.pageStart_[section_] = value; }
         }
     }
 }

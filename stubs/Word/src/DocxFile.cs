@@ -228,7 +228,7 @@ namespace Microsoft.Office.Interop.Word
             W.Body body_;
             W.SectionProperties last_;
             int section_ = 1;
-            int nextId_ = 0;
+            Dictionary<Bookmark, string> ids_ = new Dictionary<Bookmark, string>();
 
             public Writer(Document doc, W.Body body, W.SectionProperties last)
             {
@@ -304,10 +304,9 @@ namespace Microsoft.Office.Interop.Word
 
             string Id(Bookmark b)
             {
-                if (!ids_.ContainsKey(b)) ids_[b] = (nextId_++).ToString();
+                if (!ids_.ContainsKey(b)) ids_[b] = ids_.Count.ToString();
                 return ids_[b];
             }
-            Dictionary<Bookmark, string> ids_ = new Dictionary<Bookmark, string>();
 
             W.ParagraphProperties ParaProps(Fmt f, bool sectionBreak)
             {
@@ -462,8 +461,7 @@ namespace Microsoft.Office.Interop.Word
         static string Rtf(Document doc)
         {
             StringBuilder sb = new StringBuilder("{\\rtf1\\ansi\\deff0{\\fonttbl{\\f0 Times New Roman;}}\n");
-            Action<int, int> para = null;
-            para = (s, e) =>
+            Action<int, int> para = (s, e) =>
             {
                 Runs(doc, s, e, (txt, f) =>
                 {

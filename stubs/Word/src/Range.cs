@@ -332,8 +332,7 @@ namespace Microsoft.Office.Interop.Word
                 return found_;
             }
 
-            int start = selection_ ? span_.Start : span_.Start;
-            int[] hit = Next(what, start, hi, matchCase, hidden);
+            int[] hit = Next(what, span_.Start, hi, matchCase, hidden);
             if (hit == null && wrap) hit = Next(what, 0, hi, matchCase, hidden);
             if (hit != null)
             {
