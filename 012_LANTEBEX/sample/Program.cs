@@ -19,7 +19,7 @@ namespace ObmeMexSample
             string root = Path.GetFullPath(args[0]);
             string hostUrl = args.Length > 1 ? args[1] : "http://127.0.0.1:8080/";
             SampleTree.Make(root, hostUrl + "search?q=", Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "IxdeLio"));
-            Console.WriteLine("xvfb-run -a mono " + Path.Combine(Path.Combine(root, "BIN"), "ObmeMex.exe") + " " + string.Join(" ", SampleTree.Args(hostUrl)));
+            Console.WriteLine("xvfb-run -a mono " + Path.Combine(root, "BIN", "ObmeMex.exe") + " " + string.Join(" ", SampleTree.Args(hostUrl)));
             return 0;
         }
     }

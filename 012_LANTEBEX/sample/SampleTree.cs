@@ -32,11 +32,7 @@ namespace ObmeMexSample
 
         public static string Dir(params string[] parts)
         {
-            string d = parts[0];
-            for (int i = 1; i < parts.Length; i++)
-            {
-                d = Path.Combine(d, parts[i]);
-            }
+            string d = Path.Combine(parts);
             Directory.CreateDirectory(d);
             return d;
         }

@@ -1,7 +1,9 @@
 // Stand-in for the vendor's report file format, shared by HstEd and the renderer. A report is
 // <Report><Preamble/><Text/><Rtf/><JobData Group Name Value Type/>*</Report>: Text is the plain
-// text, Rtf (written on save) keeps the formatting and wins over Text when both are present.
+// text, Rtf (written on save) keeps the formatting and wins over Text when both are present. The
+// Preamble is only read: on save it is part of the text.
 using System.Collections.Generic;
+using System.Windows.Forms;
 using System.Xml.Linq;
 
 namespace HstCtrl
@@ -27,14 +29,24 @@ namespace HstCtrl
             return r;
         }
 
+        /// <summary>
+        /// Puts the report in the box: its Rtf, else its plain text.
+        /// </summary>
+        public void ShowIn(RichTextBox rtb)
+        {
+            if (Rtf.Length > 0)
+            {
+                rtb.Rtf = Rtf;
+            }
+            else
+            {
+                rtb.Text = Text;
+            }
+        }
+
         public void Save(string path)
         {
-            XElement root = new XElement("Report");
-            if (Preamble.Length > 0)
-            {
-                root.Add(new XElement("Preamble", Preamble));
-            }
-            root.Add(new XElement("Text", Text), new XElement("Rtf", Rtf));
+            XElement root = new XElement("Report", new XElement("Text", Text), new XElement("Rtf", Rtf));
             foreach (HstEd.CJobData j in JobData)
             {
                 root.Add(new XElement("JobData", new XAttribute("Group", j.sGroup ?? ""), new XAttribute("Name", j.sName ?? ""), new XAttribute("Value", j.sValue ?? ""), new XAttribute("Type", j.sType ?? "")));

@@ -84,9 +84,9 @@ namespace MTRSDHELPER
         /// </summary>
         static string FindUserFile(string folder, string name)
         {
-            foreach (string user in Directory.GetDirectories(Path.Combine(Path.Combine(root, "system"), "users")))
+            foreach (string user in Directory.GetDirectories(Path.Combine(root, "system", "users")))
             {
-                string file = Path.Combine(Path.Combine(user, folder), name);
+                string file = Path.Combine(user, folder, name);
                 if (File.Exists(file))
                 {
                     return file;
@@ -101,7 +101,7 @@ namespace MTRSDHELPER
         /// </summary>
         static string CloneReport(string scribe, string folder, string reportKey)
         {
-            string location = Path.Combine(Path.Combine(Path.Combine(Path.Combine(root, "system"), "users"), scribe), folder);
+            string location = Path.Combine(root, "system", "users", scribe, folder);
             using (AdsConnection conn = new AdsConnection("ServerType=LOCAL;Data Source = " + location))
             {
                 conn.Open();
@@ -136,7 +136,7 @@ namespace MTRSDHELPER
 
         static void Log(string line)
         {
-            string folder = Path.Combine(Path.Combine(Path.Combine(root, "system"), "logs"), "MTRSDHELPER");
+            string folder = Path.Combine(root, "system", "logs", "MTRSDHELPER");
             Directory.CreateDirectory(folder);
             File.AppendAllText(Path.Combine(folder, DateTime.Now.ToString("yyMMdd") + ".LOG"), DateTime.Now.ToString("HH:mm:ss") + " " + line + Environment.NewLine);
         }

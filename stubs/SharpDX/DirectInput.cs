@@ -10,18 +10,12 @@ namespace SharpDX.DirectInput
 {
     public enum DeviceType
     {
-        Device = 17,
-        Mouse = 18,
-        Keyboard = 19,
-        Joystick = 20,
-        Gamepad = 21
+        Device = 17
     }
 
-    [Flags]
     public enum DeviceEnumerationFlags
     {
-        AllDevices = 0,
-        AttachedOnly = 1
+        AllDevices = 0
     }
 
     public enum JoystickOffset

@@ -25,12 +25,12 @@ namespace ObmeMex.Tests
         public string Config;
         public string Output = "";
 
-        public Tree(string searchUrl = "SEARCH/Q=")
+        public Tree()
         {
             Dir = Path.Combine(Top, "OBMEMEX-" + Guid.NewGuid().ToString("N").ToUpper());
             Root = Path.Combine(Dir, "ROOT");
             Config = Path.Combine(Dir, "cfg");
-            SampleTree.Make(Root, searchUrl, Path.Combine(Config, "IxdeLio"));
+            SampleTree.Make(Root, "SEARCH/Q=", Path.Combine(Config, "IxdeLio"));
             Bin = Path.Combine(Root, "BIN");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ObmeMexDriver.exe"), Path.Combine(Bin, "ObmeMexDriver.exe"), true);
         }
