@@ -219,14 +219,7 @@ namespace HstCtrl
         public void LoadReportFile(string path, string name)
         {
             ReportXml r = ReportXml.Load(path);
-            if (r.Rtf.Length > 0)
-            {
-                rtb.Rtf = r.Rtf;
-            }
-            else
-            {
-                rtb.Text = r.Text;
-            }
+            r.ShowIn(rtb);
             preambleLength = 0;
             if (r.Preamble.Length > 0)
             {
@@ -737,43 +730,43 @@ namespace HstCtrl
         }
 
         /// <summary>
-        /// Finds the next (or previous) mark named name from the cursor, wrapping round when asked.
+        /// Finds the nearest mark named name that ends after pos (or, backward, starts before it);
+        /// with wrap, the search goes on from the other end of the text.
         /// </summary>
-        private int FindMark(string name, bool forward, bool wrap, out Mark found)
+        private int FindMark(string name, int pos, bool forward, bool wrap, out Mark found)
         {
             found = null;
             int best = -1;
-            int pos = rtb.SelectionStart;
-            for (int pass = 0; pass < 2 && best < 0; pass++)
+            string text = rtb.Text;
+            foreach (Mark m in marks)
             {
-                foreach (Mark m in marks)
+                if (m.Name != name)
                 {
-                    if (m.Name != name)
+                    continue;
+                }
+                for (int i = text.IndexOf(m.Text); i >= 0; i = text.IndexOf(m.Text, i + 1))
+                {
+                    if ((forward ? i + m.Text.Length > pos : i < pos) && (best < 0 || (forward ? i < best : i > best)))
                     {
-                        continue;
-                    }
-                    for (int i = rtb.Text.IndexOf(m.Text); i >= 0; i = rtb.Text.IndexOf(m.Text, i + 1))
-                    {
-                        bool after = pass == 0 ? (forward ? i + m.Text.Length > pos : i < pos) : true;
-                        if (after && (best < 0 || (forward ^ pass == 1 ? i < best : i > best)))
-                        {
-                            best = i;
-                            found = m;
-                        }
+                        best = i;
+                        found = m;
                     }
                 }
-                if (!wrap)
-                {
-                    break;
-                }
+            }
+            if (best < 0 && wrap)
+            {
+                return FindMark(name, forward ? -1 : text.Length + 1, forward, false, out found);
             }
             return best;
         }
 
+        /// <summary>
+        /// Selects the next (or previous) mark beyond the selection, so a selected mark is passed.
+        /// </summary>
         public void MoveToMark(string name, bool forward, bool wrap)
         {
             Mark m;
-            int i = FindMark(name, forward, wrap, out m);
+            int i = FindMark(name, forward ? rtb.SelectionStart + rtb.SelectionLength : rtb.SelectionStart, forward, wrap, out m);
             if (i >= 0)
             {
                 rtb.Select(i, m.Text.Length);
@@ -785,7 +778,7 @@ namespace HstCtrl
         public void DeleteMark(string name)
         {
             Mark m;
-            int i = FindMark(name, true, true, out m);
+            int i = FindMark(name, rtb.SelectionStart, true, true, out m);
             if (i >= 0)
             {
                 rtb.Select(i, m.Text.Length);
@@ -800,7 +793,7 @@ namespace HstCtrl
         public void DeleteAllMarks(string name)
         {
             Mark m;
-            while (FindMark(name, true, true, out m) >= 0)
+            while (FindMark(name, 0, true, true, out m) >= 0)
             {
                 DeleteMark(name);
             }
@@ -897,7 +890,7 @@ namespace HstCtrl
         /// </summary>
         public void SpellCheck()
         {
-            string main = Path.Combine(Path.Combine(Application.StartupPath, "Dictionaries"), "en_US.dic");
+            string main = Path.Combine(Application.StartupPath, "Dictionaries", "en_US.dic");
             if (!mainDictionaryLoaded && File.Exists(main))
             {
                 LoadWords(main);
@@ -989,7 +982,6 @@ namespace HstCtrl
             {
                 pos = audioLength;
                 AudioPause();
-                audioBase = audioLength;
             }
             if (cursorAttached && audioClock.IsRunning && audioLength > 0)
             {
