@@ -24,14 +24,7 @@ namespace Hst.Tools.Render
 
             using (RichTextBox rtb = new RichTextBox())
             {
-                if (report.Rtf.Length > 0)
-                {
-                    rtb.Rtf = report.Rtf;
-                }
-                else
-                {
-                    rtb.Text = report.Text;
-                }
+                report.ShowIn(rtb);
                 if (header.Length > 0)
                 {
                     rtb.Select(0, 0);
