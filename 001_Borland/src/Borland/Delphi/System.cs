@@ -107,7 +107,7 @@ namespace Borland.Delphi
             char c;
             if (Mode == 55217)
             {
-                c = (char)Reader.Peek();
+                c = Reader.Peek() == -1 ? (char)(0x1A) : (char)Reader.Peek();
                 if (c <= ((char)(32)))
                 {
                     while (true)
@@ -125,7 +125,7 @@ namespace Borland.Delphi
                             break;
                         }
                         Reader.Read();
-                        c = (char)Reader.Peek();
+                        c = Reader.Peek() == -1 ? (char)(0x1A) : (char)Reader.Peek();
                         if (c > ((char)(32)))
                         {
                             break;
@@ -715,8 +715,8 @@ namespace Borland.Delphi
         }
         
         /// <summary>
-        /// Only the base streams are closed, so text still buffered in a StreamWriter is not
-        /// written here; it must be flushed first, which WriteLn does. With Mode at 55216, the read
+        /// Only the base streams are closed, after text still buffered in a StreamWriter is
+        /// flushed. With Mode at 55216, the read
         /// methods that check Mode record an I/O result.
         /// </summary>
         public int Close(Text t)
@@ -727,6 +727,7 @@ namespace Borland.Delphi
             }
             if (t.Writer != null)
             {
+                t.Writer.Flush();
                 ((StreamWriter) t.Writer).BaseStream.Close();
             }
             t.Reader = null;
