@@ -288,7 +288,7 @@ public class ADSDataService
                 objCommand = new AdsCommand(QueryString, OpenDataSource());
                     objCommand.CommandTimeout = 600;
                     // SchemaOnly returns column metadata without fetching rows.
-                    sqlReader = objCommand.ExecuteReader(CommandBehavior.SchemaOnly);
+                    sqlReader = objCommand.ExecuteReader(MustClose ? CommandBehavior.SchemaOnly | CommandBehavior.CloseConnection : CommandBehavior.SchemaOnly);
             }
             catch (AdsException e)
             {
@@ -302,7 +302,7 @@ public class ADSDataService
             }
             finally
             {
-                if (MustClose) { CloseDataSource(); }
+                if (MustClose && sqlReader == null) { CloseDataSource(); }
               
             }
 
