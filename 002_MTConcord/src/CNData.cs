@@ -35,8 +35,7 @@ public class CNData
         // Create complete file, append the message.
         string fName = "Concord.Complete";
         string fPath = CNGlobal.gBin_Path;
-        // The folder and name are joined with a backslash, giving gBin_Path\Concord.Complete.
-        string fullfilePath = String.Format("{0}\\{1}", fPath, fName);
+        string fullfilePath = System.IO.Path.Combine(fPath, fName);
         CNGlobal.VerifyFileExists(fName, fPath);
 
         try
@@ -66,7 +65,7 @@ public class CNData
     public static bool DeleteCompleteFile()
     {
         bool result = true;
-        string fullFileName = CNGlobal.gBin_Path + "Concord.Complete";
+        string fullFileName = System.IO.Path.Combine(CNGlobal.gBin_Path, "Concord.Complete");
         try
         {
             // File.Delete does not throw for a missing file, so only errors such as a locked file
