@@ -235,7 +235,7 @@ namespace MTConcord
             long ID = Concord.SubmitJob(siteID, dictatorID, SendTrainingFile, clientJobID, priority, audioformat, documentTypeID, voiceFileName);
 
             //Write job info to REQUEST
-            mtConcordIni.WriteValue("JOBS", "CC_JOB_NO", (float)ID);
+            mtConcordIni.WriteValue("JOBS", "CC_JOB_NO", ID.ToString());
             mtConcordIni.WriteValue("JOBS", "cc_provider_quality", providerQuality);
             // Any ID below 1 counts as a failure. It is shifted by -400 before the text lookup, so
             // -16 becomes -416.
@@ -323,9 +323,9 @@ namespace MTConcord
             }
             else
             {
-                mtConcordIni.WriteValue("STATUS", "status", 1);
-                mtConcordIni.WriteValue("STATUS", "status_desc", "FAILED");
-                mtConcordIni.WriteValue("STATUS", "errormsg", ConcordResult.ToString(rslt));
+                mtConcordIni.WriteValue("REVIEWED", "status", 1);
+                mtConcordIni.WriteValue("REVIEWED", "status_desc", "FAILED");
+                mtConcordIni.WriteValue("REVIEWED", "errormsg", ConcordResult.ToString(rslt));
             }
 
             File.Copy(CNGlobal.cInProcessFileName, CNGlobal.cDoneFileName, true);
