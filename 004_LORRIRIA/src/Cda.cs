@@ -326,7 +326,7 @@ namespace LORRIRIA
         public EntityName getAuthenticatorName()
         {
             log_.debug("Entering Cda.getAuthenticatorName");
-            string xpath = "/cda:ClinicalDocument/cda:Authenticator/cda:assignedEntity/cda:assignedPerson/cda:name";
+            string xpath = "/cda:ClinicalDocument/cda:authenticator/cda:assignedEntity/cda:assignedPerson/cda:name";
             EntityName entityName = getEntityName(xpath, string.Empty);
             log_.debug("Leaving Cda.getAuthenticatorName");
             return entityName;
@@ -689,7 +689,7 @@ namespace LORRIRIA
                     string title = (sectionTitle == null ? null : sectionTitle.InnerText);
 
                     XmlNode sectionCode = curNode.SelectSingleNode("./cda:code", xmlnsManager_);
-                    string code = (sectionCode == null ? null : sectionCode.Attributes.GetNamedItem("code").InnerText);
+                    string code = (sectionCode == null || sectionCode.Attributes.GetNamedItem("code") == null ? null : sectionCode.Attributes.GetNamedItem("code").InnerText);
 
                     XmlNode sectionLanguageCode = curNode.SelectSingleNode("./cda:languageCode", xmlnsManager_);
                     string languageCode = (sectionLanguageCode == null ? null : sectionLanguageCode.InnerText);
@@ -712,8 +712,8 @@ namespace LORRIRIA
                     Section section = new Section(i, title, code, languageCode, confidentialityCode, id, body, curNode, isRoot);
                     // A section is dropped only when its title and text are both blank and it has
                     // no child sections.
-                    if (!(string.IsNullOrEmpty(sectionTitle.InnerText.Trim()) &&
-                        string.IsNullOrEmpty(body.InnerText.Trim()) && !isRoot))
+                    if (!((sectionTitle == null || string.IsNullOrEmpty(sectionTitle.InnerText.Trim())) &&
+                        (body == null || string.IsNullOrEmpty(body.InnerText.Trim())) && !isRoot))
                     {
                         lists.Add(section);
                     }
@@ -862,10 +862,14 @@ namespace LORRIRIA
                                     if (!hasElementeNode)
                                     {
                                         // <content>Blood </content><content>pressure</content>
-                                        // becomes <content>Blood pressure</content>. Text nodes
-                                        // between the two are not examined and stay where they
-                                        // are.
-                                        referNode.InnerText += childNode.InnerText;
+                                        // becomes <content>Blood pressure</content>. Nodes
+                                        // between the two are moved into the first, so the
+                                        // text keeps its order.
+                                        while (referNode.NextSibling != null && referNode.NextSibling != childNode)
+                                        {
+                                            referNode.AppendChild(referNode.NextSibling);
+                                        }
+                                        referNode.AppendChild(referNode.OwnerDocument.CreateTextNode(childNode.InnerText));
                                         childNode.ParentNode.RemoveChild(childNode);
                                     }
                                 }
@@ -1072,6 +1076,10 @@ namespace LORRIRIA
                 Section section = topLevelSections[i];
                 // get the body, try to check every "paragraph" node
                 XmlNode body = section.Body;
+                if (body == null)
+                {
+                    continue;
+                }
                 XmlNodeList paragraphList = body.SelectNodes(@"./cda:paragraph", xmlnsManager_);
                 // These restart for each section, so trailing paragraphs never move into a
                 // subsection of another section.
@@ -1081,7 +1089,7 @@ namespace LORRIRIA
                 // need to break the root section into multiple sections
                 // and all the paragraph node follow the current section 
                 // until meet next paragraph node with "fake" sub-section
-                foreach (XmlNode paragraphNode in paragraphList)
+                foreach (XmlNode paragraphNode in paragraphList.Cast<XmlNode>().ToList())
                 {
                     // Counting uses InnerText, which holds no style markers, while parsing below
                     // uses txt with markers.
@@ -1108,8 +1116,9 @@ namespace LORRIRIA
                         XmlNodeList paragraphContentNodes = paragraphNode.ChildNodes;
                         foreach (XmlNode paragraphContentNode in paragraphContentNodes)
                         {
-                            // Only content children add to txt; other child nodes, including
-                            // whitespace text between content elements, are left out.
+                            // Content children and direct text add to txt; whitespace before
+                            // the first or after the last child only lays out the XML and, like
+                            // other child nodes, is left out.
                             if (paragraphContentNode != null && paragraphContentNode.LocalName.Equals("content", StringComparison.InvariantCultureIgnoreCase))
                             {
                                 XmlNode styleCodeAttribute = paragraphContentNode.Attributes.GetNamedItem(styleCodeAttribute_);
@@ -1129,6 +1138,14 @@ namespace LORRIRIA
                                 {
                                     txt += paragraphContentNode.InnerText;
                                 }
+                            }
+                            else if (paragraphContentNode != null && (paragraphContentNode.NodeType == XmlNodeType.Text ||
+                                paragraphContentNode.NodeType == XmlNodeType.CDATA ||
+                                ((paragraphContentNode.NodeType == XmlNodeType.Whitespace ||
+                                paragraphContentNode.NodeType == XmlNodeType.SignificantWhitespace) &&
+                                paragraphContentNode.PreviousSibling != null && paragraphContentNode.NextSibling != null)))
+                            {
+                                txt += paragraphContentNode.InnerText;
                             }
                         }
 
@@ -1259,7 +1276,7 @@ namespace LORRIRIA
                     int startIndex = 0;
                     int endIndex = 0;
                     string fakeContent = string.Empty;
-                    string titleMultiWords = string.Empty;
+                    string titleMultiWords = null;
                     string fakeContentTitle = string.Empty;
                     string[] splitedArray = txt.Split(seperator_);
                     for (int i = 0; i < splitedArray.Length; i++)
@@ -1373,9 +1390,10 @@ namespace LORRIRIA
             }
             catch (Exception e)
             {
-                // Any exception from the index arithmetic is logged, and the list built so far is
-                // returned.
+                // Any exception from the index arithmetic is logged, and an empty list is
+                // returned so the paragraph stays as it is.
                 log_.error("", e);
+                lists.Clear();
             }
             log_.debug("Leaving Cda.parseFakeSubsection");
             return lists;
