@@ -121,6 +121,7 @@ namespace LORRIRIA
 
         MsWord.saveAs(doc, fileNameOut, fileFormat);
 
+        int convertedCount = 0;
         for (int i = 0; i < cdaList.Count; i++)
         {
           String path = cdaList[i];
@@ -132,14 +133,14 @@ namespace LORRIRIA
             continue;
           }
 
-          if (i != 0)
+          if (convertedCount != 0)
           {
             // docProcessing_ here is the one left by the previous file's conversion.
             if (!docProcessing_.globalConfig.MultiDocPageBreak)
             {
               // Without page breaks, a new line is added once, before the second file, so the
               // first pasted copy starts on a new paragraph.
-              if (1 == i)
+              if (1 == convertedCount)
               {
                 Microsoft.Office.Interop.Word.Range rangeDocTemplate = doc.Range(missing_, missing_);
                 insertNewLine(rangeDocTemplate);
@@ -150,6 +151,7 @@ namespace LORRIRIA
           cda = new Cda(path);
           convert(cda, doc);
           cda = null;
+          convertedCount++;
         }
 
         MsWord.closeDocument(doc, saveDocument_);
@@ -2630,12 +2632,6 @@ namespace LORRIRIA
       if (string.IsNullOrEmpty(outputDirectory))
       {
         outputDirectory = Path.GetDirectoryName(sourcePath);
-      }
-      else
-      {
-        // GetDirectoryName drops the last path part, so "C:\out" gives "C:\" and "C:\out\" gives
-        // "C:\out".
-        outputDirectory = Path.GetDirectoryName(outputDirectory);
       }
 
       // create the output directory
