@@ -277,7 +277,7 @@ namespace LORRIRIA
                     if (bookmark.Name.Equals(name, StringComparison.InvariantCultureIgnoreCase))
                     {
                         result = bookmark;
-                        bookmarkCollection_.Add(result.Name, result);
+                        bookmarkCollection_[result.Name] = result;
                         break;
                     }
                 }
