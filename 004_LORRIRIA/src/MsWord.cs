@@ -26,8 +26,8 @@ namespace LORRIRIA
 		static int wordInstanceID_ = int.MinValue;
         /// <summary>
         /// True only when the last getApplication call created Word rather than attaching to a
-        /// running one. Its value becomes the NewTemplate argument of Documents.Add and the Visible
-        /// argument of openDocument(fileName, readOnly).
+        /// running one. Its value becomes the Visible argument of Documents.Add and of
+        /// openDocument(fileName, readOnly).
         /// </summary>
         static bool createNewInstance_ = false;
         static object missing_ = System.Reflection.Missing.Value;
@@ -221,12 +221,13 @@ namespace LORRIRIA
                 {
                     try
                     {
-                        // GetActiveObject throws when no Word is running. The empty catch lets the
-                        // finally block decide whether to create one.
+                        // GetActiveObject throws when no Word is running. The catch drops a Word
+                        // that was only attached to, as it may have been closed since, so the
+                        // finally block decides whether to create one.
                         word_ = (Word.ApplicationClass)Marshal.GetActiveObject("Word.Application");
                         createNewInstance_ = false;
                     }
-                    catch { }
+                    catch { if (!createNewInstance_) word_ = null; }
                     finally
                     {
                         if (word_ == null)
@@ -260,6 +261,7 @@ namespace LORRIRIA
                             {
                                 log_.info("Create Instance failed [Word.Application].", ex);
                                 word_ = new Word.ApplicationClass();
+                                createNewInstance_ = true;
                             }
                         }
                     }
