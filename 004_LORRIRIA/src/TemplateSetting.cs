@@ -137,6 +137,7 @@ namespace LORRIRIA
             Variables dps = template_.Variables;
             System.Collections.IEnumerator i = dps.GetEnumerator();
             i.Reset();
+            List<Variable> toDelete = new List<Variable>();
             while (i.MoveNext())
             {
                 Variable p = (Variable)i.Current;
@@ -145,9 +146,13 @@ namespace LORRIRIA
                 // other variables stay in the document.
                 if (p.Name.StartsWith("mm_", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    log_.debug("Delete Document Variable : " + p.Name);
-                    p.Delete();
+                    toDelete.Add(p);
                 }
+            }
+            foreach (Variable v in toDelete)
+            {
+                log_.debug("Delete Document Variable : " + v.Name);
+                v.Delete();
             }
             log_.debug("Leaving TemplateSetting.removeDocumentVariable");
         }
