@@ -226,8 +226,10 @@ namespace AMP
                 throw new Exception("Could not read AMP Template", e);
             }
 
+            lastTemplatePath_ = "-1";
+            byte[] result = Render(CDA, AMPTemplate, debugDestination, false);
             lastTemplatePath_ = AMPTemplateFileName;
-            return Render(CDA, AMPTemplate, debugDestination, false);
+            return result;
         }
 
         /// <summary>
@@ -586,9 +588,15 @@ namespace AMP
             finally { if (zos != null) { zos.Finish(); zos.Close(); } }
 
             //bugreports are now encyrpted
-            byte[] fileBytes = File.ReadAllBytes(bugreportFilename);
-            byte[] cryptBytes = CryptoTools.encrypt3des(fileBytes, CryptoTools.generateKey("TEMPLATE_KEY_PLACEHOLDER"));
-            File.WriteAllBytes(bugreportFilename, cryptBytes);
+            try
+            {
+                byte[] fileBytes = File.ReadAllBytes(bugreportFilename);
+                byte[] cryptBytes = CryptoTools.encrypt3des(fileBytes, CryptoTools.generateKey("TEMPLATE_KEY_PLACEHOLDER"));
+                File.WriteAllBytes(bugreportFilename, cryptBytes);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         private void clearStrings()
