@@ -69,7 +69,7 @@ namespace Publish.Processing
                         }
                         else
                         {
-                            numHash[strSectionIndex] = Convert.ToInt16(numHash[strSectionIndex]) + 1;
+                            numHash[strSectionIndex] = Convert.ToInt32(numHash[strSectionIndex]) + 1;
                             numIdNode.ReplaceSelf("<w:numId w:val=\"" + Convert.ToString(numHash[strSectionIndex]) + "\"/>");
                         }
                     }
@@ -111,7 +111,7 @@ namespace Publish.Processing
                 String valstr = Convert.ToString(value);
                 if (valstr.Length == istr.Length && valstr.Substring(0, istr.Length - 2).Equals(istr.Substring(0, istr.Length - 2)))
                 {
-                    items.Add((int)Convert.ToInt16(valstr));
+                    items.Add(Convert.ToInt32(valstr));
                 }
             }
             //Get the list id with the greatest value
