@@ -365,6 +365,8 @@ namespace Publish.Processing
                         {
                             do
                             {
+                                if (Tools.IsPresentsFormatTag(this.xmlReader))
+                                    break;
                                 if (this.xmlReader.Name.Equals("w:t"))
                                 {
                                     // The title's literal text is replaced by an outputText call
@@ -434,6 +436,8 @@ namespace Publish.Processing
                                     addParaTags = true;
                                 }
                             } while (this.xmlReader.Read());
+                            if (Tools.IsPresentsFormatTag(this.xmlReader))
+                                break;
                         }
                     }
                 }
@@ -676,7 +680,7 @@ namespace Publish.Processing
                                 foundRPRFonts = true;
                                 temp.ReplaceLine(i, intendedRFonts);
                             }
-                            else if (myLine.StartsWith("<w:sz"))
+                            else if (myLine.StartsWith("<w:sz") && !myLine.StartsWith("<w:szCs"))
                             {
                                 foundRPRSZ = true;
                                 temp.ReplaceLine(i, intendedSZ);
@@ -757,7 +761,7 @@ namespace Publish.Processing
                                 foundRPRFonts = true;
                                 temp.ReplaceLine(i, intendedRFonts);
                             }
-                            else if (myLine.StartsWith("<w:sz"))
+                            else if (myLine.StartsWith("<w:sz") && !myLine.StartsWith("<w:szCs"))
                             {
                                 foundRPRSZ = true;
                                 temp.ReplaceLine(i, intendedSZ);
@@ -1667,13 +1671,13 @@ namespace Publish.Processing
                 }
 
                 // add table logic if needed
-                if (!this.template.GetAttribute("type").Equals("word") && !this.template.GetAttribute("type").Equals(""))
+                if (!temp.GetAttribute("type").Equals("word") && !temp.GetAttribute("type").Equals(""))
                 {
                     // Table children of a non-Word table type go to the plain-text table template;
                     // other children are applied normally.
                     body_print += "<xsl:choose>";
                     body_print += "<xsl:when test=\"local-name() = 'table'\">";
-                    body_print += "<xsl:call-template name=\"PlainTextTable_" + this.template.Name.Replace(' ', '_') + " \"/>";
+                    body_print += "<xsl:call-template name=\"PlainTextTable_" + temp.Name.Replace(' ', '_') + " \"/>";
                     body_print += "</xsl:when>";
                     body_print += "<xsl:otherwise>";
                 }
@@ -1697,7 +1701,7 @@ namespace Publish.Processing
                 body_print += "<xsl:with-param name=\"LastSection\" select=\"$LastSection\"/>";
                 body_print += "</xsl:apply-templates>";
 
-                if (!this.template.GetAttribute("type").Equals("word") && !this.template.GetAttribute("type").Equals(""))
+                if (!temp.GetAttribute("type").Equals("word") && !temp.GetAttribute("type").Equals(""))
                 {
                     body_print += "</xsl:otherwise>";
                     body_print += "</xsl:choose>";
