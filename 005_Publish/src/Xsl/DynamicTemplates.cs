@@ -286,11 +286,27 @@ namespace Publish.Xsl
                                         }
                                     }
 
-                                    // A nested section that matches no sub-subsection filter falls
-                                    // back to the subsection's own layout.
+                                    // A nested section that matches no sub-subsection filter uses
+                                    // the last empty-filter sub-subsection layout if there is one,
+                                    // and otherwise falls back to the subsection's own layout.
                                     template.AppendLine("<xsl:otherwise>");
 
-                                    if (subsectionTemplate.FormattingTemplateCount > 0)
+                                    if (dummySubsubsectionTemplate != null)
+                                    {
+                                        if (bodies)
+                                        {
+                                            template.AppendLine("<xsl:call-template name=\"output_Section_" + dummySubsubsectionTemplate.Name + "_Body\">");
+                                            template.AppendLine(paramString);
+                                            template.AppendLine("</xsl:call-template>");
+                                        }
+                                        else
+                                        {
+                                            template.AppendLine("<xsl:call-template name=\"output_Section_" + dummySubsubsectionTemplate.Name + "\">");
+                                            template.AppendLine(paramString);
+                                            template.AppendLine("</xsl:call-template>");
+                                        }
+                                    }
+                                    else if (subsectionTemplate.FormattingTemplateCount > 0)
                                     {
                                         if (bodies)
                                         {
@@ -852,7 +868,7 @@ namespace Publish.Xsl
                                 // A section passes if its own text has such content, or if a
                                 // nested component whose section is not coded 9001 does. Plain
                                 // text written directly in cda:text does not count.
-                                contentTest = " and (string-length(string-join(cda:text//cda:content[not(contains(upper-case(@styleCode), 'HIDDEN') or contains(upper-case(@styleCode), 'BOOKMARK'))]/text(),''))>0 or string-length(string-join(cda:component[not(cda:section/cda:code/@code=9001)]//cda:content[not(contains(upper-case(@styleCode), 'HIDDEN') or contains(upper-case(@styleCode), 'BOOKMARK'))]/text(),''))>0)";
+                                contentTest = " and (string-length(string-join(cda:text//cda:content[not(contains(upper-case(@styleCode), 'HIDDEN') or contains(upper-case(@styleCode), 'BOOKMARK'))]/text(),''))>0 or string-length(string-join(cda:component[not(cda:section/cda:code/@code='9001')]//cda:content[not(contains(upper-case(@styleCode), 'HIDDEN') or contains(upper-case(@styleCode), 'BOOKMARK'))]/text(),''))>0)";
                             }
 
                             if (output.HideSectionsWithEmptyTitles)
