@@ -273,7 +273,7 @@ namespace Publish.Xsl
                 sb.Append("<xsl:variable name=\"CenterCross\" select=\"''\"/>");
             }
 
-            if (type != TableType.BORDERLESS)
+            if (type != TableType.BORDERLESS && type != TableType.WORD)
             {
                 // The row markup is written through CDATA with escaping disabled because startRow
                 // opens <w:t> and the matching endRow is written in a different xsl:text.
@@ -312,7 +312,7 @@ namespace Publish.Xsl
 
             // print the cross for the middle
             sb.Append("<xsl:if test=\"not( position() = last() )\">"); // skip the cross on the last row
-            if (type != TableType.BORDERLESS)
+            if (type != TableType.BORDERLESS && type != TableType.WORD)
             {
                 sb.Append("<xsl:text disable-output-escaping=\"yes\"><![CDATA["+startRow+"]]></xsl:text>");
                 sb.Append("<xsl:value-of select=\"$LeftCross\"/>");
@@ -332,7 +332,7 @@ namespace Publish.Xsl
 
 
             // print the bottom
-            if (type != TableType.BORDERLESS)
+            if (type != TableType.BORDERLESS && type != TableType.WORD)
             {
                 sb.Append("<xsl:text disable-output-escaping=\"yes\"><![CDATA["+startRow+"]]></xsl:text>");
                 sb.Append("<xsl:value-of select=\"$LowerLeftCorner\"/>");
@@ -440,9 +440,9 @@ namespace Publish.Xsl
             sb.Append("</xsl:choose>");
             sb.Append("</xsl:variable>");
             sb.Append("<xsl:choose>");
-            // Text shorter than the width is returned as one line, so an empty cell still yields a
+            // Text no longer than the width is returned as one line, so an empty cell still yields a
             // single empty line.
-            sb.Append("<xsl:when test=\"string-length($cellData) &lt; $currentMaxWidth\">"); // if less than max width return it
+            sb.Append("<xsl:when test=\"string-length($cellData) &lt;= $currentMaxWidth\">"); // if not more than max width return it
             sb.Append("<xsl:sequence select=\"$cellData\"/>");
             sb.Append("</xsl:when>");
             sb.Append("<xsl:otherwise>"); // we're past our max width so we lop off the front and find the 1st space
