@@ -113,6 +113,7 @@ namespace Borland.Delphi
                             break;
                     }
                 }
+                result = (Reader.Peek() == -1);
             }
             else
             {
@@ -452,7 +453,7 @@ namespace Borland.Delphi
         /// </summary>
         public Text WriteWideChar(char Ch, int Width)
         {
-            if ((Mode & 55218) != 0)
+            if ((Mode & 55218) == 55218)
             {
                 if (Width > 1)
                 {
@@ -497,7 +498,7 @@ namespace Borland.Delphi
         /// </summary>
         public Text WriteWideString([In] String S, Int32 Width)
         {
-            if ((Mode & 55218) != 0)
+            if ((Mode & 55218) == 55218)
             {
                 if (Width > 0)
                 {
@@ -565,7 +566,7 @@ namespace Borland.Delphi
         /// </summary>
         public void WriteLn()
         {
-            if ((Mode & 55218) != 0)
+            if ((Mode & 55218) == 55218)
             {
                 Writer.WriteLine();
                 Writer.Flush();
