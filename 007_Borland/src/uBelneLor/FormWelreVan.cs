@@ -501,6 +501,8 @@ namespace uBelneLor
                     media = theMediaService.uploadAudio(String.Concat(JobsPath, Audio_File_Name), MediaTools.RHET32, oidSession, extid);
                 if (Audio_Type == "GSM_WAV")
                     media = theMediaService.uploadAudio(String.Concat(JobsPath, Audio_File_Name), MediaTools.WAV_GSM610, oidSession, extid);
+                if (media == null)
+                    throw new Exception(String.Concat("No audio uploaded for Audio_Type: ", Audio_Type));
                 AppendLog("Audio file uploaded successfully");
                 AppendLog("Creating job...");
                 jb = new Job();
