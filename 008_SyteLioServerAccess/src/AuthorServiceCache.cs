@@ -159,7 +159,7 @@ namespace SyteLio.ServerAccess
 
 		public void setAuthorStatus(ObjectId serviceOid, ObjectId authorOid, int status)
 		{
-			AuthorDescriptor[] list = (AuthorDescriptor[])this.listContentMap_[ObjectIdTools.toString(serviceOid)];
+			AuthorDescriptor[] list = this.listContentMap_[ObjectIdTools.toString(serviceOid)] as AuthorDescriptor[];
 			if (list!=null) {
 				foreach (AuthorDescriptor ad in list) {
 					// Ids match only when both root and extension are equal. Only the first match
@@ -230,8 +230,8 @@ namespace SyteLio.ServerAccess
 			String oidstr = ObjectIdTools.toString(oid);
 			DateTime now = DateTime.Now;
 			// Same freshness rules and same tables as listContent, but the entry is filled with
-			// AuthorDescriptor[].
-			if (!this.listContentTime_.Contains(oidstr))
+			// AuthorDescriptor[]; an entry that listContent filled is reloaded.
+			if (!this.listContentTime_.Contains(oidstr) || (this.listContentMap_[oidstr] != null && !(this.listContentMap_[oidstr] is AuthorDescriptor[])))
 				updateListAuthorContentCache(oid);
 			else
 			{
@@ -305,6 +305,8 @@ namespace SyteLio.ServerAccess
 					// than AuthorDescriptor[], and the catch searches it as such.
 					try {
 						AuthorDescriptor[] ads = (AuthorDescriptor[])this.listContentMap_[oidstr];
+						if (ads == null)
+							continue;
 						foreach (AuthorDescriptor ad in ads)
 						{
 							if (ObjectIdTools.toString(ad.objectId)==key)
