@@ -46,26 +46,35 @@ namespace LORRIRIA {
 			if (File.Exists(defaultWordLocation_)) {
 				return defaultWordLocation_;
 			}
-			// GetFiles throws if a folder is missing or unreadable. The exception reaches the
-			// constructor's catch, so no later folder is tried. The Office folder is searched
+			// GetFiles throws if a folder is missing or unreadable. Such a folder yields no
+			// match and the next folder is tried. The Office folder is searched
 			// before all of Program Files, and the first match wins.
-			var searchResults = Directory.GetFiles(@"C:\Program Files\Microsoft Office", wordExeName_, SearchOption.AllDirectories);
+			var searchResults = searchFolder(@"C:\Program Files\Microsoft Office");
 			if (searchResults != null && searchResults.Length > 0) {
 				return searchResults[0];
 			}
-			searchResults = Directory.GetFiles(@"C:\Program Files", wordExeName_, SearchOption.AllDirectories);
+			searchResults = searchFolder(@"C:\Program Files");
 			if (searchResults != null && searchResults.Length > 0) {
 				return searchResults[0];
 			}
-			searchResults = Directory.GetFiles(@"D:\Program Files\Microsoft Office", wordExeName_, SearchOption.AllDirectories);
+			searchResults = searchFolder(@"D:\Program Files\Microsoft Office");
 			if (searchResults != null && searchResults.Length > 0) {
 				return searchResults[0];
 			}
-			searchResults = Directory.GetFiles(@"D:\Program Files", wordExeName_, SearchOption.AllDirectories);
+			searchResults = searchFolder(@"D:\Program Files");
 			if (searchResults != null && searchResults.Length > 0) {
 				return searchResults[0];
 			}
 			return string.Empty;
+		}
+
+		private static string[] searchFolder(string folder) {
+			try {
+				return Directory.GetFiles(folder, wordExeName_, SearchOption.AllDirectories);
+			}
+			catch {
+				return new string[0];
+			}
 		}
 
 		/// <summary>
