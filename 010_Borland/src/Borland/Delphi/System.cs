@@ -86,6 +86,11 @@ namespace Borland.Delphi
 		/* "function TTextFileDevice.SeekEof: boolean" */
 		public bool SeekEof()
 		{
+			if (this.Mode != 55217)
+			{
+				Borland.Delphi.Units.System.SetInOutRes(104);
+				return true;
+			}
 			int theChar = this.Reader.Peek();
 			while (theChar != -1 && theChar != '\u001a' && theChar <= 32)
 			{
@@ -103,16 +108,16 @@ namespace Borland.Delphi
 			bool result = false;
 			if (this.Mode == 55217)
 			{
-				char theChar = (char)this.Reader.Peek();
+				int theChar = this.Reader.Peek();
 				while (theChar <= ' ')
 				{
-					if (theChar == '\n' || theChar == '\r' || theChar == '\u001a')
+					if (theChar == -1 || theChar == '\n' || theChar == '\r' || theChar == '\u001a')
 					{
 						result = true;
 						break;
 					}
 					this.Reader.Read();
-					theChar = (char)this.Reader.Peek();
+					theChar = this.Reader.Peek();
 				}
 			}
 			else
@@ -174,7 +179,7 @@ namespace Borland.Delphi
 			}
 			else
 			{
-				theChar = Reader.Read();
+				theChar = (this.Mode == 55217) ? Reader.Read() : -1;
 			}
 			if ((char)theChar != '\u001a' && theChar != -1)
 			{
@@ -225,7 +230,7 @@ namespace Borland.Delphi
 			}
 			else
 			{
-				theChar = Reader.Read();
+				theChar = (this.Mode == 55217) ? Reader.Read() : -1;
 			}
 			if ((char)theChar != '\u001a' && theChar != -1)
 			{
@@ -270,7 +275,7 @@ namespace Borland.Delphi
 			}
 			else
 			{
-				theChar = Reader.Read();
+				theChar = (this.Mode == 55217) ? Reader.Read() : -1;
 			}
 			if ((char)theChar != '\u001a' && theChar != -1)
 			{
@@ -362,7 +367,7 @@ namespace Borland.Delphi
 			}
 			else
 			{
-				theChar = Reader.Read();
+				theChar = (this.Mode == 55217) ? Reader.Read() : -1;
 			}
             if ((char)theChar != '\u001a' && theChar != -1)
 			{
@@ -416,7 +421,7 @@ namespace Borland.Delphi
 		/* "function TTextFileDevice.WriteWideChar(Ch: char; Width: Borland.Delphi.System.Integer): Borland.Delphi.System.TTextFileDevice" */
 		public Text WriteWideChar(char Ch, int Width)
 		{
-			if ((this.Mode & 55218) != 0)
+			if ((this.Mode & 55218) == 55218)
 			{
 				// Width right-aligns the character: Width 3 writes two spaces and then the
 				// character, while Width 0 or 1 adds nothing.
@@ -460,7 +465,7 @@ namespace Borland.Delphi
 		/* "function TTextFileDevice.WriteWideString(const S: string; Width: Borland.Delphi.System.Integer): Borland.Delphi.System.TTextFileDevice" */
 		public Text WriteWideString([In]string S, int Width)
 		{
-			if ((this.Mode & 55218) != 0)
+			if ((this.Mode & 55218) == 55218)
 			{
 				// Pads on the left to Width: "42" with Width 5 gives "   42". A longer string is
 				// written whole, because WriteSpaces ignores counts below 1; null counts as length
@@ -531,7 +536,7 @@ namespace Borland.Delphi
 		/* "procedure TTextFileDevice.WriteLn" */
 		public void WriteLn()
 		{
-			if ((((ushort)Mode) & 55218) != 0)
+			if ((((ushort)Mode) & 55218) == 55218)
 			{
 				// Flushes after every line, so the text reaches the file even though Close only
 				// closes the base stream.
