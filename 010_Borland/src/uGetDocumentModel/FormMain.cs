@@ -250,9 +250,9 @@ namespace uGetDocumentModel
 						Borland.Vcl.Units.SysUtils.DeleteFile(strDocModelFile);
 					}
 
-					// Cuts the full .inprocess path at its first dot: C:\jobs\12345.inprocess
+					// Builds the .done path from the status path and job number: C:\jobs\12345.inprocess
 					// gives C:\jobs\12345.done.
-					theTempFile = Borland.Delphi.Units.System.Copy(strFullOutputFile, 1, Borland.Delphi.Units.System.Pos(".", strFullOutputFile) - 1);
+					theTempFile = this.strStatusPath + strJobNo;
 					theTempFile = theTempFile + ".done";
 					if (System.IO.File.Exists(theTempFile) == true)
 					{
