@@ -1457,6 +1457,7 @@ namespace SyteLio {
 				base.UseDefaultCredentials = false;
 			  }
 
+			    nonProtocolServerUrlPortion_ = EndPointManager.ExtractNonProtocolServerFromUrl(value);
 			    myEndPointManager_ = EndPointManager.GetInstance(value);
 			    base.Url = myEndPointManager_.GetGlobalActiveUrl() + nonProtocolServerUrlPortion_;
 			}
@@ -1584,6 +1585,7 @@ namespace SyteLio {
 		string orgUrl = Url;
 
 		System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<ObjectId>> urlToOidList = prepareUrlToOidList((ObjectId[])args[0]);
+		ObjectId[] allIds = (ObjectId[])args[0];
 
 		System.Collections.Generic.List<object[]> allResults_ = new System.Collections.Generic.List<object[]>();
 		try
@@ -1610,7 +1612,8 @@ namespace SyteLio {
 			myEndPointManager_.Refresh();
 
 			urlToOidList.Clear();
-			urlToOidList = prepareUrlToOidList((ObjectId[])args[0]);
+			allResults_.Clear();
+			urlToOidList = prepareUrlToOidList(allIds);
 			foreach (System.Collections.Generic.KeyValuePair<string, System.Collections.Generic.List<ObjectId>> kvp in urlToOidList)
 			{
 			  ObjectId[] ids = new ObjectId[kvp.Value.Count];
@@ -1666,6 +1669,8 @@ namespace SyteLio {
 		foreach (object[] results in listOfResults)
 		{
 		  T[] myNoGenerics = (T[])results[0];
+		  if (myNoGenerics == null)
+			continue;
 		  foreach (T myIndividual in myNoGenerics)
 		  {
 			if (!listOfMyGenerics_.Contains(myIndividual))
@@ -1725,7 +1730,17 @@ namespace SyteLio {
 		System.Threading.SendOrPostCallback recipient = (System.Threading.SendOrPostCallback)asyncCallDesires[1];
 		object getItDone = asyncCallDesires[0];
 
-		recipient(new WSJobControlImplService.MyInvokeCompletedEventArgs(cmpCaller.EndInvoke(ar), null, false, getItDone));
+		object[] results = null;
+		System.Exception error = null;
+		try
+		{
+		  results = cmpCaller.EndInvoke(ar);
+		}
+		catch (System.Exception ex)
+		{
+		  error = ex;
+		}
+		recipient(new WSJobControlImplService.MyInvokeCompletedEventArgs(results, error, false, getItDone));
 	  }
 
 	  /// <remarks/>
@@ -1910,8 +1925,9 @@ namespace SyteLio {
 		{
 		  get
 		  {
-			// Raises an exception if an error occurred during the asynchronous operation.
-			RaiseExceptionIfNecessary();
+			// Raises an exception if the operation was cancelled; errors are passed on to the typed completed event arguments.
+			if (this.Error == null)
+			  RaiseExceptionIfNecessary();
 			return (object[])results;
 		  }
 		}
