@@ -628,7 +628,10 @@ public class CNData
         }
         finally
         {
-            dr.Close();
+            if (dr != null)
+            {
+                dr.Close();
+            }
         }
 
         return ETDictionary;
