@@ -798,11 +798,15 @@ namespace LANTEBEX
                 }
             }
 
-            // Each line is From=To with quotes removed and trimmed. Every line, including a blank
-            // one, needs '=' and a non-empty From, or the split or Replace throws. Replacement is
+            // Each line is From=To with quotes removed and trimmed. Lines without '=' are skipped;
+            // every other line needs a non-empty From, or Replace throws. Replacement is
             // case-sensitive and runs in list order, so one replacement can feed a later one.
             foreach (string AbbrevValue in Regex.Split(ToBeReplacedReplaceValues, Environment.NewLine))
             {
+                if (AbbrevValue.IndexOf("=") < 0)
+                {
+                    continue;
+                }
                 string FindChar = "";
                 string ReplaceChar = "";
                 string TempVal = "";
