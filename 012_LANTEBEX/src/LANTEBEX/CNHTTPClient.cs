@@ -178,10 +178,12 @@ namespace LANTEBEX
             dataStream.Close();
 
             // Get the response.
-            HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-            string statusCode = (response.StatusCode).ToString();
+            using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+            {
+                string statusCode = (response.StatusCode).ToString();
 
-            return statusCode;
+                return statusCode;
+            }
         }
 
         /// <summary>
@@ -221,8 +223,10 @@ namespace LANTEBEX
                 dataStream.Close();
 
                 // Get the response.
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                statusCode = (response.StatusCode).ToString();
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                {
+                    statusCode = (response.StatusCode).ToString();
+                }
             }
             catch (WebException wex)
             {
