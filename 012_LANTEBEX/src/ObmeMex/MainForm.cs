@@ -382,7 +382,7 @@ namespace ObmeMex
                         {
                             CNGlobal.traceData("------------- " + CNGlobal.splitDocumentList[counter]._ReportKey + ":" + CNGlobal.splitDocumentList[counter]._SplitFileName);
 
-                            if (CNGlobal.splitDocumentList[counter]._SplitFileName.StartsWith("SPLIT"))
+                            if (CNGlobal.splitDocumentList[counter]._SplitFileName.StartsWith("SPLIT", StringComparison.OrdinalIgnoreCase))
                             {
                                 RenameSplitDocument(counter);
                             }
@@ -1219,8 +1219,8 @@ namespace ObmeMex
         /// <summary>
         /// The last enumerated device whose product name contains "FOOT", in any case, is used.
         /// Without one, no timer starts and the pedal settings are not read. The device is polled
-        /// every 200 ms through a 128-entry buffer. System.Timers.Timer raises Elapsed on a
-        /// thread-pool thread, not the UI thread.
+        /// every 200 ms through a 128-entry buffer. The timer's SynchronizingObject is this form,
+        /// so Elapsed is marshalled to the UI thread.
         /// </summary>
         private void StartFootPedal()
         {
@@ -1254,6 +1254,7 @@ namespace ObmeMex
             this.ReadFootPedalSettings();
 
             aTimer = new System.Timers.Timer();
+            aTimer.SynchronizingObject = this;
             aTimer.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedFootPedalEvent);
             // Set the Interval to 200 milliseconds.
             aTimer.Interval = 200;
