@@ -118,10 +118,10 @@ namespace LORRIRIA
                 using(System.IO.FileStream fs = System.IO.File.OpenRead(cdsFileName)) {
                     xd = cdaTools.convertCdsEditToCda(fs);
                 }
-                // Every ".xml" in the path is replaced, case-sensitively, so "scan.xml" becomes
-                // "scan.Cda.xml". Without a lowercase ".xml" the name is unchanged and the save
-                // overwrites the CDS input. The intermediate file is left on disk.
-                string cdaFileName = cdsFileName.Replace(".xml", ".Cda.xml");
+                // The file extension is replaced by ".Cda.xml", so "scan.xml" becomes
+                // "scan.Cda.xml" and the name always differs from the CDS input.
+                // The intermediate file is left on disk.
+                string cdaFileName = System.IO.Path.ChangeExtension(cdsFileName, ".Cda.xml");
                 xd.Save(cdaFileName);
                 System.IO.File.SetAttributes(templateFileName_, System.IO.FileAttributes.Normal);
                 if(Cda2WordConverter.singleConvert(cdaFileName, templateFileName_, fileNameOut, fileFormat)) {
