@@ -952,7 +952,8 @@ namespace DeviceManagerSDK_Sample
             if ((retButtonType == ButtonType.UnKnown) &&
                 (keepData.deviceType == DeviceTypeKind.OlympusODI) &&
                 (storageDev != null) &&
-                (storageDev.odiDev != null))
+                (storageDev.odiDev != null) &&
+                (storageDev.odiDev.recorderInfo != null))
             {
                 RecorderCoreInfo info = null;
                 ResultCode retCode = storageDev.odiDev.recorderInfo.GetRecorderCoreInfo(out info);
