@@ -607,7 +607,7 @@ namespace DeviceManagerSDK_Sample
         public void Dispose()
         {
             // デバイス一覧の解放
-            for (int i = this.connectDeviceList.Count - 1; i >= 0; i--)
+            for (int i = (this.connectDeviceList == null) ? -1 : this.connectDeviceList.Count - 1; i >= 0; i--)
             {
                 Device foundDevice = this.connectDeviceList[i];
                 this.connectDeviceList.RemoveAt(i);
