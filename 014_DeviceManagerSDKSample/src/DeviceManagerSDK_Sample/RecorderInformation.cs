@@ -640,7 +640,8 @@ namespace DeviceManagerSDK_Sample
             // The buffer is sized from IconDataSize and allocated before this call, and its first
             // element is passed by reference, so the icon bytes land in the array in place.
             // Reading the size and allocating must stay ahead of this call.
-            recordIconDataInterface.GetIconData(out iconData.iconData[0]);
+            if (iconData.iconDataSize > 0)
+                recordIconDataInterface.GetIconData(out iconData.iconData[0]);
 
             iconData.iconEntryCount = recordIconDataInterface.NumOfIconEntry;
             
