@@ -69,7 +69,9 @@ namespace FileOperation {
 					deviceInfomation.FolderInformationHash.Add( folderName, folderInfomation );
 				}
 
-				this.deviceInfomationList.Add( deviceInfomation );
+				if ( !this.deviceInfomationList.Contains( deviceInfomation ) ) {
+					this.deviceInfomationList.Add( deviceInfomation );
+				}
 			}
 
 			List<string> ret = new List<string>();
@@ -434,6 +436,9 @@ namespace FileOperation {
 			}
 
 			if ( isGetActiveMedia ) {
+				if ( MediaNum >= allDrivePath.Length ) {
+					return false;
+				}
 				devicePathList.Add( allDrivePath[ MediaNum ] );
 			} else {
 				// Check not exist disk.
@@ -517,7 +522,7 @@ namespace FileOperation {
 		/// </summary>
 		public bool SaveAsWavFileOperate( Device targetDevice, uint handle,
 				string newFileName1, string newFileName2, uint newAudioFormat, uint failIfExists ) {
-			if ( targetDevice == null ) {
+			if ( targetDevice == null || targetDevice.storageDev == null ) {
 				return false;
 			}
 
