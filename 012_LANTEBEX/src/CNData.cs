@@ -645,8 +645,6 @@ public class CNData
         string ConnectionStringLocal = ConnectionStringADSFreeLocal(CNGlobal.gShared_Path);
         string WordSearchWebSite = string.Empty;
         ADSDataService myADSDataService = new ADSDataService(ConnectionStringLocal);
-        // The reader is opened outside the try, so a failure here reaches the caller instead of
-        // being logged.
         AdsDataReader dr = myADSDataService.SqlDataReader(_Query);
 
         try
@@ -669,7 +667,10 @@ public class CNData
         }
         finally
         {
-            dr.Close();
+            if (dr != null)
+            {
+                dr.Close();
+            }
         }
     }
     #endregion
@@ -718,7 +719,10 @@ public class CNData
         }
         finally
         {
-            dr.Close();
+            if (dr != null)
+            {
+                dr.Close();
+            }
         }
         return ReturnDate;
     }
@@ -760,7 +764,10 @@ public class CNData
         }
         finally
         {
-            dr.Close();
+            if (dr != null)
+            {
+                dr.Close();
+            }
         }
         // Empty when no row matches. Otherwise the parsed name and the parsed address are returned
         // on separate lines.
@@ -858,7 +865,10 @@ public class CNData
         }
         finally
         {
-            dr.Close();
+            if (dr != null)
+            {
+                dr.Close();
+            }
         }
 
         // Any override left empty falls back to SiteCode itself. A null column reaches here as an
