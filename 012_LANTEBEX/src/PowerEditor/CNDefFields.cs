@@ -188,7 +188,10 @@ namespace PowerEditor
             }
             finally
             {
-                reader.Close();
+                if (reader != null)
+                {
+                    reader.Close();
+                }
             }
 
         } //FillFieldsRecord
