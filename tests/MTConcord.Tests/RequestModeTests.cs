@@ -64,6 +64,22 @@ namespace MTConcord.Tests
         }
 
         [Fact]
+        public void Create_WritesAJobNumberAboveFloatPrecisionWhole()
+        {
+            tree.Dictator(1, 7, 90);
+            // The next job number is 16777217, which a float holds as 16777216.
+            Directory.CreateDirectory(tree.ServiceFile("jobs", "16777216"));
+            string req = tree.Request("r3", "[JOBS]\ncc_site_code=7\ncc_provider_code=1\ncn_job_no=J3\ncc_worktype_code=2\n");
+            File.WriteAllBytes(Path.Combine(tree.Queue, "r3.WAV"), new byte[] { 1, 2, 3 });
+
+            tree.Run("/CREATE", "/FILENAME=" + req);
+
+            IniFile done = new IniFile(Path.ChangeExtension(req, ".Done"));
+            Assert.Equal("16777217", done.GetString("JOBS", "CC_JOB_NO", ""));
+            Assert.True(File.Exists(tree.ServiceFile("jobs", "16777217", "audio.wav")));
+        }
+
+        [Fact]
         public void Check_FetchesDraftOrSchedulesOrDeclinesBelowMinimum()
         {
             tree.Dictator(1, 7, 80);
@@ -113,6 +129,22 @@ namespace MTConcord.Tests
             Assert.Equal("one two 3 four", File.ReadAllText(tree.ServiceFile("jobs", "5", "final.xml")));
             // Three of the draft's four words kept: the dictator's score becomes 75.
             Assert.Contains("Score=75", File.ReadAllText(tree.ServiceFile("dictators", "1.txt")));
+        }
+
+        [Fact]
+        public void Adapt_WritesAFailedSendToTheReviewedSection()
+        {
+            tree.Dictator(1, 7, 0);
+            tree.Job(5, 1, "one two three four");
+            // No a2.CDA beside the request: the service refuses the send.
+            string req = tree.Request("a2", "[REVIEWED]\ncc_job_no=5\n");
+
+            tree.Run("/ADAPT", "/FILENAME=" + req);
+
+            IniFile done = new IniFile(Path.ChangeExtension(req, ".Done"));
+            Assert.Equal("1", done.GetString("REVIEWED", "status", ""));
+            Assert.Equal("FAILED", done.GetString("REVIEWED", "status_desc", ""));
+            Assert.NotEqual("", done.GetString("REVIEWED", "errormsg", ""));
         }
 
         [Fact]
