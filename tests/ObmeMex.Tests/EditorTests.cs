@@ -113,6 +113,17 @@ namespace ObmeMex.Tests
         }
 
         [Fact]
+        public void ProviderNamesAreInsertedWhenTheAbbreviationListEndsWithANewline()
+        {
+            using (Tree t = new Tree())
+            {
+                Tree.Exec(Path.Combine(t.Root, "system", "shared"), "UPDATE SYS SET [ABBREV] = 'Md=MD" + Environment.NewLine + "'");
+                t.Run("insert");
+                Assert.Contains("<INC 00:00:00 check> John Smith MD Dr. Jones City Clinic/", t.Output);
+            }
+        }
+
+        [Fact]
         public void AudioButtonsSpeedZoomAndHotKeys()
         {
             using (Tree t = new Tree())
