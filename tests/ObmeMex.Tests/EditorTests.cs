@@ -28,6 +28,17 @@ namespace ObmeMex.Tests
         }
 
         [Fact]
+        public void StartsWithoutTheSysTable()
+        {
+            using (Tree t = new Tree())
+            {
+                File.Delete(Path.Combine(t.Root, "system", "shared", "SYS.ADT"));
+                Assert.Equal(Tree.NotDone, t.Run("start"));
+                Assert.True(t.Printed("field TXT_PTNAME TextEdit = DOE, JOHN"), t.Output);
+            }
+        }
+
+        [Fact]
         public void PreloadEndsAtOnceWithoutWindow()
         {
             using (Tree t = new Tree())
