@@ -17,6 +17,13 @@ namespace LORRIRIA.Tests
             return paragraphs.Where(p => Titles.Contains(p)).ToList();
         }
 
+        /// <summary>Writes a CDA with the given sections to c.xml in the scratch folder.</summary>
+        static string WriteCda(TestData d, string sections)
+        {
+            File.WriteAllText(d["c.xml"], "<ClinicalDocument xmlns=\"urn:hl7-org:v3\"><component><structuredBody>" + sections + "</structuredBody></component></ClinicalDocument>");
+            return "c.xml";
+        }
+
         [Fact]
         public void SingleConversionFillsTheTemplate()
         {
@@ -165,6 +172,46 @@ namespace LORRIRIA.Tests
                 List<string> p = TestData.Paragraphs(d["o.docx"]);
                 Assert.Equal(new[] { "History", "Allergies", "Vitals", "Plan", "Notes" }, TitlesIn(p));
                 Assert.Equal(new[] { "Penicillin", "Peanuts" }, TestData.Styled(d["o.docx"], "ListBullet"));
+            }
+        }
+
+        [Fact]
+        public void SectionCodeWithoutValueIsConverted()
+        {
+            using (TestData d = new TestData())
+            {
+                string cda = WriteCda(d, "<component><section><code nullFlavor=\"UNK\"/><title>Plan</title><text><paragraph><content>Rest.</content></paragraph></text></section></component>");
+                d.Cli("-template", d.Template(), "-cdaFile", cda, "-out", d["o.docx"]);
+                Assert.Equal(new[] { "Plan", "Rest." }, TestData.Paragraphs(d["o.docx"]).SkipWhile(x => x != "Plan").Take(2));
+            }
+        }
+
+        [Fact]
+        public void UnstyledRunsAreJoinedInOrderAndKeepTheirMarkup()
+        {
+            using (TestData d = new TestData())
+            {
+                string cda = WriteCda(d, "<component><section><title>Plan</title><text><paragraph><content>BP <content styleCode=\"Bold\">high</content></content> <content>today.</content></paragraph></text></section></component>");
+                d.Cli("-template", d.Template(), "-cdaFile", cda, "-out", d["o.docx"]);
+                Assert.Contains("BP high today.", TestData.Paragraphs(d["o.docx"]));
+                using (WordprocessingDocument wd = WordprocessingDocument.Open(d["o.docx"], false))
+                {
+                    Assert.NotNull(wd.MainDocumentPart.Document.Body.Descendants<W.Run>().Single(r => r.InnerText == "high").RunProperties.Bold);
+                }
+            }
+        }
+
+        [Fact]
+        public void PseudoSubsectionSplitKeepsAllText()
+        {
+            using (TestData d = new TestData())
+            {
+                string cda = WriteCda(d, "<component><section><title>History</title><text><paragraph>Seen today. <content>PLAN: rest</content></paragraph></text></section></component>"
+                    + "<component><section><title>Notes</title><text><paragraph><content>Stable. DIET: soft HEART  RATE: 72</content></paragraph></text></section></component>");
+                d.Cli("-template", d.Template(), "-cdaFile", cda, "-out", d["o.docx"], "-plugin", "#blt#:createSectionsForPseudoSubSection");
+                List<string> p = TestData.Paragraphs(d["o.docx"]);
+                Assert.Contains("Seen today. \nPLAN: rest", p);
+                Assert.Contains("Stable. DIET: soft HEART  RATE: 72", p);
             }
         }
     }
