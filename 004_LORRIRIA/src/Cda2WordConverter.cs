@@ -420,13 +420,18 @@ namespace LORRIRIA
       }
       // Delete the remaining scoping bookmarks 
       Microsoft.Office.Interop.Word.Bookmarks bookmarkCollection = doc.Bookmarks;
+      List<Microsoft.Office.Interop.Word.Bookmark> remainingScopes = new List<Microsoft.Office.Interop.Word.Bookmark>();
       foreach (Microsoft.Office.Interop.Word.Bookmark tmp in bookmarkCollection)
       {
         string name = tmp.Name;
         if (name.StartsWith(Common.scopeTypeBookmarkPrefix))
         {
-          tmp.Delete();
+          remainingScopes.Add(tmp);
         }
+      }
+      foreach (Microsoft.Office.Interop.Word.Bookmark tmp in remainingScopes)
+      {
+        tmp.Delete();
       }
 
       // There may be bookmarks that had been created for the application's 
