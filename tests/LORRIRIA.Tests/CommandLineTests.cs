@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace LORRIRIA.Tests
@@ -39,6 +41,18 @@ namespace LORRIRIA.Tests
                 string output = d.Cli("-template", d.Template(), "-cdaFile", "report1.xml");
                 Assert.Contains("ouput file is not specified", output);
                 Assert.DoesNotContain("Completed in", output);
+            }
+        }
+
+        [Fact]
+        public void ListConcatenationSkipsAMissingFirstFile()
+        {
+            using (TestData d = new TestData())
+            {
+                File.WriteAllLines(d["list.txt"], new[] { d["missing.xml"], d["report1.xml"], d["report2.xml"] });
+                d.Cli("-template", d.Template(), "-cdaFileList", "list.txt", "-out", d["all.docx"]);
+                List<string> p = TestData.Paragraphs(d["all.docx"]);
+                Assert.Equal(new[] { "Patient: Jane Roe", "Patient: Max Doe" }, p.Where(x => x.StartsWith("Patient:")));
             }
         }
 
