@@ -67,6 +67,17 @@ namespace LORRIRIA.Tests
         }
 
         [Fact]
+        public void BatchConvertWritesIntoAFolderNamedWithoutSeparator()
+        {
+            using (TestData d = new TestData())
+            {
+                File.WriteAllLines(d["list.txt"], new[] { d["report2.xml"] });
+                d.Run(Path.Combine(TestData.Bin, "ComHost.exe"), d.Template(), d["report1.xml"], d["list.txt"], d["report2.cds.xml"], d["out"]);
+                Assert.Contains("Patient: Max Doe", TestData.Paragraphs(Path.Combine(d["out"], "report2.doc")));
+            }
+        }
+
+        [Fact]
         public void BatchConvertAndConcatenateWritesOneDocument()
         {
             Assert.Equal("1", run_.Lines["batchConvertAndContatenate"]);
