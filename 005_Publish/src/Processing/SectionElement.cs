@@ -147,7 +147,7 @@ namespace Publish.Processing
             // True when visible text exists in child components whose section code is not 9001.
             // Content whose styleCode contains HIDDEN or BOOKMARK, in any case, is ignored. The
             // hide options, pre/post text conditions and subsection paragraph logic all test this.
-            output += "<xsl:variable name=\"HasSubSections\" select=\"string-length(string-join($Context/cda:component[not(cda:section/cda:code/@code=9001)]//cda:content[not(contains(upper-case(@styleCode), 'HIDDEN') or contains(upper-case(@styleCode), 'BOOKMARK'))]/text(),''))>0\"/>";
+            output += "<xsl:variable name=\"HasSubSections\" select=\"string-length(string-join($Context/cda:component[not(cda:section/cda:code/@code='9001')]//cda:content[not(contains(upper-case(@styleCode), 'HIDDEN') or contains(upper-case(@styleCode), 'BOOKMARK'))]/text(),''))>0\"/>";
             output += "<xsl:variable name=\"HasTitle\" select=\"string-length($Title)>0\"/>";
             // The same visibility rule as HasSubSections, applied to the section's own narrative
             // text.
