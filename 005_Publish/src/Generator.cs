@@ -353,7 +353,7 @@ namespace Publish
                                     string NestedStructure2 = "";
                                     if (output.HideSectionsWithEmptyBodies)
                                     {
-                                        NestedStructure1 = " and (string-length(string-join(cda:text//cda:content[not(contains(upper-case(@styleCode), 'HIDDEN') or contains(upper-case(@styleCode), 'BOOKMARK'))]/text(),''))>0 or string-length(string-join(cda:component[not(cda:section/cda:code/@code=9001)]//cda:content[not(contains(upper-case(@styleCode), 'HIDDEN') or contains(upper-case(@styleCode), 'BOOKMARK'))]/text(),''))>0)";
+                                        NestedStructure1 = " and (string-length(string-join(cda:text//cda:content[not(contains(upper-case(@styleCode), 'HIDDEN') or contains(upper-case(@styleCode), 'BOOKMARK'))]/text(),''))>0 or string-length(string-join(cda:component[not(cda:section/cda:code/@code='9001')]//cda:content[not(contains(upper-case(@styleCode), 'HIDDEN') or contains(upper-case(@styleCode), 'BOOKMARK'))]/text(),''))>0)";
                                     }
                                     if (output.HideSectionsWithEmptyTitles)
                                     {
