@@ -195,6 +195,78 @@ namespace Publish.Tests
         }
 
         [Fact]
+        public void RenderFromFile_CompilesATemplateAgainAfterItFailedToCompile()
+        {
+            string cda = Path.Combine(Data, "cda.xml");
+            string amp = Path.Combine(dir, "t.amp");
+            File.WriteAllBytes(amp, CryptoTools.encrypt3des(Encoding.UTF8.GetBytes("<w:document xmlns:w=\"urn:x\"/>"), CryptoTools.generateKey("TEMPLATE_KEY_PLACEHOLDER")));
+            BrabeRio brabeRio = new BrabeRio();
+            Assert.ThrowsAny<Exception>(() => brabeRio.RenderFromFile(cda, amp, null));
+
+            File.WriteAllBytes(amp, Compiled);
+            Assert.Contains("<w:t>Smith</w:t>", Encoding.UTF8.GetString(brabeRio.RenderFromFile(cda, amp, null)));
+        }
+
+        static readonly string BodyFormat = Tag("BodyFormat", "", "<w:p><w:r><w:t>Body</w:t></w:r></w:p>");
+
+        static string Section(string filter, bool filterIsCode, string content)
+        {
+            return Tag("Section", "<w:attr w:name=\"filter\" w:val=\"" + filter + "\"/><w:attr w:name=\"filterIsCode\" w:val=\"" + (filterIsCode ? "true" : "false") + "\"/><w:attr w:name=\"groupFormatting\" w:val=\"true\"/>",
+                Tag("TitleFormat", "", "<w:p><w:r><w:t>Title</w:t></w:r></w:p>") + content);
+        }
+
+        [Fact]
+        public void HiddenEmptyBodies_ChildSectionWithAHyphenatedCodeRendersInEveryOrdering()
+        {
+            string cda = CdaXml.Replace("<text><paragraph><content>Patient reports a dry cough.</content></paragraph></text>",
+                "<text/><component><section><code code=\"11348-0\"/><title>Past History</title><text><paragraph><content>No surgeries.</content></paragraph></text></section></component>");
+            foreach (string ordering in new string[] { "cda", "template", "grouping" })
+            {
+                string template = Package(Tag("AMP", "<w:attr w:name=\"sectionOrdering\" w:val=\"" + ordering + "\"/><w:attr w:name=\"hideSectionsWithEmptyBody\" w:val=\"true\"/>", "")
+                    + Section("10164-2", true, BodyFormat) + Section("", false, BodyFormat) + "<w:sectPr/>");
+                Assert.Contains(">No surgeries.</w:t>", Render(cda, new BrabeRio().CompileAMPTemplate(template, null, "1.0")));
+            }
+        }
+
+        [Fact]
+        public void Section_BodyFormatRunWithoutTextKeepsWhatFollowsTheSection()
+        {
+            string template = Package(Tag("AMP", "<w:attr w:name=\"sectionOrdering\" w:val=\"cda\"/>", "")
+                + Section("", false, Tag("BodyFormat", "", "<w:p><w:r><w:tab/></w:r></w:p>"))
+                + "<w:p><w:r><w:t>Signed</w:t></w:r></w:p><w:sectPr/>");
+            string wml = Render(CdaXml, new BrabeRio().CompileAMPTemplate(template, null, "1.0"));
+            Assert.Contains(">Patient reports a dry cough.</w:t>", wml);
+            Assert.Contains("<w:t>Signed</w:t>", wml);
+        }
+
+        [Fact]
+        public void Section_ListIdsFrom328AreRenumbered()
+        {
+            string template = Package(Tag("AMP", "<w:attr w:name=\"sectionOrdering\" w:val=\"cda\"/>", "")
+                + Section("", false, BodyFormat + Tag("EnumerationFormat", "", "<w:p><w:pPr><w:numPr><w:ilvl w:val=\"0\"/><w:numId w:val=\"328\"/></w:numPr></w:pPr><w:r><w:t>Item</w:t></w:r></w:p>"))
+                + "<w:sectPr/>");
+            string list = "<text><list><item><content>one</content></item></list></text>";
+            string cda = CdaXml.Replace("<text><paragraph><content>Patient reports a dry cough.</content></paragraph></text>",
+                list + "</section></component><component><section><title>Plan</title>" + list);
+            string wml = Render(cda, new BrabeRio().CompileAMPTemplate(template, null, "1.0"));
+            Assert.Contains("<w:numId w:val=\"32800\"", wml);
+            Assert.Contains("<w:numId w:val=\"32801\"", wml);
+        }
+
+        [Fact]
+        public void Section_TableOfAnUnknownTypeIsWrittenAsPlainText()
+        {
+            string template = Package(Tag("AMP", "<w:attr w:name=\"sectionOrdering\" w:val=\"cda\"/>", "")
+                + Section("", false, BodyFormat
+                    + Tag("TableFormat", "<w:attr w:name=\"type\" w:val=\"Word\"/><w:attr w:name=\"configuration\" w:val=\"10;L;0#10;L;0\"/>", ""))
+                + "<w:sectPr/>");
+            string cda = CdaXml.Replace("<paragraph><content>Patient reports a dry cough.</content></paragraph>",
+                "<table><tbody><tr><td><content>Creatinine</content></td><td><content>1.1</content></td></tr></tbody></table>");
+            string wml = Render(cda, new BrabeRio().CompileAMPTemplate(template, null, "1.0"));
+            Assert.Contains(">Creatinine1.1 ", wml);
+        }
+
+        [Fact]
         public void UpgradeCDA_ReturnsTheDocument()
         {
             XmlDocument cda = new XmlDocument();
