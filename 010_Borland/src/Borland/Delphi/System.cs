@@ -538,8 +538,7 @@ namespace Borland.Delphi
 		{
 			if ((((ushort)Mode) & 55218) == 55218)
 			{
-				// Flushes after every line, so the text reaches the file even though Close only
-				// closes the base stream.
+				// Flushes after every line, so each line reaches the file at once.
 				Writer.WriteLine();
 				this.Writer.Flush();
 			}
@@ -647,10 +646,10 @@ namespace Borland.Delphi
 		public int Close(Text t)
 		{
 			int result;
-			// Only the base streams are closed, so the StreamWriter's own buffer is not flushed
-			// here; text must be flushed first, as WriteLn does. The casts require Reader and
-			// Writer to be a StreamReader and a StreamWriter.
+			// Only the base streams are closed, after the StreamWriter's own buffer is flushed.
+			// The casts require Reader and Writer to be a StreamReader and a StreamWriter.
 			if (t.Reader != null) ((StreamReader)t.Reader).BaseStream.Close();
+			if (t.Writer != null) t.Writer.Flush();
 			if (t.Writer != null) ((StreamWriter)t.Writer).BaseStream.Close();
 			t.Reader = null;
 			t.Writer = null;
