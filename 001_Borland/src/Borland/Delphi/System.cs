@@ -9,8 +9,8 @@ namespace Borland.Delphi
     #endregion
     
     /// <summary>
-    /// Text file variable. ReadWideChar, ReadWideString, ReadLn and SeekEoln require Mode == 55217.
-    /// Write methods require a Mode that shares a bit with 55218. When the check fails, they record
+    /// Text file variable. The read methods, SeekEof and SeekEoln require Mode == 55217.
+    /// Write methods require a Mode holding all bits of 55218. When the check fails, they record
     /// an I/O result through SetInOutRes and return a neutral value instead of throwing.
     /// </summary>
     [TUnitName("Borland.Delphi.System")]
@@ -79,11 +79,17 @@ namespace Borland.Delphi
         
         /// <summary>
         /// Skips every character up to code 32 except 0x1A, then reports whether the stream is at
-        /// its end or at a 0x1A. Unlike the read methods, it does not check Mode.
+        /// its end or at a 0x1A. With Mode other than 55217 it records I/O result 104 and returns
+        /// true.
         /// </summary>
         public bool SeekEof()
         {
             bool SeekEof_result = false;
+            if (Mode != 55217)
+            {
+                Borland.Delphi.Units.System.SetInOutRes(104);
+                return true;
+            }
             int c = Reader.Peek();
             char c2 = (char)c;
             while (c2 != (char)(0x1A) && c2 <= ((char)(32)) && c != -1)
@@ -198,7 +204,7 @@ namespace Borland.Delphi
             }
             else
             {
-                c = Reader.Read();
+                c = (Mode == 55217) ? Reader.Read() : -1;
             }
             if ((char)c == (char)(0x1A) || c == -1)
             {
@@ -244,7 +250,7 @@ namespace Borland.Delphi
             }
             else
             {
-                c = Reader.Read();
+                c = (Mode == 55217) ? Reader.Read() : -1;
             }
             if ((char)c == (char)(0x1A) || c == -1)
             {
@@ -290,7 +296,7 @@ namespace Borland.Delphi
             }
             else
             {
-                c = Reader.Read();
+                c = (Mode == 55217) ? Reader.Read() : -1;
             }
             if ((char)c == (char)(0x1A) || c == -1)
             {
@@ -391,7 +397,7 @@ namespace Borland.Delphi
             }
             else
             {
-                c = Reader.Read();
+                c = (Mode == 55217) ? Reader.Read() : -1;
             }
             if ((char)c == (char)(0x1A) || c == -1)
             {
@@ -447,7 +453,7 @@ namespace Borland.Delphi
         /// </summary>
         public Text WriteWideChar(char Ch, int Width)
         {
-            if ((Mode & 55218) != 0)
+            if ((Mode & 55218) == 55218)
             {
                 if (Width > 1)
                 {
@@ -492,7 +498,7 @@ namespace Borland.Delphi
         /// </summary>
         public Text WriteWideString([global::System.Runtime.InteropServices.In] string S, int Width)
         {
-            if ((Mode & 55218) != 0)
+            if ((Mode & 55218) == 55218)
             {
                 if (Width > 0)
                 {
@@ -563,7 +569,7 @@ namespace Borland.Delphi
         /// </summary>
         public void WriteLn()
         {
-            if ((Mode & 55218) != 0)
+            if ((Mode & 55218) == 55218)
             {
                 Writer.WriteLine();
                 Writer.Flush();
