@@ -76,10 +76,16 @@ namespace Borland.Delphi
 
         /// <summary>
         /// Consumes every character up to and including ' ' except Ctrl-Z. Returns true at Ctrl-Z,
-        /// which is left unread, or at end of input. Reader must be non-null.
+        /// which is left unread, or at end of input. With Mode other than 55217 it calls
+        /// SetInOutRes(104) and returns true.
         /// </summary>
         public Boolean SeekEof()
         {
+            if ((Mode != 55217))
+            {
+                Borland.Delphi.Units.System.SetInOutRes(104);
+                return true;
+            }
             int peekChar = Reader.Peek();
             char ch = (char)peekChar;
             while ((ch != '\u001a') && (ch <= ' ') && (peekChar != -1))
@@ -174,7 +180,7 @@ namespace Borland.Delphi
             }
             else
             {
-                peekChar = Reader.Read();
+                peekChar = (Mode == 55217) ? Reader.Read() : -1;
             }
             if (((ushort)peekChar != '\u001a') && (peekChar != -1))
             {
@@ -223,7 +229,7 @@ namespace Borland.Delphi
             }
             else
             {
-                peekChar = Reader.Read();
+                peekChar = (Mode == 55217) ? Reader.Read() : -1;
             }
             if (((ushort)peekChar != '\u001a') && (peekChar != -1))
             {
@@ -272,7 +278,7 @@ namespace Borland.Delphi
             }
             else
             {
-                peekChar = Reader.Read();
+                peekChar = (Mode == 55217) ? Reader.Read() : -1;
             }
             if (((ushort)peekChar != '\u001a') && (peekChar != -1))
             {
@@ -397,7 +403,7 @@ namespace Borland.Delphi
             }
             else
             {
-                peekChar = Reader.Read();
+                peekChar = (Mode == 55217) ? Reader.Read() : -1;
             }
             if (((ushort)peekChar != '\u001a') && (peekChar != -1))
             {
