@@ -266,7 +266,7 @@ namespace uGetDocument
 					AppendLog(tempStr + " already exists.  Deleting file.");
 					SysUtils.DeleteFile(tempStr);
 				}
-				tempFileName = Borland.Delphi.Units.System.ub(tempStr, 1, Borland.Delphi.Units.System.Pos(".", tempStr) - 1);
+				tempFileName = strStatusPath + CN_Job_No;
 				tempFileName = tempFileName + ".done";
 				// A stale .done file is removed so that any .done file seen from here on comes
 				// from this run.
