@@ -70,5 +70,22 @@ namespace Borland.Tests
 				Assert.DoesNotContain("JobControl saveJob", folder.Requests());
 			}
 		}
+
+		[Fact]
+		public void AnUnknownAudioTypeGivesStatus1AndSavesNoJob()
+		{
+			using (JobFolder folder = new JobFolder())
+			{
+				folder.Write("a1.wav", "RIFF0000WAVE");
+				folder.Write("J4.req", Request.Replace("Audio_Type=WAV", "Audio_Type=MP3"));
+
+				folder.Run("uBelneLor.exe", "J4.req");
+
+				Dictionary<string, string> done = folder.Done("J4.done");
+				Assert.Equal("1", done["Status"]);
+				Assert.Contains("MP3", done["ErrorMsg"]);
+				Assert.DoesNotContain("JobControl saveJob", folder.Requests());
+			}
+		}
 	}
 }
