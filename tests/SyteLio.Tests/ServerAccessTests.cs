@@ -64,6 +64,20 @@ namespace SyteLio.Tests
 		}
 
 		[Fact]
+		public void AuthorServiceCacheSendsTheStatusAndListsAuthorsAfterAPlainListing()
+		{
+			AuthorServiceCache authors = new AuthorServiceCache(server_.Url("AuthorSet"), server_.Url("AuthorControl"), "u", "p");
+			AuthorProfile profile = new AuthorProfile();
+			profile.externalId = "P1";
+			ObjectId author = authors.saveAuthorProfile(facility_, profile);
+
+			Assert.Single(authors.listContent(facility_));
+			authors.setAuthorStatus(facility_, author, AuthorStatus.Quality);
+			Assert.Equal(1, server_.Requests("AuthorControl setAuthorStatus"));
+			Assert.Equal(AuthorStatus.Quality, authors.listAuthorContent(facility_)[0].authorStatus);
+		}
+
+		[Fact]
 		public void CatalogServiceCacheKeepsServicesBelowAndGivesNoneForAnUnknownPartition()
 		{
 			CatalogServiceCache catalog = new CatalogServiceCache(server_.Url("Catalog"), "u", "p");
