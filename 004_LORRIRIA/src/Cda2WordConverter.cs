@@ -613,7 +613,7 @@ namespace LORRIRIA
           // With KeepSectionOrder on and the title not in ExcludeSecList, the section's existing
           // bookmark content is cut from its place and pasted here. This makes sections appear in
           // the order of this scope.
-          if(docProcessing_.globalConfig.KeepSectionOrder && false == excludeSecList.Contains(section.Title.ToLower()) )
+          if(docProcessing_.globalConfig.KeepSectionOrder && (null == section.Title || false == excludeSecList.Contains(section.Title.ToLower())) )
           { 
             //if the bookmark is for the current document, move to its original location to maintain the sequence of section order
             Microsoft.Office.Interop.Word.Bookmark oldsubSectionBMK = docProcessing_.getBookmark(section.bmScopeName);
@@ -684,7 +684,7 @@ namespace LORRIRIA
           // the code "9001", keeps the section out of the copies. Filtered scopes never skip.
           if (itsGeneralPurposeScopeBookmark)
           {
-            deploy = negativeSecList.Contains(section.Title.ToLower());
+            deploy = null != section.Title && negativeSecList.Contains(section.Title.ToLower());
             if (section.Code == "9001")
             {
               deploy = true;
@@ -1067,7 +1067,7 @@ namespace LORRIRIA
       {
         // The rename lookup uses the lowercased, trimmed title, and the renamed value is shown as
         // configured.
-        String strTitle = section.Title;
+        String strTitle = section.Title ?? String.Empty;
         String title = strTitle.ToLower().Trim();
 
         List<String> bodyStyle = setSectionBodyBoldTextFormat(section.isBodyBolded);
