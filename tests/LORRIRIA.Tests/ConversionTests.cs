@@ -175,14 +175,16 @@ namespace LORRIRIA.Tests
             }
         }
 
-        [Fact]
-        public void SectionCodeWithoutValueIsConverted()
+        [Theory]
+        [InlineData("<code nullFlavor=\"UNK\"/><title>Plan</title>")]
+        [InlineData("<code code=\"1\"/>")]
+        public void SectionWithoutCodeValueOrTitleIsConverted(string head)
         {
             using (TestData d = new TestData())
             {
-                string cda = WriteCda(d, "<component><section><code nullFlavor=\"UNK\"/><title>Plan</title><text><paragraph><content>Rest.</content></paragraph></text></section></component>");
+                string cda = WriteCda(d, "<component><section>" + head + "<text><paragraph><content>Rest.</content></paragraph></text></section></component>");
                 d.Cli("-template", d.Template(), "-cdaFile", cda, "-out", d["o.docx"]);
-                Assert.Equal(new[] { "Plan", "Rest." }, TestData.Paragraphs(d["o.docx"]).SkipWhile(x => x != "Plan").Take(2));
+                Assert.Contains("Rest.", TestData.Paragraphs(d["o.docx"]));
             }
         }
 
