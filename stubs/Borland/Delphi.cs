@@ -32,12 +32,12 @@ namespace Borland.Delphi
 	/// <summary>
 	/// Class reference (metaclass): FInstanceTypeHandle names the class it stands for.
 	/// </summary>
-	public class b
+	public class TClass
 	{
 		public RuntimeTypeHandle FInstanceTypeHandle;
 	}
 
-	public class DelphiObjectClass : b
+	public class DelphiObjectClass : TClass
 	{
 	}
 
@@ -128,38 +128,38 @@ namespace Borland.Delphi
 			return ClassOf(AObject.GetType());
 		}
 
-		public static string ClassName(b Self)
+		public static string ClassName(TClass Self)
 		{
 			return ClassInfo(Self).Name;
 		}
 
-		public static bool ClassNameIs(b Self, string Name)
+		public static bool ClassNameIs(TClass Self, string Name)
 		{
 			return string.Equals(ClassName(Self), Name, StringComparison.OrdinalIgnoreCase);
 		}
 
-		public static DelphiObjectClass ClassParent(b Self)
+		public static DelphiObjectClass ClassParent(TClass Self)
 		{
 			return ClassOf(ClassInfo(Self).BaseType);
 		}
 
-		public static Type ClassInfo(b Self)
+		public static Type ClassInfo(TClass Self)
 		{
 			return Type.GetTypeFromHandle(Self.FInstanceTypeHandle);
 		}
 
-		public static bool InheritsFrom(b Self, b AClass)
+		public static bool InheritsFrom(TClass Self, TClass AClass)
 		{
 			return AClass != null && ClassInfo(AClass).IsAssignableFrom(ClassInfo(Self));
 		}
 
-		public static MemberInfo MethodAddress(b Self, string AName)
+		public static MemberInfo MethodAddress(TClass Self, string AName)
 		{
 			MemberInfo[] methods = ClassInfo(Self).GetMember(AName, MemberTypes.Method, AllMembers);
 			return methods.Length > 0 ? methods[0] : null;
 		}
 
-		public static string MethodName(b Self, MemberInfo ACode)
+		public static string MethodName(TClass Self, MemberInfo ACode)
 		{
 			return ACode != null ? ACode.Name : "";
 		}

@@ -23,18 +23,6 @@ namespace Borland.Delphi.Units
 		/// <summary> The exception being handled. </summary>
 		public static Exception CurrentException;
 
-		public static Exception su
-		{
-			get { return CurrentException; }
-			set { CurrentException = value; }
-		}
-
-		public static Exception st
-		{
-			get { return CurrentException; }
-			set { CurrentException = value; }
-		}
-
 		/// <summary> Command-line argument Index; 0 is the program. "" when there is none. </summary>
 		public static string ParamStr(int Index)
 		{
@@ -53,11 +41,6 @@ namespace Borland.Delphi.Units
 		}
 
 		public static int StringCompare(string Left, string Right)
-		{
-			return WStrCmp(Left, Right);
-		}
-
-		public static int tw(string Left, string Right)
 		{
 			return WStrCmp(Left, Right);
 		}
@@ -84,11 +67,6 @@ namespace Borland.Delphi.Units
 				Count = S.Length - Index + 1;
 			}
 			return S.Substring(Index - 1, Count);
-		}
-
-		public static string ub(string S, int Index, int Count)
-		{
-			return Copy(S, Index, Count);
 		}
 
 		/// <summary> 1-based position of Substr in S, or 0. </summary>
@@ -119,31 +97,16 @@ namespace Borland.Delphi.Units
 			AssignFile(ref text, FileName);
 		}
 
-		public static void tb(ref Text t, string FileName)
-		{
-			AssignFile(ref t, FileName);
-		}
-
 		/// <summary> Opens the file for writing at its end. </summary>
 		public static void Append(Text t)
 		{
 			OpenText(t, fmInOut);
 		}
 
-		public static void ta(Text t)
-		{
-			Append(t);
-		}
-
 		/// <summary> Creates the file, or empties it, and opens it for writing. </summary>
 		public static void Rewrite(Text t)
 		{
 			OpenText(t, fmOutput);
-		}
-
-		public static void te(Text t)
-		{
-			Rewrite(t);
 		}
 
 		public static void CloseFile(Text t)
@@ -155,22 +118,12 @@ namespace Borland.Delphi.Units
 			}
 		}
 
-		public static void tc(Text t)
-		{
-			CloseFile(t);
-		}
-
 		/// <summary> Returns the pending I/O result code and clears it. </summary>
 		public static int IOResult()
 		{
 			int result = InOutRes;
 			InOutRes = 0;
 			return result;
-		}
-
-		public static int td()
-		{
-			return IOResult();
 		}
 
 		/// <summary> Raises the pending I/O error, if any, and clears it. </summary>

@@ -152,19 +152,19 @@ namespace Borland.Vcl
 	/// <summary> The Exception constructors and methods called through a class reference. </summary>
 	public sealed class ExceptionHelper
 	{
-		public static Exception CreateFmt(b Self, string Msg, params object[] Args)
+		public static Exception CreateFmt(TClass Self, string Msg, params object[] Args)
 		{
 			return Create(Self, string.Format(Msg, Args));
 		}
 
-		public static Exception CreateHelp(b Self, string Msg, int AHelpContext)
+		public static Exception CreateHelp(TClass Self, string Msg, int AHelpContext)
 		{
 			Exception result = Create(Self, Msg);
 			result.HelpLink = AHelpContext.ToString();
 			return result;
 		}
 
-		public static Exception CreateFmtHelp(b Self, string Msg, object[] Args, int AHelpContext)
+		public static Exception CreateFmtHelp(TClass Self, string Msg, object[] Args, int AHelpContext)
 		{
 			return CreateHelp(Self, string.Format(Msg, Args), AHelpContext);
 		}
@@ -174,7 +174,7 @@ namespace Borland.Vcl
 			return E.HResult;
 		}
 
-		private static Exception Create(b Self, string Msg)
+		private static Exception Create(TClass Self, string Msg)
 		{
 			return (Exception)Activator.CreateInstance(TObjectHelper.ClassInfo(Self), Msg);
 		}

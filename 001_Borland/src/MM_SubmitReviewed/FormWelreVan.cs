@@ -343,7 +343,7 @@ namespace MM_SubmitReviewed
 
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class FormClass : Borland.Delphi.b
+        public class FormClass : Borland.Delphi.TClass
         {
             public static FormClass Instance = new FormClass();
             public FormClass()

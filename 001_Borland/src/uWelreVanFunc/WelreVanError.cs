@@ -19,7 +19,7 @@ namespace uWelreVanFunc
         /// </summary>
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class ModalErrorClass : Borland.Delphi.b
+        public class ModalErrorClass : Borland.Delphi.TClass
         {
             public static ModalErrorClass Instance = new ModalErrorClass();
             public ModalErrorClass()
@@ -88,7 +88,7 @@ namespace uWelreVanFunc
             Borland.Delphi.TObjectHelper.Free(this);
         }
         
-        public Borland.Delphi.b ClassType()
+        public Borland.Delphi.TClass ClassType()
         {
             return Borland.Delphi.TObjectHelper.ClassType(this);
         }
@@ -103,7 +103,7 @@ namespace uWelreVanFunc
             return Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
         }
         
-        public static Borland.Delphi.b ClassParent(ModalErrorClass Self)
+        public static Borland.Delphi.TClass ClassParent(ModalErrorClass Self)
         {
             return Borland.Delphi.TObjectHelper.ClassParent(Self);
         }
@@ -113,7 +113,7 @@ namespace uWelreVanFunc
             return Borland.Delphi.TObjectHelper.ClassInfo(Self);
         }
         
-        public static bool InheritsFrom(ModalErrorClass Self, Borland.Delphi.b AClass)
+        public static bool InheritsFrom(ModalErrorClass Self, Borland.Delphi.TClass AClass)
         {
             return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
         }

@@ -85,27 +85,27 @@ namespace uGetDocument
 			if (blnLogActions)
 			{
 				Borland.Delphi.Text logFile = default(Borland.Delphi.Text);
-				Borland.Delphi.Units.System.tb(ref logFile, strStatusPath + CN_Job_No + ".log");
+				Borland.Delphi.Units.System.AssignFile(ref logFile, strStatusPath + CN_Job_No + ".log");
 				strLogFile = strStatusPath + CN_Job_No + ".log";
 				string path = strLogFile;
 				fileExists = File.Exists(path);
 				if (fileExists)
 				{
-					Borland.Delphi.Units.System.ta(logFile);
-					Borland.Delphi.Units.System.td();
+					Borland.Delphi.Units.System.Append(logFile);
+					Borland.Delphi.Units.System.IOResult();
 				}
 				else
 				{
-					Borland.Delphi.Units.System.te(logFile);
-					Borland.Delphi.Units.System.td();
+					Borland.Delphi.Units.System.Rewrite(logFile);
+					Borland.Delphi.Units.System.IOResult();
 				}
 
 				TDateTime aTime = TDateTime.Now();
 				logFile.WriteWideString(SysUtils.DateTimeToStr(aTime) + " , " + CN_Job_No + " , " + str, 0).WriteLn();
 
-				Borland.Delphi.Units.System.td();
-				Borland.Delphi.Units.System.tc(logFile);
-				Borland.Delphi.Units.System.td();
+				Borland.Delphi.Units.System.IOResult();
+				Borland.Delphi.Units.System.CloseFile(logFile);
+				Borland.Delphi.Units.System.IOResult();
 			}
 		}
 
@@ -133,12 +133,12 @@ namespace uGetDocument
 			}
 			catch (Exception _e1)
 			{
-				Borland.Delphi.Units.System.st = _e1;
+				Borland.Delphi.Units.System.CurrentException = _e1;
 				e = _e1;
 				CancelJob_result = "";
 				ErrorMsg = e.Message;
 				AppendLog(e.Message);
-				Borland.Delphi.Units.System.st = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return CancelJob_result;
 		}
@@ -199,7 +199,7 @@ namespace uGetDocument
 			try
 			{
 				TIniFile aIniFile = new TIniFile(strFile);
-				if (Borland.Delphi.Units.System.tw(CN_Job_No, "") == 0)
+				if (Borland.Delphi.Units.System.WStrCmp(CN_Job_No, "") == 0)
 				{
 					CN_Job_No = aIniFile.ReadString("Status", "CN_Job_No", "");
 				}
@@ -212,11 +212,11 @@ namespace uGetDocument
 			}
 			catch (Exception _e1)
 			{
-				Borland.Delphi.Units.System.st = _e1;
+				Borland.Delphi.Units.System.CurrentException = _e1;
 				Exception e = _e1;
 				ErrorMsg = e.Message;
 				AppendLog(e.Message);
-				Borland.Delphi.Units.System.st = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 		}
 
@@ -234,12 +234,12 @@ namespace uGetDocument
 			string sourcePath = default(string);
 			try
 			{
-				if ((Borland.Delphi.Units.System.tw(Borland.Delphi.Units.System.ParamStr(1), "") != 0))
+				if ((Borland.Delphi.Units.System.WStrCmp(Borland.Delphi.Units.System.ParamStr(1), "") != 0))
 				{
 					strJobFile = Borland.Delphi.Units.System.ParamStr(1);
 					strStatusPath = SysUtils.ExtractFilePath(Borland.Delphi.Units.System.ParamStr(1));
 				}
-				if ((Borland.Delphi.Units.System.tw(Borland.Delphi.Units.System.ParamStr(2), "True") == 0))
+				if ((Borland.Delphi.Units.System.WStrCmp(Borland.Delphi.Units.System.ParamStr(2), "True") == 0))
 				{
 					blnLogActions = true;
 				}
@@ -247,17 +247,17 @@ namespace uGetDocument
 				string tempFileName;
 				tempFileName = Path.GetFileName(strJobFile);
 				CN_Job_No = tempFileName;
-				CN_Job_No = Borland.Delphi.Units.System.ub(CN_Job_No, 1, Borland.Delphi.Units.System.Pos(".", CN_Job_No) - 1);
+				CN_Job_No = Borland.Delphi.Units.System.Copy(CN_Job_No, 1, Borland.Delphi.Units.System.Pos(".", CN_Job_No) - 1);
 				strStatusPath = SysUtils.ExtractFilePath(strJobFile);
 				frmWelreVanFunc = new uWelreVanFunc.uWelreVanFunctions(strStatusPath);
 				tempStr = Path.GetFileName(strJobFile);
-				tempStr = Borland.Delphi.Units.System.ub(tempStr, 1, Borland.Delphi.Units.System.Pos(".", tempStr) - 1);
+				tempStr = Borland.Delphi.Units.System.Copy(tempStr, 1, Borland.Delphi.Units.System.Pos(".", tempStr) - 1);
 				tempStr = strStatusPath + tempStr + ".inprocess";
 				// With no job file the run returns early and writes no .done file.
 				if (!File.Exists(strJobFile))
 				{
 					AppendLog(strJobFile + " not found!");
-					Borland.Delphi.Units.System.st = null;
+					Borland.Delphi.Units.System.CurrentException = null;
 					return;
 				}
 				// A leftover .inprocess file is removed so the rename below has a free target.
@@ -286,7 +286,7 @@ namespace uGetDocument
 				ReadIniFile(strSourceLogFile);
 				// Cancelling runs before the status query, and a failed cancel does not stop the
 				// run.
-				if ((Borland.Delphi.Units.System.tw(Cancel_Flag, "TRUE") == 0))
+				if ((Borland.Delphi.Units.System.WStrCmp(Cancel_Flag, "TRUE") == 0))
 				{
 					CancelJob();
 					AppendLog("Job cancelled by user request.");
@@ -296,9 +296,9 @@ namespace uGetDocument
 				// The Author_Trainee test against "0" selects the path that depends on status. In
 				// that path, any status other than PROCESSED writes status 1 and returns before
 				// "Process complete" is logged.
-				if ((Borland.Delphi.Units.System.tw(Author_Trainee, "0") == 0))
+				if ((Borland.Delphi.Units.System.WStrCmp(Author_Trainee, "0") == 0))
 				{
-					if ((Borland.Delphi.Units.System.tw(strStatusDesc, "PROCESSED") == 0))
+					if ((Borland.Delphi.Units.System.WStrCmp(strStatusDesc, "PROCESSED") == 0))
 					{
 						jobControlService = frmWelreVanFunc.OpenJobControlService();
 						// An empty or non-numeric Minimum_Quality makes StrToFloat throw; the
@@ -323,7 +323,7 @@ namespace uGetDocument
 					else
 					{
 						WriteIniFile(sourcePath + CN_Job_No + ".done", "1");
-						Borland.Delphi.Units.System.st = null;
+						Borland.Delphi.Units.System.CurrentException = null;
 						return;
 					}
 				}
@@ -340,12 +340,12 @@ namespace uGetDocument
 			}
 			catch (Exception _e2)
 			{
-				Borland.Delphi.Units.System.st = _e2;
+				Borland.Delphi.Units.System.CurrentException = _e2;
 				e = _e2;
 				AppendLog(e.Message);
 				ErrorMsg = e.Message;
 				WriteIniFile(sourcePath + CN_Job_No + ".done", "1");
-				Borland.Delphi.Units.System.st = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			AppendLog("Process complete");
 		}
@@ -378,11 +378,11 @@ namespace uGetDocument
 			}
 			catch (Exception _e1)
 			{
-				Borland.Delphi.Units.System.st = _e1;
+				Borland.Delphi.Units.System.CurrentException = _e1;
 				e = _e1;
 				ErrorMsg = e.Message;
 				AppendLog(e.Message);
-				Borland.Delphi.Units.System.st = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 		}
 
@@ -427,10 +427,10 @@ namespace uGetDocument
 			}
 			catch (Exception _e2)
 			{
-				Borland.Delphi.Units.System.st = _e2;
+				Borland.Delphi.Units.System.CurrentException = _e2;
 				Exception eIn = _e2;
 				AppendLog(eIn.Message);
-				Borland.Delphi.Units.System.st = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 		}
 
@@ -474,7 +474,7 @@ namespace uGetDocument
 		/// </summary>
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class MetaFormMain : b
+		public class MetaFormMain : TClass
 		{
 			public static MetaFormMain Instance;
 			

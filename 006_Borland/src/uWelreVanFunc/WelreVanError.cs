@@ -53,8 +53,8 @@ namespace uWelreVanFunc
             TObjectHelper.Free(this);
         }
 
-        [return: TAliasType(typeof (b))]
-        public b ClassType()
+        [return: TAliasType(typeof (TClass))]
+        public TClass ClassType()
         {
             return TObjectHelper.ClassType(this);
         }
@@ -72,8 +72,8 @@ namespace uWelreVanFunc
         }
 
         [TMethodAttribute(4u)]
-        [return: TAliasType(typeof (b))]
-        public static b ClassParent(MetaWelreVanError Self)
+        [return: TAliasType(typeof (TClass))]
+        public static TClass ClassParent(MetaWelreVanError Self)
         {
             return TObjectHelper.ClassParent(Self);
         }
@@ -85,7 +85,7 @@ namespace uWelreVanFunc
         }
 
         [TMethodAttribute(4u)]
-        public static bool InheritsFrom(MetaWelreVanError Self, b AClass)
+        public static bool InheritsFrom(MetaWelreVanError Self, TClass AClass)
         {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }
@@ -145,7 +145,7 @@ namespace uWelreVanFunc
         /// </summary>
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class MetaWelreVanError : b
+        public class MetaWelreVanError : TClass
         {
 			public static MetaWelreVanError Instance;
             

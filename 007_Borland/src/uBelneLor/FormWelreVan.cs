@@ -17,21 +17,21 @@ namespace uBelneLor
         /// Class reference for FormWelreVan: it records the type handle and creates new form
         /// instances.
         /// </summary>
-        public class et : Borland.Delphi.b
+        public class MetaFormWelreVan : Borland.Delphi.TClass
         {
             // constants & fields
-            public static et ss = new et();
+            public static MetaFormWelreVan Instance = new MetaFormWelreVan();
             // constructors & destructors
-            public et()
+            public MetaFormWelreVan()
             {
                 FInstanceTypeHandle = typeof(FormWelreVan).TypeHandle;
             }
-            static et()
+            static MetaFormWelreVan()
             {
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(FormWelreVan).TypeHandle);
             }
             // methods
-            public virtual object __n44d8890f883820620ec58307()
+            public virtual object CreateInstance()
             {
                 var form = new FormWelreVan();
                 return form;

@@ -15,33 +15,33 @@ namespace uWelreVanFunc
         /// Class reference for WelreVanError. It records the type's handle, and its three methods
         /// build an instance with the matching constructor overload.
         /// </summary>
-        public class es : Borland.Delphi.b
+        public class MetaWelreVanError : Borland.Delphi.TClass
         {
             // constants & fields
-            public static es sr = new es();
+            public static MetaWelreVanError Instance = new MetaWelreVanError();
             // constructors & destructors
-            public es()
+            public MetaWelreVanError()
             {
                 FInstanceTypeHandle = typeof(WelreVanError).TypeHandle;
             }
-            static es()
+            static MetaWelreVanError()
             {
                 // Forces WelreVanError's static constructor, and through it the unit
                 // initialization, to run before this reference is first used.
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(WelreVanError).TypeHandle);
             }
             // methods
-            public virtual object __n44d8890f883820620ec58307()
+            public virtual object CreateInstance()
             {
                 var error = new WelreVanError();
                 return error;
             }
-            public virtual object __n44d8890f883820620ec58307(string message)
+            public virtual object CreateInstance(string message)
             {
                 var error = new WelreVanError(message);
                 return error;
             }
-            public virtual object __n44d8890f883820620ec58307(string message, System.Exception innerException)
+            public virtual object CreateInstance(string message, System.Exception innerException)
             {
                 var error = new WelreVanError(message, innerException);
                 return error;
@@ -51,15 +51,15 @@ namespace uWelreVanFunc
         /// The Create helpers take the class reference instead of an instance and forward the same
         /// arguments to ExceptionHelper.
         /// </summary>
-        public static Exception CreateFmt(WelreVanError.es Self, string Msg, params object[] Args)
+        public static Exception CreateFmt(WelreVanError.MetaWelreVanError Self, string Msg, params object[] Args)
         {
             return ExceptionHelper.CreateFmt(Self, Msg, Args);
         }
-        public static Exception CreateHelp(WelreVanError.es Self, string Msg, int AHelpContext)
+        public static Exception CreateHelp(WelreVanError.MetaWelreVanError Self, string Msg, int AHelpContext)
         {
             return ExceptionHelper.CreateHelp(Self, Msg, AHelpContext);
         }
-        public static Exception CreateFmtHelp(WelreVanError.es Self, string Msg, object[] Args, int AHelpContext)
+        public static Exception CreateFmtHelp(WelreVanError.MetaWelreVanError Self, string Msg, object[] Args, int AHelpContext)
         {
             return ExceptionHelper.CreateFmtHelp(Self, Msg, Args, AHelpContext);
         }
@@ -71,35 +71,35 @@ namespace uWelreVanFunc
         {
             TObjectHelper.Free(this);
         }
-        public b ClassType()
+        public TClass ClassType()
         {
             return TObjectHelper.ClassType(this);
         }
-        public static string ClassName(WelreVanError.es Self)
+        public static string ClassName(WelreVanError.MetaWelreVanError Self)
         {
             return TObjectHelper.ClassName(Self);
         }
-        public static bool ClassNameIs(WelreVanError.es Self, string Name)
+        public static bool ClassNameIs(WelreVanError.MetaWelreVanError Self, string Name)
         {
             return TObjectHelper.ClassNameIs(Self, Name);
         }
-        public static b ClassParent(WelreVanError.es Self)
+        public static TClass ClassParent(WelreVanError.MetaWelreVanError Self)
         {
             return TObjectHelper.ClassParent(Self);
         }
-        public static System.Type ClassInfo(WelreVanError.es Self)
+        public static System.Type ClassInfo(WelreVanError.MetaWelreVanError Self)
         {
             return TObjectHelper.ClassInfo(Self);
         }
-        public static bool InheritsFrom(WelreVanError.es Self, b AClass)
+        public static bool InheritsFrom(WelreVanError.MetaWelreVanError Self, TClass AClass)
         {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }
-        public static System.Reflection.MemberInfo MethodAddress(WelreVanError.es Self, string AName)
+        public static System.Reflection.MemberInfo MethodAddress(WelreVanError.MetaWelreVanError Self, string AName)
         {
             return TObjectHelper.MethodAddress(Self, AName);
         }
-        public static string MethodName(WelreVanError.es Self, System.Reflection.MemberInfo ACode)
+        public static string MethodName(WelreVanError.MetaWelreVanError Self, System.Reflection.MemberInfo ACode)
         {
             return TObjectHelper.MethodName(Self, ACode);
         }

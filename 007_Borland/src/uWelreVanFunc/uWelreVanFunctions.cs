@@ -51,21 +51,21 @@ public class uWelreVanFunctions : System.Windows.Forms.Form
   //* Type parts *//
   [ComVisibleAttribute(false)]
   [CLSCompliantAttribute(false)]
-  public class dy : Borland.Delphi.b
+  public class MetaClass : Borland.Delphi.TClass
   {
-    public dy()
+    public MetaClass()
       {
 	FInstanceTypeHandle = typeof(uWelreVanFunctions).TypeHandle;
       }
-    public static dy rx = new dy();
-    static dy()
+    public static MetaClass Instance = new MetaClass();
+    static MetaClass()
     {
       System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(uWelreVanFunctions).TypeHandle);
     }
     /// <summary>
     /// Builds the form for the given root path, which must end in a path separator.
     /// </summary>
-    public virtual object __n44d8890f883820620ec58307(string strRootPath)
+    public virtual object CreateInstance(string strRootPath)
       {
 	System.Object Result = new uWelreVanFunctions(strRootPath);
 	return Result;
@@ -205,11 +205,11 @@ public class uWelreVanFunctions : System.Windows.Forms.Form
 	}
       catch (System.Exception E)
 	{
-	  Borland.Delphi.Units.System.su = E;
+	  Borland.Delphi.Units.System.CurrentException = E;
 	  System.Exception E2 = E;
 	  Result = null;
 	  this.FErrorMsg = E2.Message;
-	  Borland.Delphi.Units.System.su = null;
+	  Borland.Delphi.Units.System.CurrentException = null;
 	}
       return Result;
     }
@@ -242,11 +242,11 @@ public class uWelreVanFunctions : System.Windows.Forms.Form
 	    }
 	  catch (System.Exception E)
 	    {
-	      Borland.Delphi.Units.System.su = E;
+	      Borland.Delphi.Units.System.CurrentException = E;
 	      System.Exception E2 = E;
 	      Result = null;
 	      this.FErrorMsg = E2.Message;
-	      Borland.Delphi.Units.System.su = null;
+	      Borland.Delphi.Units.System.CurrentException = null;
 	    }
 	}
       finally
@@ -293,11 +293,11 @@ public class uWelreVanFunctions : System.Windows.Forms.Form
 		}
 	      catch (System.Exception E)
 		{
-		  Borland.Delphi.Units.System.su = E;
+		  Borland.Delphi.Units.System.CurrentException = E;
 		  System.Exception E2 = E;
 		  Result = null;
 		  this.FErrorMsg = E2.Message;
-		  Borland.Delphi.Units.System.su = null;
+		  Borland.Delphi.Units.System.CurrentException = null;
 		}
 	    }
 	  finally
@@ -334,11 +334,11 @@ public class uWelreVanFunctions : System.Windows.Forms.Form
 	    }
 	  catch (System.Exception E)
 	    {
-	      Borland.Delphi.Units.System.su = E;
+	      Borland.Delphi.Units.System.CurrentException = E;
 	      System.Exception E2 = E;
 	      Result = null;
 	      this.FErrorMsg = E2.Message;
-	      Borland.Delphi.Units.System.su = null;
+	      Borland.Delphi.Units.System.CurrentException = null;
 	    }
 	}
       finally
@@ -382,12 +382,12 @@ public class uWelreVanFunctions : System.Windows.Forms.Form
 	    }
 	  catch (System.Exception E)
 	    {
-	      Borland.Delphi.Units.System.su = E;
+	      Borland.Delphi.Units.System.CurrentException = E;
 	      System.Exception E2 = E;
 	      AppendWelreVanLog("GetCustomerID: Error - " + E2.Message);
 	      Result = null;
 	      this.FErrorMsg = E2.Message;
-	      Borland.Delphi.Units.System.su = null;
+	      Borland.Delphi.Units.System.CurrentException = null;
 	    }
 	}
       finally
@@ -434,11 +434,11 @@ public class uWelreVanFunctions : System.Windows.Forms.Form
 	    }
 	  catch (System.Exception E)
 	    {
-	      Borland.Delphi.Units.System.su = E;
+	      Borland.Delphi.Units.System.CurrentException = E;
 	      System.Exception E2 = E;
 	      Result = null;
 	      this.FErrorMsg = E2.Message;
-	      Borland.Delphi.Units.System.su = null;
+	      Borland.Delphi.Units.System.CurrentException = null;
 	    }
 	}
       finally
@@ -468,7 +468,7 @@ public class uWelreVanFunctions : System.Windows.Forms.Form
 	      if (Borland.Delphi.Units.System.WStrCmp(CN_Site_Code, "") == 0)
 		{
 		  Result = objCompany;
-		  Borland.Delphi.Units.System.su = null;
+		  Borland.Delphi.Units.System.CurrentException = null;
 		  // Returning inside the try still runs the finally below. The facility service is never
 		  // opened on this path.
 		  return Result;
@@ -480,11 +480,11 @@ public class uWelreVanFunctions : System.Windows.Forms.Form
 	    }
 	  catch (System.Exception E)
 	    {
-	      Borland.Delphi.Units.System.su = E;
+	      Borland.Delphi.Units.System.CurrentException = E;
 	      System.Exception E2 = E;
 	      Result = null;
 	      this.FErrorMsg = E2.Message;
-	      Borland.Delphi.Units.System.su = null;
+	      Borland.Delphi.Units.System.CurrentException = null;
 	    }
 	}
       finally
@@ -620,7 +620,7 @@ public class uWelreVanFunctions : System.Windows.Forms.Form
 	    }
 	  catch (System.Exception E)
 	    {
-	      Borland.Delphi.Units.System.su = E;
+	      Borland.Delphi.Units.System.CurrentException = E;
 	      System.Exception E2 = E;
 	      // Pos is 1-based and returns 0 when the text is absent, so a value above zero means
 	      // found. The match is case-sensitive.

@@ -605,7 +605,7 @@ namespace Borland.Delphi
             Borland.Delphi.TObjectHelper.Free(this);
         }
         
-        public Borland.Delphi.b ClassType()
+        public Borland.Delphi.TClass ClassType()
         {
             return Borland.Delphi.TObjectHelper.ClassType(this);
         }
@@ -620,7 +620,7 @@ namespace Borland.Delphi
             return Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
         }
         
-        public static Borland.Delphi.b ClassParent(TextClass Self)
+        public static Borland.Delphi.TClass ClassParent(TextClass Self)
         {
             return Borland.Delphi.TObjectHelper.ClassParent(Self);
         }
@@ -630,7 +630,7 @@ namespace Borland.Delphi
             return Borland.Delphi.TObjectHelper.ClassInfo(Self);
         }
         
-        public static bool InheritsFrom(TextClass Self, Borland.Delphi.b AClass)
+        public static bool InheritsFrom(TextClass Self, Borland.Delphi.TClass AClass)
         {
             return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
         }
@@ -661,7 +661,7 @@ namespace Borland.Delphi
         
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class TextClass : Borland.Delphi.b
+        public class TextClass : Borland.Delphi.TClass
         {
             public static TextClass Instance = new TextClass();
             public TextClass()
@@ -752,7 +752,7 @@ namespace Borland.Delphi
             Borland.Delphi.TObjectHelper.Free(this);
         }
         
-        public Borland.Delphi.b ClassType()
+        public Borland.Delphi.TClass ClassType()
         {
             return Borland.Delphi.TObjectHelper.ClassType(this);
         }
@@ -767,7 +767,7 @@ namespace Borland.Delphi
             return Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
         }
         
-        public static Borland.Delphi.b ClassParent(TextDeviceFactoryClass Self)
+        public static Borland.Delphi.TClass ClassParent(TextDeviceFactoryClass Self)
         {
             return Borland.Delphi.TObjectHelper.ClassParent(Self);
         }
@@ -777,7 +777,7 @@ namespace Borland.Delphi
             return Borland.Delphi.TObjectHelper.ClassInfo(Self);
         }
         
-        public static bool InheritsFrom(TextDeviceFactoryClass Self, Borland.Delphi.b AClass)
+        public static bool InheritsFrom(TextDeviceFactoryClass Self, Borland.Delphi.TClass AClass)
         {
             return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
         }
@@ -809,7 +809,7 @@ namespace Borland.Delphi
 
         [CLSCompliant(false)]
         [ComVisible(false)]
-        protected internal class TextDeviceFactoryClass : Borland.Delphi.b
+        protected internal class TextDeviceFactoryClass : Borland.Delphi.TClass
         {
             public static TextDeviceFactoryClass Instance = new TextDeviceFactoryClass();
             public TextDeviceFactoryClass()

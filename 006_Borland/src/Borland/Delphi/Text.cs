@@ -197,7 +197,7 @@ namespace Borland.Delphi
                         sb.Append((char)Reader.Read());
                     }
                 }
-                result = Borland.Delphi.Units.System.sw(sb.ToString(), ref I);
+                result = Borland.Delphi.Units.System.ValLong(sb.ToString(), ref I);
                 if (I != 0)
                 {
                     Borland.Delphi.Units.System.SetInOutRes(106);
@@ -246,7 +246,7 @@ namespace Borland.Delphi
                         sb.Append((char)Reader.Read());
                     }
                 }
-                result = Borland.Delphi.Units.System.sy(sb.ToString(), ref I);
+                result = Borland.Delphi.Units.System.ValInt64(sb.ToString(), ref I);
                 if (I != 0)
                 {
                     Borland.Delphi.Units.System.SetInOutRes(106);
@@ -296,7 +296,7 @@ namespace Borland.Delphi
                     }
                 }
 
-                result = Borland.Delphi.Units.System.sz(sb.ToString(), ref I);
+                result = Borland.Delphi.Units.System.ValUInt64(sb.ToString(), ref I);
                 if (I != 0)
                 {
                     Borland.Delphi.Units.System.SetInOutRes(106);
@@ -314,7 +314,7 @@ namespace Borland.Delphi
         {
             AnsiString result;
 
-            result.Data = Borland.Delphi.Units.System.ui(ReadWideString());
+            result.Data = Borland.Delphi.Units.System.Ansi(ReadWideString());
 
             return result;
         }
@@ -368,9 +368,9 @@ namespace Borland.Delphi
             ref byte[] Data = ref result.Data;
             byte[] buffer = new byte[256];
             
-            Borland.Delphi.Units.System.ul(ref buffer, 255, Borland.Delphi.Units.System.ua(ReadAnsiString().Data, 1, maxLen));
+            Borland.Delphi.Units.System.AssignShortString(ref buffer, 255, Borland.Delphi.Units.System.AnsiCopy(ReadAnsiString().Data, 1, maxLen));
             
-            Borland.Delphi.Units.System.ty(ref Data, buffer);
+            Borland.Delphi.Units.System.SetString(ref Data, buffer);
             
             return result;
         }
@@ -522,13 +522,13 @@ namespace Borland.Delphi
 
         public Text WriteAnsiString([In] AnsiString S, Int32 Width)
         {
-            Text result = WriteWideString(Borland.Delphi.Units.System.uj(S.Data), Width);
+            Text result = WriteWideString(Borland.Delphi.Units.System.AnsiToWide(S.Data), Width);
             return result;
         }
 
         public Text WriteShortString([In] ShortString s, Int32 Width)
         {
-            Text result = WriteWideString(Borland.Delphi.Units.System.uh(s.Data), Width);
+            Text result = WriteWideString(Borland.Delphi.Units.System.ShortToWide(s.Data), Width);
             return result;
         }
 
@@ -611,8 +611,8 @@ namespace Borland.Delphi
             TObjectHelper.Free(this);
         }
         
-        [return: TAliasType(typeof(b))]
-        public b ClassType()
+        [return: TAliasType(typeof(TClass))]
+        public TClass ClassType()
         {
             return TObjectHelper.ClassType(this);
         }
@@ -630,8 +630,8 @@ namespace Borland.Delphi
         }
         
         [TMethodAttribute(4u)]
-        [return: TAliasType(typeof(b))]
-        public static b ClassParent(MetaText Self)
+        [return: TAliasType(typeof(TClass))]
+        public static TClass ClassParent(MetaText Self)
         {
             return TObjectHelper.ClassParent(Self);
         }
@@ -643,7 +643,7 @@ namespace Borland.Delphi
         }
         
         [TMethodAttribute(4u)]
-        public static Boolean InheritsFrom(MetaText Self, b AClass)
+        public static Boolean InheritsFrom(MetaText Self, TClass AClass)
         {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }
@@ -675,7 +675,7 @@ namespace Borland.Delphi
         /// </summary>
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class MetaText : b
+        public class MetaText : TClass
         {
             
             public static MetaText Instance;

@@ -30,24 +30,24 @@ public class RuntimeRequiredAttribute : System.Attribute
   //* Type parts *//
   [ComVisibleAttribute(false)]
   [CLSCompliantAttribute(false)]
-  public class dx : Borland.Delphi.b
+  public class MetaClass : Borland.Delphi.TClass
   {
-    public dx()
+    public MetaClass()
       {
 	FInstanceTypeHandle = typeof(RuntimeRequiredAttribute).TypeHandle;
       }
 
-    public static RuntimeRequiredAttribute.dx rw = new RuntimeRequiredAttribute.dx();
+    public static RuntimeRequiredAttribute.MetaClass Instance = new RuntimeRequiredAttribute.MetaClass();
 
     /// <summary>
-    /// Running the attribute's static constructor here also initializes the System unit before rw
+    /// Running the attribute's static constructor here also initializes the System unit before Instance
     /// is used.
     /// </summary>
-    static dx()
+    static MetaClass()
       {
 	System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(RuntimeRequiredAttribute).TypeHandle);
       }
-    public virtual System.Object __n44d8890f883820620ec58307(System.Type AType)
+    public virtual System.Object CreateInstance(System.Type AType)
       {
 	System.Object Result = new RuntimeRequiredAttribute(AType);
 	return Result;

@@ -9,7 +9,7 @@ using System.Runtime.InteropServices;
 using Borland.Vcl.Units;
 
 /// <summary>
-/// Exception raised by the Classes unit. The static helpers below take the dw type descriptor as
+/// Exception raised by the Classes unit. The static helpers below take the MetaClass type descriptor as
 /// Self, not an instance.
 /// </summary>
 [Borland.Delphi.TUnitName("Borland.Vcl.Classes")]
@@ -18,24 +18,24 @@ public class EComponentError : Exception
     //* Type parts *//
     [ComVisibleAttribute(false)]
     [CLSCompliantAttribute(false)]
-    public class dw : Borland.Delphi.b
+    public class MetaClass : Borland.Delphi.TClass
     {
       /// <summary>
       /// Records EComponentError's type handle, so this descriptor stands for that class.
       /// </summary>
-      public dw()
+      public MetaClass()
 	{
 	  FInstanceTypeHandle = typeof(EComponentError).TypeHandle;
 	}
       /// <summary>
-      /// One shared descriptor instance, created when dw is first touched.
+      /// One shared descriptor instance, created when MetaClass is first touched.
       /// </summary>
-      public static EComponentError.dw rv = new EComponentError.dw();
+      public static EComponentError.MetaClass Instance = new EComponentError.MetaClass();
       /// <summary>
       /// Runs EComponentError's static constructor first, which in turn initializes the Classes
       /// unit before the descriptor is handed out.
       /// </summary>
-      static dw()
+      static MetaClass()
 	{
 	  System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(EComponentError).TypeHandle);
 	}
@@ -43,17 +43,17 @@ public class EComponentError : Exception
       /// These factory overloads match the three public constructors and return the new exception
       /// as object.
       /// </summary>
-      public virtual System.Object __n44d8890f883820620ec58307()
+      public virtual System.Object CreateInstance()
 	{
 	  System.Object Result = new EComponentError();
 	  return Result;
 	}
-      public virtual System.Object __n44d8890f883820620ec58307(string message)
+      public virtual System.Object CreateInstance(string message)
 	{
 	  System.Object Result = new EComponentError(message);
 	  return Result;
 	}
-      public virtual System.Object __n44d8890f883820620ec58307(string message, System.Exception innerException)
+      public virtual System.Object CreateInstance(string message, System.Exception innerException)
 	{
 	  System.Object Result = new EComponentError(message, innerException);
 	  return Result;
@@ -65,7 +65,7 @@ public class EComponentError : Exception
     /// Creation is delegated to ExceptionHelper, with Self naming the class to build.
     /// </summary>
     [TMethod(4u)]
-    public static System.Exception CreateFmt(EComponentError.dw Self, [In] string Msg, [In] params object[] Args)
+    public static System.Exception CreateFmt(EComponentError.MetaClass Self, [In] string Msg, [In] params object[] Args)
     {
       System.Exception Result = ExceptionHelper.CreateFmt(Self, Msg, Args);
       return Result;
@@ -76,7 +76,7 @@ public class EComponentError : Exception
     /// The help context number is passed through unchanged to ExceptionHelper.
     /// </summary>
     [TMethod(4u)]
-    public static System.Exception CreateHelp(EComponentError.dw Self, [In] string Msg, int AHelpContext)
+    public static System.Exception CreateHelp(EComponentError.MetaClass Self, [In] string Msg, int AHelpContext)
     {
       System.Exception Result = ExceptionHelper.CreateHelp(Self, Msg, AHelpContext);
       return Result;
@@ -84,7 +84,7 @@ public class EComponentError : Exception
 
 
     [TMethod(4u)]
-    public static System.Exception CreateFmtHelp(EComponentError.dw Self, [In] string Msg, [In] object[] Args, int AHelpContext)
+    public static System.Exception CreateFmtHelp(EComponentError.MetaClass Self, [In] string Msg, [In] object[] Args, int AHelpContext)
     {
       System.Exception Result = ExceptionHelper.CreateFmtHelp(Self, Msg, Args, AHelpContext);
       return Result;
@@ -126,21 +126,21 @@ public class EComponentError : Exception
 
 
     /// <summary>
-    /// The result is typed as the alias class b, not as System.Type.
+    /// The result is typed as the alias class TClass, not as System.Type.
     /// </summary>
-    [return: TAliasType(typeof(Borland.Delphi.b))]
-    public Borland.Delphi.b ClassType()
+    [return: TAliasType(typeof(Borland.Delphi.TClass))]
+    public Borland.Delphi.TClass ClassType()
     {
-      Borland.Delphi.b Result = Borland.Delphi.TObjectHelper.ClassType(this);
+      Borland.Delphi.TClass Result = Borland.Delphi.TObjectHelper.ClassType(this);
       return Result;
     }
 
 
     /// <summary>
-    /// The class-level queries below all pass the dw descriptor to TObjectHelper.
+    /// The class-level queries below all pass the MetaClass descriptor to TObjectHelper.
     /// </summary>
     [TMethod(4u)]
-    public static string ClassName(EComponentError.dw Self)
+    public static string ClassName(EComponentError.MetaClass Self)
     {
       string Result = Borland.Delphi.TObjectHelper.ClassName(Self);
       return Result;
@@ -148,7 +148,7 @@ public class EComponentError : Exception
 
 
     [TMethod(4u)]
-    public static bool ClassNameIs(EComponentError.dw Self, [In] string Name)
+    public static bool ClassNameIs(EComponentError.MetaClass Self, [In] string Name)
     {
       bool Result = Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
       return Result;
@@ -156,16 +156,16 @@ public class EComponentError : Exception
 
 
     [TMethod(4u)]
-    [return: TAliasType(typeof(Borland.Delphi.b))]
-    public static Borland.Delphi.b ClassParent(EComponentError.dw Self)
+    [return: TAliasType(typeof(Borland.Delphi.TClass))]
+    public static Borland.Delphi.TClass ClassParent(EComponentError.MetaClass Self)
     {
-      Borland.Delphi.b Result = Borland.Delphi.TObjectHelper.ClassParent(Self);
+      Borland.Delphi.TClass Result = Borland.Delphi.TObjectHelper.ClassParent(Self);
       return Result;
     }
 
 
     [TMethod(4u)]
-    public static System.Type ClassInfo(EComponentError.dw Self)
+    public static System.Type ClassInfo(EComponentError.MetaClass Self)
     {
       System.Type Result = Borland.Delphi.TObjectHelper.ClassInfo(Self);
       return Result;
@@ -173,13 +173,13 @@ public class EComponentError : Exception
 
 
     [TMethod(4u)]
-    public static bool InheritsFrom(EComponentError.dw Self, Borland.Delphi.b AClass)
+    public static bool InheritsFrom(EComponentError.MetaClass Self, Borland.Delphi.TClass AClass)
     {
       bool Result = Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
       return Result;
     }
     [TMethod(4u)]
-    public static System.Reflection.MemberInfo MethodAddress(EComponentError.dw Self, [In] string AName)
+    public static System.Reflection.MemberInfo MethodAddress(EComponentError.MetaClass Self, [In] string AName)
     {
       System.Reflection.MemberInfo Result = Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);
       return Result;
@@ -187,7 +187,7 @@ public class EComponentError : Exception
 
 
     [TMethod(4u)]
-    public static string MethodName(EComponentError.dw Self, System.Reflection.MemberInfo ACode)
+    public static string MethodName(EComponentError.MetaClass Self, System.Reflection.MemberInfo ACode)
     {
       string Result = Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
       return Result;
