@@ -838,13 +838,13 @@ namespace Borland.Delphi
     {
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class EFileNotFoundClass : ERuntimeError.el
+        public class EFileNotFoundClass : ERuntimeError.ERuntimeErrorClass
         {
             public static EFileNotFoundClass Instance = new EFileNotFoundClass();
             public EFileNotFoundClass()
             {
                 FInstanceTypeHandle = typeof(EFileNotFound).TypeHandle;
-                FClassParent = ERuntimeError.el.sj;
+                FClassParent = ERuntimeError.ERuntimeErrorClass.Instance;
             }
             
             static EFileNotFoundClass()
