@@ -30,14 +30,14 @@ internal class Concord
         return CNGlobal.cLib.GetDictatorScore(dictator);
     }
 
-    public static int RegisterDictator(string siteID, string clientDictatorID, string lastName, string firstName)
+    public static int RegisterDictator(string siteID, string clientDictatorID, string firstName, string lastName)
     {
         DictatorInfo dictator = new DictatorInfo();
 
         dictator.SiteID = Convert.ToInt32(siteID);
         dictator.ClientDictatorID = clientDictatorID;
-        dictator.FirstName = lastName;
-        dictator.LastName = firstName;
+        dictator.FirstName = firstName;
+        dictator.LastName = lastName;
 
         //1 = Registration complete
         return CNGlobal.cLib.RegisterDictator(dictator);

@@ -106,10 +106,10 @@ namespace MTConcord
         }
 
         // called from btnRegisterDictator_Click and <- from StartProcess
-        private int RegisterDictator(string siteID, string clientDictatorID, string lastName, string firstName)
+        private int RegisterDictator(string siteID, string clientDictatorID, string firstName, string lastName)
         {
             HstLib.DictatorInfo d = new HstLib.DictatorInfo();
-            int rslt = Concord.RegisterDictator(siteID, clientDictatorID, lastName, firstName);
+            int rslt = Concord.RegisterDictator(siteID, clientDictatorID, firstName, lastName);
             CNGlobal.DebugLog("RegisterDictator:" + rslt.ToString());
 
             // The result is negated so the caller gets a non-negative exit code. For example, -8
