@@ -58,7 +58,7 @@ namespace LORRIRIA
             Word.Document doc;
 
             Word.ApplicationClass app = getApplication();
-            object bNewTemplate = createNewInstance_;
+            object bVisible = createNewInstance_;
             object tmpl = template;
 
             //Template file is specified but not found
@@ -73,7 +73,7 @@ namespace LORRIRIA
                 tmpl = missing_;
             }
 
-            doc = app.Documents.Add(ref tmpl, ref missing_, ref missing_, ref bNewTemplate);
+            doc = app.Documents.Add(ref tmpl, ref missing_, ref missing_, ref bVisible);
 
             if (!DEBUGMODE_)
             {
