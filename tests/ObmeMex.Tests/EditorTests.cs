@@ -7,7 +7,7 @@ using Xunit;
 namespace ObmeMex.Tests
 {
     /// <summary>
-    /// Issue 10: the editor starts on a report, edits it and saves it.
+    /// The editor starts on a report, edits it and saves it.
     /// </summary>
     public class EditorTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace ObmeMex.Tests
 {
     /// <summary>
-    /// Issue 11: print preview, helper calls, split, statistics, expand types, foot pedal, search.
+    /// Print preview, helper calls, split, statistics, expand types, foot pedal, search.
     /// </summary>
     public class ReportToolsTests
     {
