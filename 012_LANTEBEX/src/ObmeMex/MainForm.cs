@@ -770,17 +770,17 @@ namespace ObmeMex
 
         /// <summary>
         /// The counts come from two deletions. Only the exact pair "\n\r" is removed, not "\r\n",
-        /// and then spaces are removed. For "ab cd\n\r": TotalChars 7, newlineChars 5, TotalSpaces
-        /// 2, digitControlChars 4, TotalVBC 1. UpdateOnly shows the dialog; otherwise the figures
+        /// and then spaces are removed. For "ab cd\n\r": TotalChars 7, charsWithoutReturns 5,
+        /// TotalReturns 2, TotalVBC 4, TotalSpaces 1. UpdateOnly shows the dialog; otherwise the figures
         /// and the marker count are written to the report row.
         /// </summary>
         private void CalculateStats(bool UpdateOnly, bool IsSplit)
         {
             int TotalChars = 0;
-            int TotalVBC = 0;
             int TotalSpaces = 0;
-            int newlineChars = 0;
-            int digitControlChars = 0;
+            int TotalReturns = 0;
+            int charsWithoutReturns = 0;
+            int TotalVBC = 0;
             int IncompleteMarkers = 0;
 
             //Get the total characters with the new line
@@ -789,28 +789,28 @@ namespace ObmeMex
 
             //get the true newline
             txt = txt.Replace("\n\r", "");
-            newlineChars = txt.Length;
+            charsWithoutReturns = txt.Length;
+
+            //Calculate Returns
+            TotalReturns = TotalChars - charsWithoutReturns;
+
+            //Get visible characters
+            txt = txt.Replace(" ", "");
+            TotalVBC = txt.Length;
 
             //Calculate Spaces
-            TotalSpaces = TotalChars - newlineChars;
-
-            //Get controlchars
-            txt = txt.Replace(" ", "");
-            digitControlChars = txt.Length;
-
-            //Calculate Viewable Characters
-            TotalVBC = newlineChars - digitControlChars;
+            TotalSpaces = charsWithoutReturns - TotalVBC;
 
 
             if (UpdateOnly)
             {
-                this.ShowDocStats(newlineChars, digitControlChars, TotalVBC);
+                this.ShowDocStats(charsWithoutReturns, TotalVBC, TotalSpaces);
             }
             else
             {
 
                 IncompleteMarkers = CountIncompleteMarkers();
-                CNData.UpdateReportsTable(TotalSpaces, digitControlChars, TotalVBC, IncompleteMarkers, IsSplit, CNGlobal.gReportKey);
+                CNData.UpdateReportsTable(TotalReturns, TotalVBC, TotalSpaces, IncompleteMarkers, IsSplit, CNGlobal.gReportKey);
             }
         }
 
