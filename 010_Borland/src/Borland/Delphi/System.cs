@@ -649,8 +649,11 @@ namespace Borland.Delphi
 			// Only the base streams are closed, after the StreamWriter's own buffer is flushed.
 			// The casts require Reader and Writer to be a StreamReader and a StreamWriter.
 			if (t.Reader != null) ((StreamReader)t.Reader).BaseStream.Close();
-			if (t.Writer != null) t.Writer.Flush();
-			if (t.Writer != null) ((StreamWriter)t.Writer).BaseStream.Close();
+			if (t.Writer != null)
+			{
+				t.Writer.Flush();
+				((StreamWriter)t.Writer).BaseStream.Close();
+			}
 			t.Reader = null;
 			t.Writer = null;
             // 55216 marks the record as closed, and Close always returns 0.
