@@ -18,12 +18,12 @@ namespace LORRIRIA
         /// <summary>
         /// INFO.
         /// </summary>
-        Info = 2,
+        Info = 3,
 
         /// <summary>
         /// Warning.
         /// </summary>
-        Warning = 3,
+        Warning = 2,
 
         /// <summary>
         /// Debug.

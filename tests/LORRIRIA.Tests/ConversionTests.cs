@@ -67,6 +67,17 @@ namespace LORRIRIA.Tests
         }
 
         [Fact]
+        public void AnUnreadableDateIsLoggedAsAWarningAtTheDefaultLevel()
+        {
+            using (TestData d = new TestData())
+            {
+                File.WriteAllText(d["c.xml"], File.ReadAllText(d["report1.xml"]).Replace("20230704", "2023O704"));
+                d.Cli("-template", d.Template(), "-cdaFile", "c.xml", "-out", d["o.docx"]);
+                Assert.Contains("[Warning] Error parsing date '2023O704'", TestData.LastLog());
+            }
+        }
+
+        [Fact]
         public void NestedScopeTakesTheSubsections()
         {
             using (TestData d = new TestData())
