@@ -235,9 +235,9 @@ public class ADSDataService
             {				
                 objCommand = new AdsCommand(QueryString, OpenDataSource());
                     objCommand.CommandTimeout = 600;
-                    // The reader needs the connection open. Pass MustClose false, as the
-                    // one-argument overload does, and call CloseDataSource after reading.
-                    sqlReader = objCommand.ExecuteReader();
+                    // The reader needs the connection open. With MustClose the connection
+                    // closes when the reader is closed; without it, call CloseDataSource after reading.
+                    sqlReader = objCommand.ExecuteReader(MustClose ? CommandBehavior.CloseConnection : CommandBehavior.Default);
             }
             catch (AdsException e)
             {
@@ -251,7 +251,7 @@ public class ADSDataService
             }
             finally
             {
-              if (MustClose) { CloseDataSource(); }
+              if (MustClose && sqlReader == null) { CloseDataSource(); }
               
             }
 
