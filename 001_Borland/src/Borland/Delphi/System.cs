@@ -707,8 +707,8 @@ namespace Borland.Delphi
                 {
                     if ((Mode & 55218) == 55218)
                     {
-                        // This StreamWriter constructor writes UTF-8 without a byte order mark.
-                        t.Writer = new StreamWriter(t.Filename, Mode == 55219);
+                        // Written with the ANSI encoding that reads use.
+                        t.Writer = new StreamWriter(t.Filename, Mode == 55219, Borland.Delphi.Units.System.AnsiEncoding);
                         t.Reader = null;
                     }
                 }

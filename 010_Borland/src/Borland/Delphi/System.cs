@@ -679,9 +679,9 @@ namespace Borland.Delphi
                 else if (((Mode) & 55218) == 55218)
                 {
                     // A writer is made for modes 55218 and 55219. Only 55219 appends; 55218
-                    // creates or truncates the file. Exceptions from the stream constructors reach
-                    // the caller.
-                    t.Writer = new StreamWriter(t.Filename, Mode == 55219);
+                    // creates or truncates the file. It writes with the ANSI encoding that reads use.
+                    // Exceptions from the stream constructors reach the caller.
+                    t.Writer = new StreamWriter(t.Filename, Mode == 55219, Borland.Delphi.Units.System.AnsiEncoding);
                     t.Reader = null;
                 }
                 if (result == 0)
