@@ -1705,7 +1705,8 @@ namespace SyteLio {
 
 	  private IAsyncResult beginExecuteMultipleSoapCalls<T>(string methodName, object[] args, AsyncCallback callback, object asyncState)
 	  {
-		AsyncMultipleSoapCallsCaller cmpCaller = new AsyncMultipleSoapCallsCaller(this.executeMultipleSoapCalls<T>);
+		// The pool thread works on a copy of the proxy, so the Url it sets for each server reaches no other call.
+		AsyncMultipleSoapCallsCaller cmpCaller = new AsyncMultipleSoapCallsCaller(((WSJobControlImplService)MemberwiseClone()).executeMultipleSoapCalls<T>);
 		return cmpCaller.BeginInvoke(methodName, args, callback, asyncState);
 	  }
 
@@ -1718,7 +1719,7 @@ namespace SyteLio {
 
 	  private System.IAsyncResult executeMultipleSoapCallsAsync<T>(string methodName, object[] args, System.Threading.SendOrPostCallback callback, object asyncState)
 	  {
-		AsyncMultipleSoapCallsCaller cmpCaller = new AsyncMultipleSoapCallsCaller(this.executeMultipleSoapCalls<T>);
+		AsyncMultipleSoapCallsCaller cmpCaller = new AsyncMultipleSoapCallsCaller(((WSJobControlImplService)MemberwiseClone()).executeMultipleSoapCalls<T>);
 		return cmpCaller.BeginInvoke(methodName, args, new AsyncCallback(multipleSoapCallsAsyncHandler), new object[] { asyncState, callback });
 	  }
 
@@ -1881,7 +1882,8 @@ namespace SyteLio {
 
 	  private System.IAsyncResult beginExecuteMultiplePoolingSoapCalls<T>(string methodName, object[] args, AsyncCallback callback, object asyncState)
 	  {
-		AsyncMultipleSoapCallsCaller cmpCaller = new AsyncMultipleSoapCallsCaller(this.executeMultiplePoolingSoapCalls<T>);
+		// The pool thread works on a copy of the proxy, so the Url it sets for each server reaches no other call.
+		AsyncMultipleSoapCallsCaller cmpCaller = new AsyncMultipleSoapCallsCaller(((WSJobControlImplService)MemberwiseClone()).executeMultiplePoolingSoapCalls<T>);
 		return cmpCaller.BeginInvoke(methodName, args, callback, asyncState);
 	  }
 
@@ -1894,7 +1896,7 @@ namespace SyteLio {
 
 	  private System.IAsyncResult executeMultiplePoolingSoapCallsAsync<T>(string methodName, object[] args, System.Threading.SendOrPostCallback callback, object asyncState)
 	  {
-		AsyncMultipleSoapCallsCaller cmpCaller = new AsyncMultipleSoapCallsCaller(this.executeMultiplePoolingSoapCalls<T>);
+		AsyncMultipleSoapCallsCaller cmpCaller = new AsyncMultipleSoapCallsCaller(((WSJobControlImplService)MemberwiseClone()).executeMultiplePoolingSoapCalls<T>);
 		return cmpCaller.BeginInvoke(methodName, args, new AsyncCallback(multipleSoapCallsAsyncHandler), new object[] { asyncState, callback });
 	  }
 
