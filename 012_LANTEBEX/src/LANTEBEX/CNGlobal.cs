@@ -33,6 +33,7 @@ namespace LANTEBEX
         public static string gSites_Path { get; set; }
         public static string gVoicefile_Path { get; set; }
         public static string gHostURL { get; set; }
+        public static string gHostPassword { get; set; }
         public static string gWorkFile_Path { get; set; }
         public static bool gLocaServer { get; set; }
         public static string gSiteCode { get; set; }
@@ -635,6 +636,8 @@ namespace LANTEBEX
             // turns into "\".
             gHostRoot_Path = INIFileADS.GetString("ixdelio", "RootPath", "");
             gDataDictionaryName = INIFileADS.GetString("ixdelio", "DataDictionaryName", "ixdelioshared.add");
+            // The password that CNHTTPClient.SendStringToHost sends with the scribe's name.
+            gHostPassword = INIFileADS.GetString("ixdelio", "HostPassword", "");
             gHostRoot_Path = StrAddSlash(gHostRoot_Path);
             // A RootPath of "X:\data" gives "X:\data\system\shared\" followed by the dictionary
             // name.

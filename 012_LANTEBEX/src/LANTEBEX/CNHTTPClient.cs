@@ -158,7 +158,7 @@ namespace LANTEBEX
 
             request.Method = "PUT";
 
-            request.Credentials = new NetworkCredential(CNGlobal.gScribe, "xx");
+            request.Credentials = new NetworkCredential(CNGlobal.gScribe, CNGlobal.gHostPassword);
             request.PreAuthenticate = true;
 
 
